@@ -1,0 +1,7 @@
+namespace com.privato.upos.disp.win
+{
+	/// <summary>
+	/// Carries teletype progress notifications.
+	/// </summary>
+	public delegate void TeletypeNotifyHandler(TeletypeNotifyEvent e);
+}
