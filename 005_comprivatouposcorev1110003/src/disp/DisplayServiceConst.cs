@@ -1,6 +1,6 @@
-using com.privato.upos.core.v1_11_0003.disp.win;
+using com.privato.upos.disp.win;
 
-namespace com.privato.upos.core.v1_11_0003.disp
+namespace com.privato.upos.disp
 {
 	/// <summary> DisplayService Const Class
 	/// 

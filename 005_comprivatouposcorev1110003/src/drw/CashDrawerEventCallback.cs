@@ -1,4 +1,4 @@
-namespace com.privato.upos.core.v1_11_0003.drw
+namespace com.privato.upos.drw
 {
 	/// <summary>	Defines the callback interface which is notified by cash drawer
 	/// device. The notified status is set as the StatusUpdateEvent and

@@ -1,16 +1,16 @@
 using System;
 using System.Reflection;
-using com.privato.pos.comm.v3_0001;
-using com.privato.upos.core.v1_11_0003.pntr;
-using com.privato.upos.core.v1_11_0003.pntr.init;
-using com.privato.upos.core.v1_11_0003.pntr.io;
-using com.privato.upos.core.v1_11_0003.pntr.state;
+using com.privato.pos.comm;
+using com.privato.upos.pntr;
+using com.privato.upos.pntr.init;
+using com.privato.upos.pntr.io;
+using com.privato.upos.pntr.state;
 using com.privato.uposcommon;
-using com.privato.uposcommon.core.v1_11_0003.util;
+using com.privato.uposcommon.util;
 using com.privato.uposcommon.util;
 using Microsoft.PointOfService;
 
-namespace com.privato.upos.core.v1_11_0003.drw
+namespace com.privato.upos.drw
 {
 	/// <summary> The port controller for CashDrawer.
 	/// 

@@ -1,8 +1,8 @@
 using Microsoft.PointOfService;
-using com.privato.upos.core.v1_11_0003.pntr.state;
-using com.privato.upos.core.v1_11_0003.stat;
+using com.privato.upos.pntr.state;
+using com.privato.upos.stat;
 
-namespace com.privato.upos.core.v1_11_0003.ej
+namespace com.privato.upos.ej
 {
 	/// <summary>	Defines the interface of EJ main class which has access by
 	/// EJ interface classes (i.e. LogDataPrinter and EJFileWriter).

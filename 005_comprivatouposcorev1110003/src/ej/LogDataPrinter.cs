@@ -1,9 +1,9 @@
-using com.privato.upos.core.v1_11_0003.ej.io;
-using com.privato.upos.core.v1_11_0003.pntr.io;
-using com.privato.upos.core.v1_11_0003.pntr.state;
+using com.privato.upos.ej.io;
+using com.privato.upos.pntr.io;
+using com.privato.upos.pntr.state;
 
 
-namespace com.privato.upos.core.v1_11_0003.ej
+namespace com.privato.upos.ej
 {
 	/// <summary>	Defines the interface that prints EJ data out.
 	/// <para>TabSize = 4</para>

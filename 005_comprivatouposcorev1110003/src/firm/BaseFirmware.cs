@@ -1,4 +1,4 @@
-namespace com.privato.upos.core.v1_11_0003.firm
+namespace com.privato.upos.firm
 {
 	/// <summary>
 	/// Summary description for BaseFirmware.

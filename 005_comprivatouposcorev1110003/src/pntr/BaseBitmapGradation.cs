@@ -1,4 +1,4 @@
-namespace com.privato.upos.core.v1_11_0003.pntr
+namespace com.privato.upos.pntr
 {
 	/// <summary>
 	/// Holds the gradation type used when bitmaps are printed.

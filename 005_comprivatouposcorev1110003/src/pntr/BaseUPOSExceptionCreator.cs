@@ -1,11 +1,11 @@
 using System;
 using Microsoft.PointOfService;
-using com.privato.pos.comm.v3_0001;
-using com.privato.upos.core.v1_11_0003.pntr.state;
+using com.privato.pos.comm;
+using com.privato.upos.pntr.state;
 /// <summary>
 /// Summary description for BaseUPOSExceptionCreator.
 /// </summary>
-namespace com.privato.upos.core.v1_11_0003.pntr
+namespace com.privato.upos.pntr
 {
 	/// <summary>
 	/// Builds the PosControlException reported to the application from a printer state error, a

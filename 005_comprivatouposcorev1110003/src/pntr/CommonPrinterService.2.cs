@@ -16,25 +16,25 @@ using uposErrorResultCode = com.privato.uposcommon.codepage.ErrorCodes;
 using com.privato.uposcommon.util;
 using com.privato.uposcommon.util.dev;
 using com.privato.uposcommon.util.XML;
-using com.privato.uposcommon.core.v1_11_0003.util;
+using com.privato.uposcommon.util;
 
-using com.privato.upos.core.v1_11_0003;
-using com.privato.upos.core.v1_11_0003.CommandPeripheral;
-using com.privato.upos.core.v1_11_0003.firm;
-using com.privato.upos.core.v1_11_0003.pntr.io;
-using com.privato.upos.core.v1_11_0003.pntr.prop;
-using com.privato.upos.core.v1_11_0003.pntr.nv;
-using com.privato.upos.core.v1_11_0003.pntr.image;
-using com.privato.upos.core.v1_11_0003.pntr.cmd;
-using com.privato.upos.core.v1_11_0003.pntr.barcode;
-using com.privato.upos.core.v1_11_0003.pntr.state;
-using com.privato.upos.core.v1_11_0003.pntr.drw;
-using com.privato.upos.core.v1_11_0003.pntr.adapter;
-using com.privato.upos.core.v1_11_0003.stat;
+using com.privato.upos;
+using com.privato.upos.CommandPeripheral;
+using com.privato.upos.firm;
+using com.privato.upos.pntr.io;
+using com.privato.upos.pntr.prop;
+using com.privato.upos.pntr.nv;
+using com.privato.upos.pntr.image;
+using com.privato.upos.pntr.cmd;
+using com.privato.upos.pntr.barcode;
+using com.privato.upos.pntr.state;
+using com.privato.upos.pntr.drw;
+using com.privato.upos.pntr.adapter;
+using com.privato.upos.stat;
 
-using bitmapType = com.privato.upos.core.v1_11_0003.DataType;
+using bitmapType = com.privato.upos.DataType;
 
-namespace com.privato.upos.core.v1_11_0003.pntr
+namespace com.privato.upos.pntr
 {
 	/// <summary>
 	/// プリンタポート共通サービスのスーパークラスです。

@@ -1,4 +1,4 @@
-namespace com.privato.upos.core.v1_11_0003.pntr
+namespace com.privato.upos.pntr
 {
 	using System;
 	using Microsoft.PointOfService;
@@ -9,18 +9,18 @@ namespace com.privato.upos.core.v1_11_0003.pntr
 	using com.privato.upos;
 	using com.privato.uposcommon;
 	using com.privato.uposcommon.util;
-	using com.privato.pos.comm.v3_0001;
-	using com.privato.upos.core.v1_11_0003.pntr.config;
-	using com.privato.upos.core.v1_11_0003.pntr.prop;
-	using com.privato.upos.core.v1_11_0003.pntr.init;
-	using com.privato.upos.core.v1_11_0003.pntr.state;
-	using com.privato.upos.core.v1_11_0003.pntr.cmd;
-	using com.privato.upos.core.v1_11_0003.pntr.io;
-	using com.privato.upos.core.v1_11_0003.pntr.image;
-	using com.privato.upos.core.v1_11_0003.pntr.nv;
-	using com.privato.upos.core.v1_11_0003.firm;
-	using com.privato.upos.core.v1_11_0003.stat;
-	using com.privato.upos.core.v1_11_0003.pntr.resp;
+	using com.privato.pos.comm;
+	using com.privato.upos.pntr.config;
+	using com.privato.upos.pntr.prop;
+	using com.privato.upos.pntr.init;
+	using com.privato.upos.pntr.state;
+	using com.privato.upos.pntr.cmd;
+	using com.privato.upos.pntr.io;
+	using com.privato.upos.pntr.image;
+	using com.privato.upos.pntr.nv;
+	using com.privato.upos.firm;
+	using com.privato.upos.stat;
+	using com.privato.upos.pntr.resp;
 
 	/// <summary>
 	/// This class implements the service object for a Printer device.
@@ -647,7 +647,7 @@ namespace com.privato.upos.core.v1_11_0003.pntr
 		/// <param name="bImmediate">True : regardless of processing or not to clear on receiving completion. False: Do not send more data if the receive event has already come.</param>
 		protected virtual void SendOutputData(OutputDataStruct outputData, int iTransmitType, bool bAsync, bool bFlow, bool bImmediate)
 		{
-			String uposVersion = com.privato.upos.core.v1_11_0003.CommonProperties.GetUposVersion();
+			String uposVersion = com.privato.upos.CommonProperties.GetUposVersion();
 			// CheckInitialized is called only when the reported UPOS version string is "false".
 			if (uposVersion == "false") {
 				CheckInitialized();
@@ -1107,7 +1107,7 @@ namespace com.privato.upos.core.v1_11_0003.pntr
 		/// <param name="event_Renamed">Printer Initialize event.</param>
 		public virtual void NotifyInitComplete(PrinterInitializeEvent event_Renamed)
 		{
-			String uposVersion = com.privato.upos.core.v1_11_0003.CommonProperties.GetUposVersion();
+			String uposVersion = com.privato.upos.CommonProperties.GetUposVersion();
 			if (uposVersion == "false") {
 				if (m_bDuringDeviceEnabled)
 				{

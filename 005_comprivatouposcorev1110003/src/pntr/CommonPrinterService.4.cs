@@ -6,23 +6,23 @@ using Opos.PointOfService.BasicShimServiceObjects;
 using Microsoft.PointOfService;
 using Service.com.privato.upos;
 using com.privato.uposcommon;
-using com.privato.uposcommon1_11_0003;
-using com.privato.uposcommon.core.v1_11_0003.util;
+using com.privato.uposcommon;
+using com.privato.uposcommon.util;
 using com.privato.uposcommon.util;
 using com.privato.uposcommon.util.XML;
 using com.privato.uposcommon.storage;
-using com.privato.upos.core.v1_11_0003;
-using com.privato.upos.core.v1_11_0003.pntr.prop;
-using com.privato.upos.core.v1_11_0003.pntr.io;
-using com.privato.upos.core.v1_11_0003.pntr.io.nvImgRsc;
-using com.privato.upos.core.v1_11_0003.pntr.barcode;
-using com.privato.upos.core.v1_11_0003.pntr.cmd;
-using com.privato.upos.core.v1_11_0003.pntr.image;
-using com.privato.upos.core.v1_11_0003.pntr.nv;
-using com.privato.upos.core.v1_11_0003.stat;
-using com.privato.upos.core.v1_11_0003.firm;
+using com.privato.upos;
+using com.privato.upos.pntr.prop;
+using com.privato.upos.pntr.io;
+using com.privato.upos.pntr.io.nvImgRsc;
+using com.privato.upos.pntr.barcode;
+using com.privato.upos.pntr.cmd;
+using com.privato.upos.pntr.image;
+using com.privato.upos.pntr.nv;
+using com.privato.upos.stat;
+using com.privato.upos.firm;
 
-namespace com.privato.upos.core.v1_11_0003.pntr
+namespace com.privato.upos.pntr
 {
 	/// <summary>
 	/// 全サービスオブジェクトの基となるクラス

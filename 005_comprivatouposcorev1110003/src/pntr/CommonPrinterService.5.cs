@@ -4,19 +4,19 @@ using ShimBasic;
 using System;
 using Microsoft.PointOfService;
 using com.privato.uposcommon;
-using com.privato.upos.core.v1_11_0003.build;
-using com.privato.upos.core.v1_11_0003.firm;
-using com.privato.upos.core.v1_11_0003.log;
-using com.privato.upos.core.v1_11_0003.ose;
-using com.privato.upos.core.v1_11_0003.pntr.cmd;
-using com.privato.upos.core.v1_11_0003.pntr.init;
-using com.privato.upos.core.v1_11_0003.pntr.io;
-using com.privato.upos.core.v1_11_0003.pntr.prop;
-using com.privato.upos.core.v1_11_0003.pntr.state;
-using com.privato.upos.core.v1_11_0003.pntr.util;
+using com.privato.upos.build;
+using com.privato.upos.firm;
+using com.privato.upos.log;
+using com.privato.upos.ose;
+using com.privato.upos.pntr.cmd;
+using com.privato.upos.pntr.init;
+using com.privato.upos.pntr.io;
+using com.privato.upos.pntr.prop;
+using com.privato.upos.pntr.state;
+using com.privato.upos.pntr.util;
 using com.privato.uposcommon.util;
 
-namespace com.privato.upos.core.v1_11_0003.pntr
+namespace com.privato.upos.pntr
 {
     /// <summary>
     /// OposPOSPrinter_CCO クラスの実装。
@@ -35,12 +35,6 @@ namespace com.privato.upos.core.v1_11_0003.pntr
         BaseFirmEventListener,
         Service.com.privato.upos.BaseGetConfirmState
     {
-        public enum ImageDataType
-        {
-            FileName,
-            BitmapObject
-        }
-
         /// <summary>
         /// 効果音を鳴らす
         /// </summary>
@@ -377,94 +371,6 @@ namespace com.privato.upos.core.v1_11_0003.pntr
             // last.
             UpdateSidewaysMaxChars(iSt);
         }
-        /// <summary>
-        /// バーコード印字シンボルを設定する。
-        /// OPOSでのプロパティの実態の保持。
-        /// メソッドであるのは、VisualBasicでのSetter/Getter利用不可のため。
-        /// </summary>
-        /// <param name="iSymbology">バーコードのタイプ(JavaPOS仕様)</param>
-        public void SetBarCodeSymbology(int iSymbology)
-        {
-            m_iBarCodeSymbology = iSymbology;
-        }
-        /// <summary>
-        /// バーコードタイプを取得する
-        /// </summary>
-        /// <param name="iSymbology">バーコードのタイプ(JavaPOS仕様)</param>
-        /// <returns>変換したバーコードタイプ (BarCodeConst.BAR_CODE_TYPE_～)</returns>
-        protected int GetBarCodeType(int iSymbology)
-        {
-            int iSet = 0;
-
-            // Any value whose upper 16 bits equal 201 maps to type 4 before the exact-value table
-            // is consulted.
-            if (iSymbology >> 16 == 201)
-            {
-                iSet = 4;
-                return iSet;
-            }
-
-            switch (iSymbology)
-            {
-                case 101:
-                case 102:
-                case 103:
-                case 104:
-                case 105:
-                case 106:
-                case 107:
-                case 108:
-                case 109:
-                case 110:
-                case 111:
-                case 112:
-                case 113:
-                case 114:
-                case 115:
-                case 116:
-                case 117:
-                case 118:
-                case 119:
-                case 120:
-                    iSet = 1;
-                    break;
-                case 123:
-                    iSet = 1;
-                    break;
-                case 201:
-                    iSet = 2;
-                    break;
-                case 202:
-                case 501:
-                case 502:
-                case 503:
-                    iSet = 2;
-                    break;
-                case 504:
-                case 505:
-                    iSet = 2;
-                    break;
-                case 131:
-                case 132:
-                case 506:
-                case 507:
-                    iSet = 1;
-                    break;
-                case 508:
-                case 509:
-                case 510:
-                    iSet = 2;
-                    break;
-                // Unrecognized symbologies map to 99 instead of throwing, so callers must treat 99
-                // as unsupported.
-                default:
-                    iSet = 99;
-                    break;
-
-            }
-            return iSet;
-        }
-
 
         /// <summary>
         /// EClassからのコールバック。errcクリア。

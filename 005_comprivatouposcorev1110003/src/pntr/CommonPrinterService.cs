@@ -10,112 +10,21 @@ using Opos.PointOfService.BasicShimServiceObjects;
 using Microsoft.PointOfService;
 using System.Diagnostics.CodeAnalysis;
 
-using com.privato.pos.comm.v3_0001;
+using com.privato.pos.comm;
 
-using com.privato.upos.core.v1_11_0003.pntr.nv;
-using com.privato.upos.core.v1_11_0003.pntr.cmd;
-using com.privato.upos.core.v1_11_0003.pntr.image;
-using com.privato.upos.core.v1_11_0003.pntr.state;
-using com.privato.upos.core.v1_11_0003.pntr.init;
-using com.privato.upos.core.v1_11_0003.pntr.io;
+using com.privato.upos.pntr.nv;
+using com.privato.upos.pntr.cmd;
+using com.privato.upos.pntr.image;
+using com.privato.upos.pntr.state;
+using com.privato.upos.pntr.init;
+using com.privato.upos.pntr.io;
 
 using com.privato.uposcommon;
 using com.privato.uposcommon.util;
 using com.privato.uposcommon.util.XML;
-using com.privato.uposcommon.core.v1_11_0003.util;
-namespace com.privato.upos.core.v1_11_0003.pntr {
-    public abstract partial class CommonPrinterService:PosPrinterShimBasic, BaseAccessToService, CheckHealthCallback, BaseConfigProperties, com.privato.upos.core.v1_11_0003.firm.BaseNotifyFirmProcess, com.privato.upos.core.v1_11_0003.firm.BaseFirmEventListener, Service.com.privato.upos.BaseGetConfirmState {
-        
-        
-        protected virtual void SetLineHeight(int iStationIndex, int iLineHeight) {
-            if (iLineHeight <= 0) {
-                throw new PosControlException("Parameter is illegal.",ErrorCode.Illegal,  1004);
-            }
-        }
-        
-        protected virtual int GetLineSpacing(int iStationIndex) {
-            int iLineSpacing = m_objProperties.GetStnLineSpacing(iStationIndex);
-            return iLineSpacing;
-        }
-        
-        protected virtual void SetLineSpacing(int iStationIndex, int iLineSpacing) {
-            SetLineSpacing(iStationIndex, iLineSpacing, true);
-        }
-        
-        /// <summary>
-        /// With checking on, values below the station minimum are rejected and values above the
-        /// maximum are clamped to it. For example, a maximum of 255 turns a request of 300 into
-        /// 255.
-        /// </summary>
-        protected virtual void SetLineSpacing(int iStationIndex, int iLineSpacing, bool performCheck) {
-            if (performCheck) {
-                int iDefault = 0;
-                if (iLineSpacing < m_objCapStruct.GetLineSpacingMin(iStationIndex)) {
-                    throw new PosControlException("Parameter is illegal.",ErrorCode.Illegal,  1004);
-                }
-                iDefault = m_objCapStruct.GetLineSpacingMax(iStationIndex);
-                if (iLineSpacing > iDefault) {
-                    iLineSpacing = iDefault;
-                }
-             }
-            
-            // The value is stored in the properties, then in the station setting, and then sent to
-            // the printer.
-            m_objProperties.SetStnLineSpacing(iLineSpacing, iStationIndex);
-            m_aobjStationSetting[iStationIndex].SetLineSpacing(iLineSpacing);
-            SetPrinterSetting(iStationIndex);
-        }
-        
-        
-        /// <summary>
-        /// Widths are kept in dots; when conversion is asked for and the map mode is not Dots, they
-        /// are converted using the station's horizontal DPI.
-        /// </summary>
-        protected virtual int GetLineWidth(int iStationIndex, bool bConvert) {
-            int iRetStnLineWidth = m_objProperties.GetStnLineWidth(iStationIndex);
-            if (bConvert) {
-                int iMapMode = m_objProperties.GetMapMode();
-                if (iMapMode != (int)MapMode.Dots) {
-                    int iDpiX = m_objCapStruct.GetPrintDpiX(iStationIndex);
-                    iRetStnLineWidth = UnitConversion.ConvertDotToMap(iRetStnLineWidth, iMapMode, iDpiX);
-                }
-            }
-            return iRetStnLineWidth;
-        }
-        
-        
-        protected virtual int GetMaxPageHeight(int iStationIndex, bool bConvert) {
-            int iRetStnMaxPageHeight = m_objCapStruct.GetMaxPageHeight(iStationIndex);
-            if (bConvert) {
-                int iMapMode = m_objProperties.GetMapMode();
-                if (iMapMode != (int)MapMode.Dots) {
-                    int iDpiX = m_objCapStruct.GetPrintDpiX(iStationIndex);
-                    // Height is also converted with the horizontal DPI, not the vertical one.
-                    iRetStnMaxPageHeight = UnitConversion.ConvertDotToMap(iRetStnMaxPageHeight, iMapMode, iDpiX);
-                }
-            }
-            return iRetStnMaxPageHeight;
-        }
-        
-        
-        protected virtual bool GetNearEnd(int iStationIndex) {
-            return m_objProperties.GetStnNearEnd(iStationIndex);
-        }
-        
-        
-        protected virtual int GetSidewaysMaxChars(int iStationIndex) {
-            return m_objProperties.GetStnSidewaysMaxChars(iStationIndex);
-        }
-        
-        
-        protected virtual int GetSidewaysMaxLines(int iStationIndex) {
-            // Reports 0 lines when the station cannot rotate left 90 degrees, whatever the stored
-            // value is.
-            if (!GetCapLeft90(iStationIndex)) {
-                return 0;
-            }
-            return m_objProperties.GetStnSidewaysMaxLines(iStationIndex);
-        }
+using com.privato.uposcommon.util;
+namespace com.privato.upos.pntr {
+    public abstract partial class CommonPrinterService:PosPrinterShimBasic, BaseAccessToService, CheckHealthCallback, BaseConfigProperties, com.privato.upos.firm.BaseNotifyFirmProcess, com.privato.upos.firm.BaseFirmEventListener, Service.com.privato.upos.BaseGetConfirmState {
         
         
         /// <summary>
@@ -181,7 +90,7 @@ namespace com.privato.upos.core.v1_11_0003.pntr {
             
             ClearBufferingData();
             
-            string strUposVersion = com.privato.upos.core.v1_11_0003.CommonProperties.GetUposVersion();
+            string strUposVersion = com.privato.upos.CommonProperties.GetUposVersion();
             // Only the "false" UPOS-version path clears the initialized flag; under "true" it
             // stays as it was.
             if (strUposVersion == "false") {
@@ -245,7 +154,7 @@ namespace com.privato.upos.core.v1_11_0003.pntr {
             // object and response analyzer that it creates.
             CreateResponseInstance();
             InitializePrinter();
-            string strUposVersion = com.privato.upos.core.v1_11_0003.CommonProperties.GetUposVersion();
+            string strUposVersion = com.privato.upos.CommonProperties.GetUposVersion();
             if (strUposVersion == "true") {
                 CreateOutputInstance();
             }
@@ -279,7 +188,7 @@ namespace com.privato.upos.core.v1_11_0003.pntr {
                     ((PortControl_USBSerialCompatible)m_objPort).EndorseFontMode = m_bEndorseFont;
                 }
                 
-                m_objPrinterInit = com.privato.upos.core.v1_11_0003.pntr.init.PrinterInitializeFactory.CreateInstance(m_objPort, m_strXmlInitClass, m_strXmlInitClassAssem);
+                m_objPrinterInit = com.privato.upos.pntr.init.PrinterInitializeFactory.CreateInstance(m_objPort, m_strXmlInitClass, m_strXmlInitClassAssem);
                 if (m_objPrinterInit == null) {
                     throw new PosControlException("Could not create an instance.",ErrorCode.NoService,  0);
                 }
@@ -302,12 +211,12 @@ namespace com.privato.upos.core.v1_11_0003.pntr {
             if (m_objPrinterInit != null) {
                 // Removal passes a new delegate bound to the same method, which matches the
                 // handler that was added for this instance.
-                m_objPrinterInit.RemovePrinterInitializeListener(new com.privato.upos.core.v1_11_0003.pntr.init.NotifyInitComplete(this.NotifyInitComplete));
+                m_objPrinterInit.RemovePrinterInitializeListener(new com.privato.upos.pntr.init.NotifyInitComplete(this.NotifyInitComplete));
                 PrinterInitializeFactory.DeleteInstance(m_objPort);
                 m_objPrinterInit = null;
             }
             if (m_objResponseAnalyzer != null) {
-                string strUposVersion = com.privato.upos.core.v1_11_0003.CommonProperties.GetUposVersion();
+                string strUposVersion = com.privato.upos.CommonProperties.GetUposVersion();
                 if (strUposVersion == "true") {
                     m_objResponseAnalyzer.RemovePrinterResponseListener(new NotifyPrinterResponse(this.NotifyPrinterResponse));
                 }
@@ -329,7 +238,7 @@ namespace com.privato.upos.core.v1_11_0003.pntr {
         /// gets the most specific error rather than the generic one.
         /// </summary>
         protected virtual void InitializePrinter() {
-            string strUposVersion = com.privato.upos.core.v1_11_0003.CommonProperties.GetUposVersion();
+            string strUposVersion = com.privato.upos.CommonProperties.GetUposVersion();
             try {
                 SetInitInformation();
                 if (strUposVersion == "true") {
@@ -343,12 +252,12 @@ namespace com.privato.upos.core.v1_11_0003.pntr {
                 // Listeners are added only after device initialization succeeds, so a failed claim
                 // leaves none registered.
                 m_objResponseAnalyzer.AddPrinterResponseListener(new NotifyPrinterResponse(this.NotifyPrinterResponse), true);
-                m_objPrinterInit.AddPrinterInitializeListener(new com.privato.upos.core.v1_11_0003.pntr.init.NotifyInitComplete(this.NotifyInitComplete));
+                m_objPrinterInit.AddPrinterInitializeListener(new com.privato.upos.pntr.init.NotifyInitComplete(this.NotifyInitComplete));
             } catch (PosControlException pe) {
                 m_iClaimErrorCount++;
                 
                 try {
-                    ((com.privato.upos.core.v1_11_0003.pntr.state.BaseConfirmState)m_objConfirmState).ConfirmCondition(-1);
+                    ((com.privato.upos.pntr.state.BaseConfirmState)m_objConfirmState).ConfirmCondition(-1);
                 } catch (IllegalParameterException iex) {
                     throw new PosControlException(iex.GetMessage(), unchecked((ErrorCode)-1), (Exception)iex);
                 } catch (PrinterStateException pex) {
@@ -648,13 +557,13 @@ namespace com.privato.upos.core.v1_11_0003.pntr {
         protected virtual void ClaimDevice() {
             BasePrinterInitialization objPrevInit = null;
             try {
-                string strUposVersion = com.privato.upos.core.v1_11_0003.CommonProperties.GetUposVersion();
+                string strUposVersion = com.privato.upos.CommonProperties.GetUposVersion();
                 
                 if (strUposVersion == "false") {
                     InitializeDevice();
                     
                     objPrevInit = m_objPrinterInit;
-                    m_objPrinterPreInit = new com.privato.upos.core.v1_11_0003.pntr.init.preInit.PrinterPreInitialization(this);
+                    m_objPrinterPreInit = new com.privato.upos.pntr.init.preInit.PrinterPreInitialization(this);
                     m_objPrinterInit = m_objPrinterPreInit;
                     UpdateProperties();
                     
@@ -670,7 +579,7 @@ namespace com.privato.upos.core.v1_11_0003.pntr {
                     InitializeStatistics();
                 }
             } catch (Exception ex) {
-                string strUposVersion = com.privato.upos.core.v1_11_0003.CommonProperties.GetUposVersion();
+                string strUposVersion = com.privato.upos.CommonProperties.GetUposVersion();
                 if (strUposVersion == "false") {
                     m_objPrinterInit = objPrevInit;
                 }

@@ -1,4 +1,4 @@
-namespace com.privato.upos.core.v1_11_0003.stat {
+namespace com.privato.upos.stat {
 
     /// <summary>
     /// 統計情報に関する属性、性質を定義するクラス

@@ -1,9 +1,9 @@
-namespace com.privato.upos.core.v1_11_0003.check.image
+namespace com.privato.upos.check.image
 {
 	/// <summary> Sharpness configuration structure
 	/// 
 	/// </summary>
-	public class SharpnessConfigStruct : com.privato.uposcommon.core.v1_11_0003.util.CommonStruct
+	public class SharpnessConfigStruct : com.privato.uposcommon.util.CommonStruct
 	{
 		/// <summary>
 		/// These defaults apply until set: thresholds of 15, 30 and 180, and a 3 by 3 matrix.

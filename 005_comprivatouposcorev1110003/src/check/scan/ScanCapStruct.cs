@@ -1,9 +1,9 @@
-namespace com.privato.upos.core.v1_11_0003.check.scan
+namespace com.privato.upos.check.scan
 {
 	/// <summary> Scan Cap Structure
 	/// 
 	/// </summary>
-	public class ScanCapStruct : com.privato.uposcommon.core.v1_11_0003.util.CommonStruct
+	public class ScanCapStruct : com.privato.uposcommon.util.CommonStruct
 	{
 		/// <summary>
 		/// Each capability flag defaults to false until its setter is called.

@@ -1,11 +1,11 @@
 #region Using directives
 
 using com.privato.uposcommon.util.XML;
-using com.privato.upos.core.v1_11_0003.disp.io;
+using com.privato.upos.disp.io;
 
 #endregion
 
-namespace com.privato.upos.core.v1_11_0003.disp.win
+namespace com.privato.upos.disp.win
 {
 	/// <summary>
 	///  Defines the common interfaces for defferent types of display window.

@@ -1,10 +1,10 @@
 # region Using directives
 
-using com.privato.upos.core.v1_11_0003.disp.image;
+using com.privato.upos.disp.image;
 
 # endregion
 
-namespace com.privato.upos.core.v1_11_0003.disp.win
+namespace com.privato.upos.disp.win
 {
 	/// <summary>
 	///  Interface of graphic display window.

@@ -1,10 +1,10 @@
-namespace com.privato.upos.core.v1_11_0003.disp.win
+namespace com.privato.upos.disp.win
 {
 	/// <summary>
 	/// A data holder of escape-sequence capabilities; each getter and setter reads or writes one
 	/// field, and no value is checked or limited.
 	/// </summary>
-	public class CapEscapeSequenceStruct : com.privato.uposcommon.core.v1_11_0003.util.CommonStruct
+	public class CapEscapeSequenceStruct : com.privato.uposcommon.util.CommonStruct
 	{
 		
 		public virtual bool GetESCBold()

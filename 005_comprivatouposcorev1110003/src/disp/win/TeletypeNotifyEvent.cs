@@ -1,4 +1,4 @@
-namespace com.privato.upos.core.v1_11_0003.disp.win
+namespace com.privato.upos.disp.win
 {
 	/// <summary>	<para>Definition of TeletypeNotifyHandler delegate.</para>  </summary>
 	public delegate void TeletypeNotifyHandler(TeletypeNotifyEvent e);

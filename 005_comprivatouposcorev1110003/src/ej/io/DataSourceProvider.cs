@@ -1,6 +1,6 @@
-using com.privato.upos.core.v1_11_0003.pntr.io;
+using com.privato.upos.pntr.io;
 
-namespace com.privato.upos.core.v1_11_0003.ej.io
+namespace com.privato.upos.ej.io
 {
 	/// <summary>	Defines the interface that writes EJ data out.
 	/// <para>Tabsize = 4</para>

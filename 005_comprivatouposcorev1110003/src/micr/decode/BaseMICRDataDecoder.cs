@@ -1,4 +1,4 @@
-namespace com.privato.upos.core.v1_11_0003.micr.decode
+namespace com.privato.upos.micr.decode
 {
 	/// <summary>
 	/// Summary description for BaseDataDecoder.

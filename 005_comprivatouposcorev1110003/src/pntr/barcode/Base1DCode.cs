@@ -1,4 +1,4 @@
-namespace com.privato.upos.core.v1_11_0003.pntr.barcode
+namespace com.privato.upos.pntr.barcode
 {
 	/// <summary>	Defines the interface for 1D Barcode.  </summary>
 	public interface Base1DCode: BaseCode

@@ -1,4 +1,4 @@
-namespace com.privato.upos.core.v1_11_0003.pntr.barcode
+namespace com.privato.upos.pntr.barcode
 {
 	/// <summary>	Defines the interface that returns the barcode command array. Each
 	/// barcode is derived from the class which interface is Base1DCode or

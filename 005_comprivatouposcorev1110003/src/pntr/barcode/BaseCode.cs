@@ -3,7 +3,7 @@
 
 #endregion
 
-namespace com.privato.upos.core.v1_11_0003.pntr.barcode
+namespace com.privato.upos.pntr.barcode
 {
 	/// <summary>	Defines the interface for 1D and 2D Barcode.  </summary>
 	public interface BaseCode

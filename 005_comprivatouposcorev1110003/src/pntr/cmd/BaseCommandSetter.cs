@@ -1,8 +1,8 @@
 #region Using directives
-using com.privato.upos.core.v1_11_0003.pntr.prop;
+using com.privato.upos.pntr.prop;
 #endregion
 
-namespace com.privato.upos.core.v1_11_0003.pntr.cmd
+namespace com.privato.upos.pntr.cmd
 {
 	/// <summary>	Defines the common parts of command creator which creates the array of
 	/// command sequeces sent to the printer device.

@@ -1,10 +1,10 @@
 using System.Drawing;
-using com.privato.upos.core.v1_11_0003.pntr.barcode;
-using com.privato.upos.core.v1_11_0003.pntr.image;
-using com.privato.upos.core.v1_11_0003.pntr.prop;
-using com.privato.upos.core.v1_11_0003.stat;
+using com.privato.upos.pntr.barcode;
+using com.privato.upos.pntr.image;
+using com.privato.upos.pntr.prop;
+using com.privato.upos.stat;
 
-namespace com.privato.upos.core.v1_11_0003.pntr.cmd
+namespace com.privato.upos.pntr.cmd
 {
 	/// <summary>
 	/// Summary description for BasePageModeArea.

@@ -1,9 +1,9 @@
-using com.privato.upos.core.v1_11_0003.pntr.barcode;
-using com.privato.upos.core.v1_11_0003.pntr.image;
-using com.privato.upos.core.v1_11_0003.pntr.prop;
-using com.privato.upos.core.v1_11_0003.stat;
+using com.privato.upos.pntr.barcode;
+using com.privato.upos.pntr.image;
+using com.privato.upos.pntr.prop;
+using com.privato.upos.stat;
 
-namespace com.privato.upos.core.v1_11_0003.pntr.cmd
+namespace com.privato.upos.pntr.cmd
 {
 	/// <summary>	Defines the controls to print data in quarter-turning mode.
 	/// <para>Tabsize = 4 </para> 

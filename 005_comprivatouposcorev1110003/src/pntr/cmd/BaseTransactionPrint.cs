@@ -1,11 +1,11 @@
 #region Using directives
 
-using com.privato.upos.core.v1_11_0003.pntr.prop;
-using com.privato.upos.core.v1_11_0003.stat;
+using com.privato.upos.pntr.prop;
+using com.privato.upos.stat;
 
 #endregion
 
-namespace com.privato.upos.core.v1_11_0003.pntr.cmd
+namespace com.privato.upos.pntr.cmd
 {
 	/// <summary>
 	/// Summary description for BaseTransactionPrint.

@@ -3,13 +3,13 @@ using System.Collections;
 using System.Text;
 using System.Drawing;
 using com.privato.uposcommon;
-using com.privato.uposcommon.core.v1_11_0003.util;
-using com.privato.upos.core.v1_11_0003.pntr.barcode;
-using com.privato.upos.core.v1_11_0003.pntr.prop;
-using com.privato.upos.core.v1_11_0003.pntr.if_stm;
-using com.privato.upos.core.v1_11_0003.pntr.log;
+using com.privato.uposcommon.util;
+using com.privato.upos.pntr.barcode;
+using com.privato.upos.pntr.prop;
+using com.privato.upos.pntr.if_stm;
+using com.privato.upos.pntr.log;
 
-namespace com.privato.upos.core.v1_11_0003.pntr.cmd
+namespace com.privato.upos.pntr.cmd
 {
 	/// <summary>
 	/// Class creating the receipt/journal print data when page mode is enabled.
@@ -1306,7 +1306,7 @@ namespace com.privato.upos.core.v1_11_0003.pntr.cmd
 					((BarCodeCommandCreator_GS1)objBarCodeCommand).SetPrintAreaY( m_objDeviceCapabilityStruct.GetMaxPageHeight(iStation) );
 					// The HRI text box is the default character width times the data length, by
 					// one line height. With no HRI text both are 0.
-					if (iAttText != com.privato.upos.core.v1_11_0003.pntr.barcode.BarCodeConst.RP_BARCODE_CMD_RP_HRI_NONE)
+					if (iAttText != com.privato.upos.pntr.barcode.BarCodeConst.RP_BARCODE_CMD_RP_HRI_NONE)
 					{
 						((BarCodeCommandCreator_GS1)objBarCodeCommand).SetHRIFontSizeX( m_objDeviceCapabilityStruct.GetDefaultCharWidth(iStation)*strPrintData.Length );
 						((BarCodeCommandCreator_GS1)objBarCodeCommand).SetHRIFontSizeY( objCapabilityStruct.GetStnLineHeight(iStation) );

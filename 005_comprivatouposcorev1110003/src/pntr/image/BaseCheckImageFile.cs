@@ -2,7 +2,7 @@ using System;
 using species = Opos.PointOfService.PrintBitmapType;
 using System.Drawing;
 
-namespace com.privato.upos.core.v1_11_0003.pntr.image
+namespace com.privato.upos.pntr.image
 {
 	/// <summary>	Interface for reading image file, defines the methods. </summary>
 	public interface BaseCheckImageFile

@@ -1,4 +1,4 @@
-namespace com.privato.upos.core.v1_11_0003.pntr.image
+namespace com.privato.upos.pntr.image
 {
 	/// <summary>	Defines interface for common interface for dldImage command 1.0  
 	/// <para>Tabsize = 4</para> 

@@ -3,7 +3,7 @@ using species = Opos.PointOfService.PrintBitmapType;
 /// <summary>
 /// Summary description for BasePrintBitmap.
 /// </summary>
-namespace com.privato.upos.core.v1_11_0003.pntr.image
+namespace com.privato.upos.pntr.image
 {
 	/// <summary>
 	/// Builds image print commands from a file or a bitmap in memory, for normal, rotated and page

@@ -1,10 +1,10 @@
 #region Using directives
 using System;
 using System.IO;
-using com.privato.upos.core.v1_11_0003.util.trace;
+using com.privato.upos.util.trace;
 #endregion
 
-namespace com.privato.upos.core.v1_11_0003.ej.io.files
+namespace com.privato.upos.ej.io.files
 {
 	/// <summary>	Defines the interface to read data from Marker file, Log file or
 	/// Query file. Each one is read by the derived class; MarkerFileReader, LogFileReader

@@ -1,10 +1,10 @@
 #region Using directives
 using System;
-using com.privato.upos.core.v1_11_0003.ej.io;
-using com.privato.upos.core.v1_11_0003.pntr.trans;
+using com.privato.upos.ej.io;
+using com.privato.upos.pntr.trans;
 #endregion
 
-namespace com.privato.upos.core.v1_11_0003.ej.io.files
+namespace com.privato.upos.ej.io.files
 {
 	/// <summary>	Defines the interface to write data into Marker file and Log file.
 	/// <para>Tabsize = 4</para>

@@ -1,5 +1,5 @@
 using Microsoft.PointOfService;
-using com.privato.upos.core.v1_11_0003.drw;
+using com.privato.upos.drw;
 
 namespace com.privato.upos.STEP4.drw
 {

@@ -1,5 +1,5 @@
 using com.privato.upos;
-using com.privato.upos.core.v1_11_0003.ej;
+using com.privato.upos.ej;
 
 //
 //  Thermal1stIII.cs - ElectronicJournal class
@@ -7,7 +7,7 @@ using com.privato.upos.core.v1_11_0003.ej;
 
 namespace com.privato.upos.STEP4.ej
 {
-	public class Thermal1stIII : com.privato.upos.core.v1_11_0003.ej.CommonEJService
+	public class Thermal1stIII : com.privato.upos.ej.CommonEJService
 	{
 
 		public Thermal1stIII() : base()

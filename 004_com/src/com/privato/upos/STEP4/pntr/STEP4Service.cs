@@ -1,17 +1,17 @@
 using System;
 using System.Drawing;
 using Microsoft.PointOfService;
-using com.privato.upos.core.v1_11_0003;
-using com.privato.upos.core.v1_11_0003.pntr;
-using com.privato.upos.core.v1_11_0003.pntr.barcode;
-using com.privato.upos.core.v1_11_0003.pntr.cmd;
-using com.privato.upos.core.v1_11_0003.pntr.init;
-using com.privato.upos.core.v1_11_0003.pntr.io;
-using com.privato.upos.core.v1_11_0003.pntr.prop;
-using com.privato.upos.core.v1_11_0003.pntr.state;
-using com.privato.upos.core.v1_11_0003.stat;
+using com.privato.upos;
+using com.privato.upos.pntr;
+using com.privato.upos.pntr.barcode;
+using com.privato.upos.pntr.cmd;
+using com.privato.upos.pntr.init;
+using com.privato.upos.pntr.io;
+using com.privato.upos.pntr.prop;
+using com.privato.upos.pntr.state;
+using com.privato.upos.stat;
 using com.privato.uposcommon;
-using com.privato.uposcommon.core.v1_11_0003.util;
+using com.privato.uposcommon.util;
 namespace com.privato.upos.STEP4.pntr
 {
 	/// <summary>
@@ -68,7 +68,7 @@ namespace com.privato.upos.STEP4.pntr
 		protected virtual void SetCharacterSetPropertiesByExtentionFont(int iKanjiType)
 		{
 			int iUseKanjiCode = 997;
-			com.privato.upos.core.v1_11_0003.pntr.prop.PrinterCommonProperties prop = m_objProperties;
+			com.privato.upos.pntr.prop.PrinterCommonProperties prop = m_objProperties;
 	
 			prop.SetCapCharacterSet(997);
 			switch (iKanjiType)
@@ -190,9 +190,9 @@ namespace com.privato.upos.STEP4.pntr
 		public STEP4Service()
 			: base()
 		{
-			this.m_objProperties = new com.privato.upos.core.v1_11_0003.pntr.prop.PrinterCommonProperties();
-			this.m_objPrinterSetting = new com.privato.upos.core.v1_11_0003.pntr.prop.UnicodePrinterSetting(0);
-			this.m_aobjStationSetting[0] = new com.privato.upos.core.v1_11_0003.pntr.prop.CommonStationSetting();
+			this.m_objProperties = new com.privato.upos.pntr.prop.PrinterCommonProperties();
+			this.m_objPrinterSetting = new com.privato.upos.pntr.prop.UnicodePrinterSetting(0);
+			this.m_aobjStationSetting[0] = new com.privato.upos.pntr.prop.CommonStationSetting();
 			CommonProperties.DeviceDescription = "Thermal ST-EP4 Printer";
 			CommonProperties.DeviceName = "ST-EP4";
 
@@ -518,11 +518,11 @@ namespace com.privato.upos.STEP4.pntr
 		/// </summary>
 		protected override void InitializeCommonProperties()
 		{
-			this.m_objProperties = new com.privato.upos.core.v1_11_0003.pntr.prop.PrinterCommonProperties();
+			this.m_objProperties = new com.privato.upos.pntr.prop.PrinterCommonProperties();
             
-			this.m_objPrinterSetting = new com.privato.upos.core.v1_11_0003.pntr.prop.UnicodePrinterSetting(0);
-			this.m_aobjStationSetting[0] = new com.privato.upos.core.v1_11_0003.pntr.prop.CommonStationSetting();
-			this.m_aobjStationSetting[1] = new com.privato.upos.core.v1_11_0003.pntr.prop.CommonStationSetting();
+			this.m_objPrinterSetting = new com.privato.upos.pntr.prop.UnicodePrinterSetting(0);
+			this.m_aobjStationSetting[0] = new com.privato.upos.pntr.prop.CommonStationSetting();
+			this.m_aobjStationSetting[1] = new com.privato.upos.pntr.prop.CommonStationSetting();
 			PrinterCommonProperties prop = this.m_objProperties;
 
 			int iPowerStatus = m_objPort.GetCapPowerStatus();
@@ -540,8 +540,8 @@ namespace com.privato.upos.STEP4.pntr
 					break;
 			}
 
-			((com.privato.upos.core.v1_11_0003.CommonProperties)m_objProperties).SetCapStatisticsReporting(m_bXmlSupportStats);
-			((com.privato.upos.core.v1_11_0003.CommonProperties)m_objProperties).SetCapUpdateStatistics(m_bXmlSupportStats);
+			((com.privato.upos.CommonProperties)m_objProperties).SetCapStatisticsReporting(m_bXmlSupportStats);
+			((com.privato.upos.CommonProperties)m_objProperties).SetCapUpdateStatistics(m_bXmlSupportStats);
 
 
 			prop.SetCapCharacterSet(998);
@@ -553,13 +553,13 @@ namespace com.privato.upos.STEP4.pntr
 			prop.SetCapTransaction(true);
 
 			// 基本プロパティの初期化
-			((com.privato.upos.core.v1_11_0003.CommonProperties)m_objProperties).SetCheckHealthText("");
-			((com.privato.upos.core.v1_11_0003.CommonProperties)m_objProperties).SetClaimed(false);
-			((com.privato.upos.core.v1_11_0003.CommonProperties)m_objProperties).SetDeviceEnabled(false);
-			((com.privato.upos.core.v1_11_0003.CommonProperties)m_objProperties).SetFreezeEvents(false);
-			((com.privato.upos.core.v1_11_0003.CommonProperties)m_objProperties).SetOutputID(0);
-			((com.privato.upos.core.v1_11_0003.CommonProperties)m_objProperties).SetPowerNotify(0);
-			((com.privato.upos.core.v1_11_0003.CommonProperties)m_objProperties).SetState(2);
+			((com.privato.upos.CommonProperties)m_objProperties).SetCheckHealthText("");
+			((com.privato.upos.CommonProperties)m_objProperties).SetClaimed(false);
+			((com.privato.upos.CommonProperties)m_objProperties).SetDeviceEnabled(false);
+			((com.privato.upos.CommonProperties)m_objProperties).SetFreezeEvents(false);
+			((com.privato.upos.CommonProperties)m_objProperties).SetOutputID(0);
+			((com.privato.upos.CommonProperties)m_objProperties).SetPowerNotify(0);
+			((com.privato.upos.CommonProperties)m_objProperties).SetState(2);
 
 			// PosPrinter固有のプロパティの初期化
 			prop.SetAsyncMode(false);
@@ -606,9 +606,9 @@ namespace com.privato.upos.STEP4.pntr
 		protected override void InitializeCommonPropertiesByExtentionFont()
 		{
 
-			com.privato.upos.core.v1_11_0003.pntr.prop.PrinterCommonProperties prop = this.m_objProperties;
+			com.privato.upos.pntr.prop.PrinterCommonProperties prop = this.m_objProperties;
 			//拡張文字設定用ユーティリティの生成
-			this.m_objExFontHelper = new com.privato.upos.core.v1_11_0003.pntr.cmd.ExtentionFontHelper();
+			this.m_objExFontHelper = new com.privato.upos.pntr.cmd.ExtentionFontHelper();
 			this.m_objExFontHelper.InitInstance(
 				this.m_strXMLExFontCount,
 				this.m_strXMLExFontHeight,
@@ -647,7 +647,7 @@ namespace com.privato.upos.STEP4.pntr
 		protected void InitializeStPropertiesByExtentionFont(int iStIndex)
 		{
 			int iStationIndex = iStIndex;
-			com.privato.upos.core.v1_11_0003.pntr.prop.PrinterCommonProperties prop = this.m_objProperties;
+			com.privato.upos.pntr.prop.PrinterCommonProperties prop = this.m_objProperties;
 			if(this.m_objExFontHelper.IsFlexibleFontAvailableReplaced(iStationIndex))
 			{
 
@@ -748,7 +748,7 @@ namespace com.privato.upos.STEP4.pntr
 			}
 			m_objCapStruct.SetMaxPageHeight(iMaxPageHeight, iStationIndex);
 
-			com.privato.upos.core.v1_11_0003.pntr.cmd.CharacterInformationStruct fontInfo_NM = new CharacterInformationStruct();
+			com.privato.upos.pntr.cmd.CharacterInformationStruct fontInfo_NM = new CharacterInformationStruct();
 			fontInfo_NM.SetFontType(0);
 			fontInfo_NM.SetWidth(12);
 			fontInfo_NM.SetHeight(24);
@@ -756,7 +756,7 @@ namespace com.privato.upos.STEP4.pntr
 			fontInfo_NM.SetKanjiWidth(24);
 			fontInfo_NM.SetKanjiHeight(24);
 			fontInfo_NM.SetKanjiUnit(0);
-			com.privato.upos.core.v1_11_0003.pntr.cmd.CharacterInformationStruct fontInfo_SB = (CharacterInformationStruct)fontInfo_NM.Clone();
+			com.privato.upos.pntr.cmd.CharacterInformationStruct fontInfo_SB = (CharacterInformationStruct)fontInfo_NM.Clone();
 			fontInfo_SB.SetFontType(1);
 			fontInfo_SB.SetWidth(9);
 			fontInfo_SB.SetHeight(17);
@@ -770,7 +770,7 @@ namespace com.privato.upos.STEP4.pntr
 				m_objCapStruct = this.m_objExFontHelper.UpdateCapabilityStruct(m_objCapStruct);
 			}
 
-			((com.privato.upos.core.v1_11_0003.pntr.cmd.BaseCommandCreator)this.m_aobjCommandSetter[iStationIndex]).SetDeviceCapability(m_objCapStruct);
+			((com.privato.upos.pntr.cmd.BaseCommandCreator)this.m_aobjCommandSetter[iStationIndex]).SetDeviceCapability(m_objCapStruct);
 			try
 			{
 				//各デバイス密着コマンドのセット
@@ -1178,7 +1178,7 @@ namespace com.privato.upos.STEP4.pntr
 					CheckOpenClaimEnable();
 					// StateによるException
 					// プロパティ取得とOPOS規定のExceptionはよけて後回し。
-					string strUposVersion = com.privato.upos.core.v1_11_0003.CommonProperties.GetUposVersion();
+					string strUposVersion = com.privato.upos.CommonProperties.GetUposVersion();
 					if (strUposVersion.Equals("false"))
 					{
 						base.CheckInitialized();
@@ -1334,7 +1334,7 @@ namespace com.privato.upos.STEP4.pntr
 								iRotateMode = 1;
 							}
 						}
-						catch (com.privato.upos.core.v1_11_0003.pntr.barcode.PrintBarCodeException ex)
+						catch (com.privato.upos.pntr.barcode.PrintBarCodeException ex)
 						{
 							throw new PosControlException(ex.GetMessage(), ErrorCode.Illegal, ex.GetErrorCode(), ex);
 						}
@@ -1455,7 +1455,7 @@ namespace com.privato.upos.STEP4.pntr
 							BaseBarCodeCommandCreator bcCreator = CreateBarCodeInstance(iStationIndex, actHeight, actWidth, actAlignment, iTextPosition, iRotateMode);
 							barStruct = bcCreator.CreateBarCodeCommand(iSymbology, barCodeData, bNeedRotate);
 						}
-						catch (com.privato.upos.core.v1_11_0003.pntr.barcode.PrintBarCodeException ex)
+						catch (com.privato.upos.pntr.barcode.PrintBarCodeException ex)
 						{
 							throw new PosControlException(ex.Message, ErrorCode.Illegal, ex.GetErrorCode(), ex);
 						}
@@ -1590,7 +1590,7 @@ namespace com.privato.upos.STEP4.pntr
 					throw new PosControlException("\"width\" parameter is illegal.", ErrorCode.Illegal, 1004);
 				}
                 
-				string command = ((com.privato.upos.core.v1_11_0003.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]).GetCommandLeftMargin(iAlignment, iStationIndex);
+				string command = ((com.privato.upos.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]).GetCommandLeftMargin(iAlignment, iStationIndex);
 				bool isNgCommand = (command.Length == 0);
 				if (isNgCommand)
 				{
@@ -1600,7 +1600,7 @@ namespace com.privato.upos.STEP4.pntr
 			}
 			else if (iAlignment == -2 || iAlignment == -3)
 			{
-				if (((com.privato.upos.core.v1_11_0003.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]).GetCommandAlignment(iAlignment, iStationIndex).Length == 0)
+				if (((com.privato.upos.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]).GetCommandAlignment(iAlignment, iStationIndex).Length == 0)
 				{
 					// Invalid parameter value
 					throw new PosControlException("\"alignment\" parameter is illegal.", ErrorCode.Illegal, 1004);
@@ -1611,7 +1611,7 @@ namespace com.privato.upos.STEP4.pntr
 		/// プリンタ設定情報を含んだデータを生成する
 		/// </summary>
 		/// <returns>印刷データ</returns>
-		protected override byte[] CreateNormalData(int iStationIndex, string strData, com.privato.upos.core.v1_11_0003.pntr.prop.BasePrinterSetting objStartSetting, com.privato.upos.core.v1_11_0003.pntr.prop.BasePrinterSetting objEndSetting)
+		protected override byte[] CreateNormalData(int iStationIndex, string strData, com.privato.upos.pntr.prop.BasePrinterSetting objStartSetting, com.privato.upos.pntr.prop.BasePrinterSetting objEndSetting)
 		{
 			byte[] bRetValue = new byte[0];
 			try
@@ -1620,10 +1620,10 @@ namespace com.privato.upos.STEP4.pntr
 				if(strData.IndexOf("\x1b|cA")== -1 && strData.IndexOf("\x1b|rA")==-1 && printClass.IndexOf("_thermal")!=-1){
 					printClass =  printClass.Substring( 0, printClass.IndexOf("_thermal") );
 				}
-				com.privato.upos.core.v1_11_0003.pntr.cmd.BaseAnalyzeESCSequence esc = (com.privato.upos.core.v1_11_0003.pntr.cmd.BaseAnalyzeESCSequence)CreateInstance(
+				com.privato.upos.pntr.cmd.BaseAnalyzeESCSequence esc = (com.privato.upos.pntr.cmd.BaseAnalyzeESCSequence)CreateInstance(
 					printClass,
 					this.m_astrXmlNormalClassAssem[iStationIndex]);
-				esc.SetCommandCreator((com.privato.upos.core.v1_11_0003.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]);
+				esc.SetCommandCreator((com.privato.upos.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]);
 				esc.SetDeviceCapability(this.m_objCapStruct);
 				if (m_aobjSetBitmap[iStationIndex] != null)
 				{
@@ -1651,7 +1651,7 @@ namespace com.privato.upos.STEP4.pntr
 				this.m_objPrintStruct.SetLinePrintedCount(1);
    
 			}
-			catch (com.privato.upos.core.v1_11_0003.pntr.cmd.PrinterCommandException ex)
+			catch (com.privato.upos.pntr.cmd.PrinterCommandException ex)
 			{
 				throw new PosControlException(ex.GetMessage(), ErrorCode.Illegal, ex.GetErrorCode(), ex);
 			}
@@ -1676,16 +1676,16 @@ namespace com.privato.upos.STEP4.pntr
 			PrinterCommonProperties prop = this.m_objProperties;
 			if (prop.GetCapStnPageMode(iStationIndex))
 			{
-				com.privato.upos.core.v1_11_0003.pntr.cmd.BasePageMode pageMode = null;
+				com.privato.upos.pntr.cmd.BasePageMode pageMode = null;
 				pageMode = this.CreatePageModeInstance(this.m_astrXmlPageModeClass[iStationIndex],
 					this.m_astrXmlPageModeClassAssem[iStationIndex]);
 				try
 				{
 					pageMode.InitializePageModeInstance(iStationIndex, prop);
-					pageMode.SetCommandCreator((com.privato.upos.core.v1_11_0003.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]);
+					pageMode.SetCommandCreator((com.privato.upos.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]);
 					pageMode.SetDeviceCapability(this.m_objCapStruct);
 					pageMode.SetImageInstance(this.m_aobjSetBitmap[iStationIndex]);
-					if (pageMode is com.privato.upos.core.v1_11_0003.pntr.cmd.UnicodePageModeManager)
+					if (pageMode is com.privato.upos.pntr.cmd.UnicodePageModeManager)
 					{
 						((UnicodePageModeManager)pageMode).SetDeviceInfoFileName(GetDeviceInfoFileName());
 					}
@@ -1737,7 +1737,7 @@ namespace com.privato.upos.STEP4.pntr
 
 					if (m_aobjRotatePrint[iStationIndex].GetRotateData().Length != 0)
 					{
-						com.privato.uposcommon.core.v1_11_0003.util.ByteArray baData = new com.privato.uposcommon.core.v1_11_0003.util.ByteArray();
+						com.privato.uposcommon.util.ByteArray baData = new com.privato.uposcommon.util.ByteArray();
 						baData.Append(m_aobjRotatePrint[iStationIndex].GetRotateData());
 
 						BasePrinterSetting objStartSetting = m_aobjRotatePrint[iStationIndex].GetStartSetting();
@@ -1748,7 +1748,7 @@ namespace com.privato.upos.STEP4.pntr
 						iChangedProperties = iChangedProperties | m_aobjRotatePrint[iStationIndex].GetPrintSetting().CompareProperties(objEndSetting);
 						if (iChangedProperties != 0)
 						{
-							baData.Append(((com.privato.upos.core.v1_11_0003.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]).GetAppendedCommand(iChangedProperties, objEndSetting));
+							baData.Append(((com.privato.upos.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]).GetAppendedCommand(iChangedProperties, objEndSetting));
 						}
 						m_objPrintStruct = m_aobjRotatePrint[iStationIndex].GetStatisticsPrintStruct();
 						if (m_aobjTransactionPrint[iStationIndex] != null)
@@ -1794,7 +1794,7 @@ namespace com.privato.upos.STEP4.pntr
 			{
 				try
 				{
-					m_aobjRotatePrint[iStationIndex] = (com.privato.upos.core.v1_11_0003.pntr.cmd.BaseRotatePrint)CreateInstance(m_astrXmlRotateClass[iStationIndex], m_astrXmlRotateClassAssem[iStationIndex]);
+					m_aobjRotatePrint[iStationIndex] = (com.privato.upos.pntr.cmd.BaseRotatePrint)CreateInstance(m_astrXmlRotateClass[iStationIndex], m_astrXmlRotateClassAssem[iStationIndex]);
 				}
 				catch (System.Exception ex)
 				{
@@ -1808,7 +1808,7 @@ namespace com.privato.upos.STEP4.pntr
 				try
 				{
 					
-					m_aobjRotatePrint[iStationIndex].SetCommandCreator((com.privato.upos.core.v1_11_0003.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]);
+					m_aobjRotatePrint[iStationIndex].SetCommandCreator((com.privato.upos.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]);
 					m_aobjRotatePrint[iStationIndex].SetDeviceCapability(m_objCapStruct);
 					m_aobjRotatePrint[iStationIndex].SetImageInstance(m_aobjSetBitmap[iStationIndex]);
 					m_aobjRotatePrint[iStationIndex].SetPrinterService(this);
@@ -2062,11 +2062,11 @@ namespace com.privato.upos.STEP4.pntr
 						if(strData.IndexOf("\x1b|cA")== -1 && strData.IndexOf("\x1b|rA")==-1 && comClazz.IndexOf("_thermal")!=-1){
 							comClazz = comClazz.Replace("_thermal","");
 						}
-						com.privato.upos.core.v1_11_0003.pntr.cmd.BaseAnalyzeESCSequence validate = (com.privato.upos.core.v1_11_0003.pntr.cmd.BaseAnalyzeESCSequence)
+						com.privato.upos.pntr.cmd.BaseAnalyzeESCSequence validate = (com.privato.upos.pntr.cmd.BaseAnalyzeESCSequence)
 							CreateInstance(
 							comClazz,
 							this.m_astrXmlNormalClassAssem[iStationIndex]);
-						validate.SetCommandCreator((com.privato.upos.core.v1_11_0003.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]);
+						validate.SetCommandCreator((com.privato.upos.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]);
 						validate.SetDeviceCapability(this.m_objCapStruct);
 						if (m_aobjSetBitmap[iStationIndex] != null)
 						{
@@ -2080,7 +2080,7 @@ namespace com.privato.upos.STEP4.pntr
 						validate.ValidateData(sendData, this.m_objProperties,printerSetting);
 						validate.SetDevicePrintersetting(null);
 					}
-					catch (com.privato.upos.core.v1_11_0003.pntr.cmd.PrinterCommandException ex)
+					catch (com.privato.upos.pntr.cmd.PrinterCommandException ex)
 					{
 						throw new PosControlException(ex.GetMessage(), (ErrorCode)ex.GetErrorCode(), ex.GetErrorCodeExtended());
 					}
@@ -2267,7 +2267,7 @@ namespace com.privato.upos.STEP4.pntr
 		/// <param name="event_Renamed">初期化完了イベント</param>
 		public override void NotifyInitComplete(PrinterInitializeEvent event_Renamed)
 		{
-			String strUposVersion = com.privato.upos.core.v1_11_0003.CommonProperties.GetUposVersion();
+			String strUposVersion = com.privato.upos.CommonProperties.GetUposVersion();
 			if (strUposVersion.Equals("false"))
 			{
 				if (m_bDuringDeviceEnabled == true)
@@ -2376,7 +2376,7 @@ namespace com.privato.upos.STEP4.pntr
 				}
 			}
 
-			((com.privato.upos.core.v1_11_0003.pntr.state.BaseConfirmState)m_objConfirmState).EndInitialize(event_Renamed.GetResetCount());
+			((com.privato.upos.pntr.state.BaseConfirmState)m_objConfirmState).EndInitialize(event_Renamed.GetResetCount());
 		}
 
 		#endregion

@@ -3,13 +3,13 @@ using System.Text;
 using System.Drawing;
 using Microsoft.PointOfService;
 using com.privato.uposcommon;
-using com.privato.uposcommon.core.v1_11_0003.util;
+using com.privato.uposcommon.util;
 using com.privato.upos;
-using com.privato.upos.core.v1_11_0003.pntr;
-using com.privato.upos.core.v1_11_0003.pntr.init;
-using com.privato.upos.core.v1_11_0003.pntr.prop;
-using com.privato.upos.core.v1_11_0003.pntr.cmd;
-using com.privato.upos.core.v1_11_0003;
+using com.privato.upos.pntr;
+using com.privato.upos.pntr.init;
+using com.privato.upos.pntr.prop;
+using com.privato.upos.pntr.cmd;
+using com.privato.upos;
 
 //
 //  Thermal1stII.cs - POSPrinter class
@@ -20,7 +20,7 @@ namespace com.privato.upos.STEP4.pntr
 	/// POS printer service for this model: it adds character-set mapping, paper-width line
 	/// settings, the GB18030 handling for code page 936, and the statistics claim check.
 	/// </summary>
-	public class Thermal1stII : com.privato.upos.core.v1_11_0003.pntr.Thermal1st
+	public class Thermal1stII : com.privato.upos.pntr.Thermal1st
 	{
 
 		//
@@ -133,7 +133,7 @@ namespace com.privato.upos.STEP4.pntr
 			//
 			//  Save source of Default setting as clone
 			//
-			m_objDeviceSetting = (core.v1_11_0003.pntr.prop.BasePrinterSetting) m_objPrinterSetting.Clone();
+			m_objDeviceSetting = (com.privato.upos.pntr.prop.BasePrinterSetting) m_objPrinterSetting.Clone();
 			m_objDeviceSetting.UpdateProperties(null);
 		}
 
@@ -392,9 +392,9 @@ namespace com.privato.upos.STEP4.pntr
 			}
 		}
 
-		public override void NotifyInitComplete(core.v1_11_0003.pntr.init.PrinterInitializeEvent objEvent)
+		public override void NotifyInitComplete(com.privato.upos.pntr.init.PrinterInitializeEvent objEvent)
 		{
-			var szasb = com.privato.upos.core.v1_11_0003.CommonProperties.GetUposVersion();
+			var szasb = com.privato.upos.CommonProperties.GetUposVersion();
 			// This branch runs only when GetUposVersion returns the string "false". A pending
 			// enable is retried once, and its failure is ignored.
 			if (szasb == "false")
@@ -442,7 +442,7 @@ namespace com.privato.upos.STEP4.pntr
 					}
 				}
 			}
-			((core.v1_11_0003.pntr.state.BaseConfirmState) m_objConfirmState).EndInitialize(objEvent.GetResetCount());
+			((com.privato.upos.pntr.state.BaseConfirmState) m_objConfirmState).EndInitialize(objEvent.GetResetCount());
 		}
 
 	}

@@ -1,12 +1,12 @@
-using com.privato.uposcommon.core.v1_11_0003.util;
-using com.privato.upos.core.v1_11_0003.pntr.cmd;
+using com.privato.uposcommon.util;
+using com.privato.upos.pntr.cmd;
 
 namespace com.privato.upos.STEP4.pntr.cmd
 {
 	/// <summary>
 	/// Command builder for this model's cut commands.
 	/// </summary>
-	public class STEP4_CommandCreator : com.privato.upos.core.v1_11_0003.pntr.cmd.UnicodeCommandCreator
+	public class STEP4_CommandCreator : com.privato.upos.pntr.cmd.UnicodeCommandCreator
 	{
 		//	<summary>Command for cutter operation (also for paper cut)</summary>
 		//	<param name="iPercentage">Cut amount (%)</param>

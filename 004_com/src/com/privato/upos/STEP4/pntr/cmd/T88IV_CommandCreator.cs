@@ -1,5 +1,5 @@
-using com.privato.upos.core.v1_11_0003.pntr.cmd;
-using com.privato.uposcommon.core.v1_11_0003.util;
+using com.privato.upos.pntr.cmd;
+using com.privato.uposcommon.util;
 
 namespace com.privato.upos.STEP4.pntr.cmd
 {

@@ -1,8 +1,8 @@
 using System;
 using System.IO;
 using System.Text;
-using com.privato.pos.comm.v3_0001;
-using com.privato.uposcommon.core.v1_11_0003.util;
+using com.privato.pos.comm;
+using com.privato.uposcommon.util;
 using Microsoft.PointOfService;
 
 namespace com.privato.upos.STEP4.pntr.init

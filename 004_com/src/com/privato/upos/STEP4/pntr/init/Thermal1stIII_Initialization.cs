@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using com.privato.upos.core.v1_11_0003.pntr.init;
+using com.privato.upos.pntr.init;
 using Microsoft.PointOfService;
 
 namespace com.privato.upos.STEP4.pntr.init

@@ -1,6 +1,6 @@
 using System;
 using Microsoft.PointOfService;
-using com.privato.upos.core.v1_11_0003.pntr.init;
+using com.privato.upos.pntr.init;
 
 namespace com.privato.upos.STEP4.pntr.init
 {

@@ -1,9 +1,9 @@
 using System;
 using Microsoft.PointOfService;
 using com.privato.uposcommon;
-using com.privato.uposcommon.core.v1_11_0003;
-using com.privato.uposcommon.core.v1_11_0003.util;
-using com.privato.upos.core.v1_11_0003.pntr.init;
+using com.privato.uposcommon;
+using com.privato.uposcommon.util;
+using com.privato.upos.pntr.init;
 
 namespace com.privato.upos.STEP4.pntr.init
 {
@@ -12,7 +12,7 @@ namespace com.privato.upos.STEP4.pntr.init
 	/// narrows them by firmware ID and port type, and writes the power-reporting and paper-width
 	/// setting back to the device.
 	/// </summary>
-	public class Thermal1st_Initialization : com.privato.upos.core.v1_11_0003.pntr.init.AbstractPrinterInitialization
+	public class Thermal1st_Initialization : com.privato.upos.pntr.init.AbstractPrinterInitialization
 	{
 
 		/// <summary>
