@@ -115,7 +115,7 @@ namespace com.privato.upos.trace
         public virtual void CallMethod(
             long lIndex,
             string strMethodName,
-            Object[] aobjParams)
+            params Object[] aobjParams)
         {
             if (m_objTrace == null) return;
 
@@ -146,7 +146,7 @@ namespace com.privato.upos.trace
         public virtual void CallEndMethod(
             long lIndex,
             string strMethodName,
-            Object[] aobjParams)
+            params Object[] aobjParams)
         {
             if (m_objTrace == null) return;
 

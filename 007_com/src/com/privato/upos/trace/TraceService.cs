@@ -60,10 +60,11 @@ namespace com.privato.upos.trace
 		protected string GetTraceFullName(string strFileName)
 		{
             string strFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.System);
-            DirectoryInfo dir = new DirectoryInfo(strFolderPath);
+            // Mono has no system folder (""); the user's home folder then stands for the drive root.
+            DirectoryInfo dir = (strFolderPath.Length > 0) ? new DirectoryInfo(strFolderPath) : null;
             // From a system folder such as C:\Windows\System32, two levels up gives the drive root
             // (C:\), so logs live under a fixed folder at that root.
-            strFolderPath = dir.Parent.Parent.FullName;
+            strFolderPath = (dir != null) ? dir.Parent.Parent.FullName : Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
 
             strFolderPath = Path.Combine(strFolderPath, @"Thermal Printer\log\POS for .NET for ST");
 			strFolderPath = Path.Combine(strFolderPath, strFileName);
