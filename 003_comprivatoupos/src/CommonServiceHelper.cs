@@ -105,11 +105,15 @@ namespace com.privato.upos {
 		/// <summary>
 		/// 共通プロパティー情報
 		/// </summary>
-		private CommonProperties			m_objCommonProperties;
+		private Microsoft.PointOfService.BasicServiceObjects.CommonProperties	m_objCommonProperties;
 		/// <summary>
 		/// 開発開始年
 		/// </summary>
 		protected internal int				m_iDevelopmentStart = 2003;
+		/// <summary>
+		/// デバイスがオフラインでもコマンドを実行できるか
+		/// </summary>
+		protected internal bool				m_bOfflineCommandExecute;
 
 		/// <summary>
 		/// Constructor.
@@ -117,7 +121,7 @@ namespace com.privato.upos {
 		/// <param name="objCommonProperties">
 		/// 共通プロパティー情報
 		/// </param>
-		public CommonServiceHelper(CommonProperties objCommonProperties){
+		public CommonServiceHelper(Microsoft.PointOfService.BasicServiceObjects.CommonProperties objCommonProperties){
 
 			// Save CommonProperties.
 			m_objCommonProperties = objCommonProperties;
@@ -133,6 +137,16 @@ namespace com.privato.upos {
 			// Holds the last health check outcome; it is set only after a level 1, 2 or 3 check
 			// runs and starts as an empty string.
 			return m_strCheckHealthText;
+		}
+
+		/// <summary>
+		/// デバイスがオフラインでもコマンドを実行できるかを設定します。
+		/// </summary>
+		/// <param name="bOfflineCommandExecute">
+		/// 実行できる場合true
+		///</param>
+		public virtual void SetOfflineCommandExecute(bool bOfflineCommandExecute){
+			m_bOfflineCommandExecute = bOfflineCommandExecute;
 		}
 
 		/// <summary>

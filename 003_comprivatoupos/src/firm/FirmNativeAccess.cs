@@ -113,6 +113,54 @@ namespace com.privato.upos.firm
             return iResult;
         }
 
+        /// <summary> Writes a firmware file to the device; the progress reaches SetCallBackProgress.</summary>
+        /// <returns> 0 on success, negative on failure.
+        /// </returns>
+        /// <param name="abyFilename"> Name of firmware file
+        /// </param>
+        /// <param name="objTagPortInfo"> Communication information
+        /// </param>
+        public static int NativeFirmwareUpdate(byte[] abyFilename, FirmPortInfoStruct objTagPortInfo)
+        {
+            int iResult = -1;
+            PortInfoCStyleStruct objTagPortInfoCStyle = new PortInfoCStyleStruct();
+            com.privato.uposcommon.util.ByteArray baPortName = new com.privato.uposcommon.util.ByteArray(objTagPortInfo.GetPortName());
+
+            objTagPortInfoCStyle.uiBaudRate = (uint)objTagPortInfo.GetBaudRate();
+            objTagPortInfoCStyle.uiByteSize = (uint)objTagPortInfo.GetByteSize();
+            objTagPortInfoCStyle.uiParity = (uint)objTagPortInfo.GetParity();
+            objTagPortInfoCStyle.uiStopBit = (uint)objTagPortInfo.GetStopBit();
+            objTagPortInfoCStyle.uiType = (uint)objTagPortInfo.GetCommunicationType();
+
+            IntPtr pFilenameBuff = Marshal.AllocHGlobal(abyFilename.Length);
+            Marshal.Copy(abyFilename, 0, pFilenameBuff, abyFilename.Length);
+            objTagPortInfoCStyle.pPortName = Marshal.AllocHGlobal(baPortName.Length());
+            Marshal.Copy(baPortName.GetBytes(), 0, objTagPortInfoCStyle.pPortName, baPortName.Length());
+
+            try
+            {
+                RegisteredCallbackProgress(m_delCallBackProgress);
+                iResult = (int)FirmwareUpdate(pFilenameBuff, ref objTagPortInfoCStyle);
+            }
+            catch (Exception e)
+            {
+                iResult = -1;
+            }
+            finally
+            {
+                CancelledCallbackProgress();
+                Marshal.FreeHGlobal(objTagPortInfoCStyle.pPortName);
+                Marshal.FreeHGlobal(pFilenameBuff);
+            }
+            return iResult;
+        }
+
+        /// <summary>
+        /// The progress callback handed to the library; kept here so that it is not collected
+        /// while the library holds it.
+        /// </summary>
+        private static CallBackDelegate m_delCallBackProgress = new CallBackDelegate(SetCallBackProgress);
+
         public static int NativeGetProgress()
         {
             return m_iProgress;

@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+
+namespace com.privato.uposcommon.util.XML
+{
+	/// <summary>
+	/// Reads device-information files: for each device, the classes and settings its service
+	/// uses, by section and key.
+	/// </summary>
+	/// <remarks>
+	/// The file a service's ConfigurationFile property names holds one or more devices; each
+	/// child element of a device is a section and each child element of a section is a key,
+	/// whose text is the value (an empty element is the value ""):
+	/// <code>
+	/// &lt;DeviceInformation&gt;
+	///   &lt;Device Name="ST-EP4"&gt;
+	///     &lt;Common&gt;
+	///       &lt;Statistics&gt;com.privato.upos.stat.CommonStatistics&lt;/Statistics&gt;
+	///       &lt;StatisticsAssem /&gt;
+	///     &lt;/Common&gt;
+	///     &lt;PrinterIO&gt;
+	///       &lt;ResponseAnalyzer&gt;...&lt;/ResponseAnalyzer&gt;
+	///     &lt;/PrinterIO&gt;
+	///   &lt;/Device&gt;
+	/// &lt;/DeviceInformation&gt;
+	/// </code>
+	/// ExecuteParser reads a file once for every parser of the process; LoadDeviceTree or
+	/// GetDeviceInfo then picks a device of the files read by its name.
+	/// </remarks>
+	public class XMLParser : BaseXMLDeviceInfo
+	{
+		/// <summary>
+		/// The devices of every file read: device name, then section, then key and value.
+		/// </summary>
+		private static readonly Dictionary<string, Dictionary<string, Dictionary<string, string>>> s_mapDevices
+			= new Dictionary<string, Dictionary<string, Dictionary<string, string>>>();
+
+		/// <summary>
+		/// Name of the loaded device.
+		/// </summary>
+		private string m_strDeviceName;
+
+		/// <summary>
+		/// Sections of the loaded device.
+		/// </summary>
+		private Dictionary<string, Dictionary<string, string>> m_mapSections;
+
+		/// <summary>
+		/// Reads a device-information file; the devices it holds replace those of the same name.
+		/// </summary>
+		/// <param name="strFileName">Path of the file.</param>
+		/// <exception cref="XMLParserException">The file cannot be read.</exception>
+		public static void ExecuteParser(string strFileName)
+		{
+			XmlDocument objDocument = new XmlDocument();
+			try
+			{
+				objDocument.Load(strFileName);
+			}
+			catch (Exception e)
+			{
+				throw new XMLParserException("The device information file cannot be read: " + strFileName, e);
+			}
+			lock (s_mapDevices)
+			{
+				foreach (XmlNode objDevice in objDocument.DocumentElement.SelectNodes("Device"))
+				{
+					Dictionary<string, Dictionary<string, string>> mapSections = new Dictionary<string, Dictionary<string, string>>();
+					foreach (XmlNode objSection in objDevice.ChildNodes)
+					{
+						if (objSection.NodeType != XmlNodeType.Element)
+						{
+							continue;
+						}
+						Dictionary<string, string> mapKeys = new Dictionary<string, string>();
+						foreach (XmlNode objKey in objSection.ChildNodes)
+						{
+							if (objKey.NodeType == XmlNodeType.Element)
+							{
+								mapKeys[objKey.Name] = objKey.InnerText.Trim();
+							}
+						}
+						mapSections[objSection.Name] = mapKeys;
+					}
+					s_mapDevices[((XmlElement)objDevice).GetAttribute("Name")] = mapSections;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Folder that a service keeps its working files in, under the temporary folder.
+		/// </summary>
+		/// <param name="strName">Name of the folder.</param>
+		public static string GetServiceTemporaryPath(string strName)
+		{
+			return Path.Combine(Path.Combine(Path.GetTempPath(), "Thermal.opos.tm"), strName);
+		}
+
+		/// <summary>
+		/// Loads a device of the files read into this parser.
+		/// </summary>
+		/// <param name="strDeviceName">Name of the device.</param>
+		/// <exception cref="XMLParserException">No file read holds the device.</exception>
+		public virtual void LoadDeviceTree(string strDeviceName)
+		{
+			lock (s_mapDevices)
+			{
+				if (strDeviceName == null || !s_mapDevices.TryGetValue(strDeviceName, out m_mapSections))
+				{
+					throw new XMLParserException("The device is not described: " + strDeviceName);
+				}
+			}
+			m_strDeviceName = strDeviceName;
+		}
+
+		/// <summary>
+		/// The information of a device of the files read.
+		/// </summary>
+		/// <param name="strDeviceName">Name of the device.</param>
+		/// <exception cref="XMLParserException">No file read holds the device.</exception>
+		public virtual BaseXMLDeviceInfo GetDeviceInfo(string strDeviceName)
+		{
+			XMLParser objDeviceInfo = new XMLParser();
+			objDeviceInfo.LoadDeviceTree(strDeviceName);
+			return objDeviceInfo;
+		}
+
+		public virtual string GetValue(string strSection, string strKey)
+		{
+			Dictionary<string, string> mapKeys;
+			string strValue;
+			if (m_mapSections == null || !m_mapSections.TryGetValue(strSection, out mapKeys))
+			{
+				throw new XMLParserException("The section is not described: " + strSection);
+			}
+			if (!mapKeys.TryGetValue(strKey, out strValue))
+			{
+				throw new XMLParserException("The key is not described: " + strSection + "/" + strKey);
+			}
+			return strValue;
+		}
+
+		public virtual string GetDeviceName()
+		{
+			return m_strDeviceName;
+		}
+	}
+}

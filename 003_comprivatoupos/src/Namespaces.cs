@@ -1,0 +1,4 @@
+// Namespaces that the core names in usings but takes no type from; declared here so those usings compile.
+namespace com.privato.pos.admin
+{
+}

@@ -1,0 +1,60 @@
+using com.privato.uposcommon.util;
+
+namespace com.privato.upos.firm
+{
+	/// <summary>
+	/// The port that the firmware is written through (FirmNativeAccess): its name, its type
+	/// (the port type of PortInitStruct) and, for a serial port, its settings.
+	/// </summary>
+	public class FirmPortInfoStruct : CommonStruct
+	{
+		private string m_strPortName = "";
+		private int m_iCommunicationType;
+		private int m_iBaudRate;
+		private int m_iByteSize;
+		private int m_iParity;
+		private int m_iStopBit;
+
+		public string GetPortName() {
+			return m_strPortName;
+		}
+		public void SetPortName(string value) {
+			m_strPortName = value;
+		}
+
+		public int GetCommunicationType() {
+			return m_iCommunicationType;
+		}
+		public void SetCommunicationType(int value) {
+			m_iCommunicationType = value;
+		}
+
+		public int GetBaudRate() {
+			return m_iBaudRate;
+		}
+		public void SetBaudRate(int value) {
+			m_iBaudRate = value;
+		}
+
+		public int GetByteSize() {
+			return m_iByteSize;
+		}
+		public void SetByteSize(int value) {
+			m_iByteSize = value;
+		}
+
+		public int GetParity() {
+			return m_iParity;
+		}
+		public void SetParity(int value) {
+			m_iParity = value;
+		}
+
+		public int GetStopBit() {
+			return m_iStopBit;
+		}
+		public void SetStopBit(int value) {
+			m_iStopBit = value;
+		}
+	}
+}
