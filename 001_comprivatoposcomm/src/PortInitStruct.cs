@@ -334,7 +334,7 @@ namespace com.privato.pos.comm
 					this.m_iReadThreadInterval == comp.m_iReadThreadInterval && 
 					this.m_iWriteThreadInterval == comp.m_iWriteThreadInterval && 
 					this.m_iStatusThreadInterval == comp.m_iStatusThreadInterval && 
-					this.m_iStatusThreadInterval == comp.m_iStatusThreadInterval && 
+					this.m_iPortType == comp.m_iPortType && 
 					this.m_iOutputTimeout == comp.m_iOutputTimeout && 
 					this.m_iQueuingOfflineTimeout == comp.m_iQueuingOfflineTimeout && 
 					this.m_iOfflineCount == comp.m_iOfflineCount && 
