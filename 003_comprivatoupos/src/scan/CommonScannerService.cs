@@ -432,7 +432,7 @@ namespace com.privato.upos.scan
 						{
 							System.Int32 flow_type = CommHelper.GetFlowType(m_objPortInitStruct);
 							
-							int iPower = CommHelper.GetPowerStatus(m_objPort.GetPowerStatus(), (int) CapPowerReporting, flow_type);
+							int iPower = CommHelper.GetPowerStatus(m_objPort.GetPowerStatus(), (int) CapPowerReporting, m_objPortInitStruct);
 							
 							// The write is allowed only when the mapped power state is 2000 or
 							// 2001; any other state is reported as offline.

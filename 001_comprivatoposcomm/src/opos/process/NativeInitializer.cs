@@ -8,8 +8,9 @@ namespace opos.process
 	/// Loads a native module before its first P/Invoke, so that a missing module fails at once (the static
 	/// constructors of the classes that import it call this). On Windows LoadLibrary loads "name" as Windows
 	/// searches for it. Elsewhere (Mono) the module is looked for as the runtime maps DllImport names: "name",
-	/// "libname.so" and "name.so", with a ".dll" ending dropped, first in the folder of this assembly, then on
-	/// the library path of the system; dlopen loads it.
+	/// "libname.so" and "name.so", with a ".dll" ending dropped, first in the folder of this assembly (where it
+	/// was copied from too, when it runs from a shadow copy), then on the library path of the system; dlopen
+	/// loads it, and the runtime's own lookup of the DllImport name then finds it loaded (by its soname).
 	/// </summary>
 	public static class NativeInitializer
 	{
@@ -46,15 +47,16 @@ namespace opos.process
 			}
 
 			string strName = strModuleName.EndsWith(".dll", StringComparison.OrdinalIgnoreCase) ? strModuleName.Substring(0, strModuleName.Length - 4) : strModuleName;
-			string strFolder = Path.GetDirectoryName(typeof(NativeInitializer).Assembly.Location);
+			System.Reflection.Assembly objAssembly = typeof(NativeInitializer).Assembly;
+			string[] astrFolders = { Path.GetDirectoryName(objAssembly.Location), Path.GetDirectoryName(new Uri(objAssembly.CodeBase).LocalPath), "" };
 			string[] astrFiles = { strName, "lib" + strName + ".so", strName + ".so" };
 			string strError = "";
-			foreach (bool bLocal in new bool[] { true, false })
+			foreach (string strFolder in astrFolders)
 			{
 				foreach (string strFile in astrFiles)
 				{
-					string strPath = bLocal ? Path.Combine(strFolder, strFile) : strFile;
-					if (bLocal && !File.Exists(strPath))
+					string strPath = Path.Combine(strFolder, strFile);
+					if (strFolder.Length > 0 && !File.Exists(strPath))
 					{
 						continue;
 					}

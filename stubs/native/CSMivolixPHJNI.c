@@ -1,0 +1,645 @@
+/*
+ * Stand-in for CSMivolixPHJNI, the native module of the PortHandler port driver that
+ * com.privato.pos.comm.PortHandlerIO P/Invokes (CS_Open, CS_Write, CS_Read, CS_IOCtl, ...).
+ * It is the device on the port: a receipt printer that records every byte written to it and answers,
+ * from what it was sent, the requests the service objects make. It does not answer the unique-device
+ * challenge of the ST-EP4 printer initialization (that check stays in force).
+ *
+ * Settings (environment variables, read on every call, so they can change during a run):
+ *   CSMIVOLIX_PORTS       comma-separated port names that exist (default DEFAULT_PORTS below);
+ *                         opening any other name fails with PORT_OPEN_FAILURE.
+ *   CSMIVOLIX_RECORD      file to which every byte written to a port is appended; "{port}" in it is
+ *                         replaced by the port name. Unset: nothing is recorded.
+ *   CSMIVOLIX_STATE       state of the device: words out of online, coveropen, nearend, paperend,
+ *                         draweropen, off, separated by commas or spaces (default online).
+ *   CSMIVOLIX_STATE_FILE  file holding the state in the same words; when it exists it overrides
+ *                         CSMIVOLIX_STATE and is read on every poll, so a run can switch the state.
+ *
+ * To teach the device a new request, add a case to dispatch() (data written) or CS_IOCtl (driver
+ * requests); the status bytes of every request are built from the state flags in one place each.
+ */
+#include <ctype.h>
+#include <pthread.h>
+#include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <strings.h>
+
+/* Return codes and power statuses, as PortHandlerIO defines them. */
+#define PH_SUCCESS            0
+#define PH_INVALID_HANDLE    -1
+#define PH_INVALID_PARAMETER -3
+#define PH_NOT_SUPPORTED     -4
+#define PH_INSUFFICIENT_MEMORY -7
+#define PH_PORT_OPEN_FAILURE -15
+#define PH_PORT_POWER_OFF    -17
+#define POWER_UNKNOWN        -1
+#define POWER_ONLINE          0
+#define POWER_POWEROFF        4
+
+#define DEFAULT_PORTS "ESDPRT001,ESDPRT002,COM1,COM2,USB001,USB002"
+
+/* I/O control requests: read a string / a binary value by key, set values, pass data through. */
+#define IOCTL_GET_BINARY 0x4007000A
+#define IOCTL_GET_STRING 0x4007000B
+#define IOCTL_SEND_DATA  0x60040002
+
+/* State flags. Cover open and paper end make the printer offline. */
+enum { ST_COVER = 1, ST_NEAREND = 2, ST_PAPEREND = 4, ST_DRAWER = 8, ST_OFF = 16 };
+static const char *state_names[] = { "coveropen", "nearend", "paperend", "draweropen", "off" };
+
+/* Identification of the device: GS I n one-byte answers (n = 1 model, 2 type, 3 ROM version), the
+ * texts of GS I n (reply "_" text NUL) and of the "TM.PrinterID.n" keys, and the binary type ID. */
+static const unsigned char id_byte[4] = { 0, 0x20, 0x02, 0x01 };
+static const struct { int n; const char *text; } id_text[] = {
+	{ 65, "1.00" }, { 66, "STAND-IN" }, { 67, "ST-EP4" }, { 68, "SI0000001" },
+	{ 69, "" }, { 112, "0" }, { 113, "0" },
+};
+#define TYPE_ID 0x02
+
+#define RX_SIZE 4096
+#define HOLD_SIZE 256
+#define CUSTOM_MAX 16
+
+typedef struct device {
+	char name[64];
+	int state;                            /* state flags seen last */
+	int asb;                              /* automatic status back mask (GS a n), 0: off */
+	unsigned char rx[RX_SIZE];            /* answers waiting for CS_Read */
+	int rx_len;
+	unsigned char hold[HOLD_SIZE];        /* start of a command cut off at the end of a write */
+	int hold_len;
+	long skip;                            /* payload bytes still to pass over */
+	int skip_to_nul;                      /* pass over the bytes up to a NUL */
+	int custom_a[CUSTOM_MAX], custom_v[CUSTOM_MAX], n_custom; /* customized values (GS ( E) */
+	struct device *next;
+} device;
+
+#define HANDLE_MAGIC 0x43534D56
+typedef struct { int magic; device *dev; } handle;
+
+static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
+static device *devices = NULL;
+
+/* ---- settings -------------------------------------------------------------------------------- */
+
+static int parse_state(const char *s)
+{
+	int st = 0;
+	while (*s) {
+		char word[32];
+		int n = 0;
+		while (*s && !isalnum((unsigned char) *s)) s++;
+		while (isalnum((unsigned char) *s)) {
+			if (n < 31) word[n++] = (char) tolower((unsigned char) *s);
+			s++;
+		}
+		word[n] = 0;
+		for (int i = 0; i < 5; i++)
+			if (strcmp(word, state_names[i]) == 0) st |= 1 << i;
+	}
+	return st;
+}
+
+static int read_state(void)
+{
+	const char *file = getenv("CSMIVOLIX_STATE_FILE");
+	if (file && *file) {
+		FILE *fp = fopen(file, "r");
+		if (fp) {
+			char buf[256];
+			size_t n = fread(buf, 1, sizeof buf - 1, fp);
+			fclose(fp);
+			buf[n] = 0;
+			return parse_state(buf);
+		}
+	}
+	const char *s = getenv("CSMIVOLIX_STATE");
+	return s ? parse_state(s) : 0;
+}
+
+static int port_exists(const char *name)
+{
+	const char *list = getenv("CSMIVOLIX_PORTS");
+	if (!list || !*list) list = DEFAULT_PORTS;
+	size_t len = strlen(name);
+	while (*list) {
+		while (*list == ',' || *list == ' ') list++;
+		size_t n = strcspn(list, ", ");
+		if (n == len && n > 0 && strncasecmp(list, name, n) == 0) return 1;
+		list += n;
+	}
+	return 0;
+}
+
+static void record(const device *d, const unsigned char *p, int n)
+{
+	const char *path = getenv("CSMIVOLIX_RECORD");
+	char file[1024];
+	if (!path || !*path || n <= 0) return;
+	const char *at = strstr(path, "{port}");
+	if (at) snprintf(file, sizeof file, "%.*s%s%s", (int) (at - path), path, d->name, at + 6);
+	else snprintf(file, sizeof file, "%s", path);
+	FILE *fp = fopen(file, "ab");
+	if (fp) {
+		fwrite(p, 1, (size_t) n, fp);
+		fclose(fp);
+	}
+}
+
+/* UTF-16 string of the caller to ASCII. */
+static void from_utf16(const uint16_t *s, int max_units, char *out, int size)
+{
+	int n = 0;
+	for (int i = 0; s && i < max_units && s[i] && n < size - 1; i++)
+		out[n++] = s[i] < 0x80 ? (char) s[i] : '?';
+	out[n] = 0;
+}
+
+/* ---- status of the device -------------------------------------------------------------------- */
+
+static int offline(int st) { return (st & (ST_COVER | ST_PAPEREND)) != 0; }
+
+/* Paper roll sensor bits: near end (both bits of the pair), paper end. */
+static unsigned char paper_bits(int st, unsigned char near, unsigned char end)
+{
+	return (unsigned char) ((st & (ST_NEAREND | ST_PAPEREND) ? near : 0) | (st & ST_PAPEREND ? end : 0));
+}
+
+/* DLE EOT n: printer, offline cause, error cause, paper roll sensor status. */
+static unsigned char dle_eot(int st, int n)
+{
+	switch (n) {
+	case 1: return (unsigned char) (0x12 | (st & ST_DRAWER ? 0x04 : 0) | (offline(st) ? 0x08 : 0));
+	case 2: return (unsigned char) (0x12 | (st & ST_COVER ? 0x04 : 0) | (st & ST_PAPEREND ? 0x20 : 0));
+	case 3: return 0x12;
+	default: return (unsigned char) (0x12 | paper_bits(st, 0x0C, 0x60));
+	}
+}
+
+static void reply(device *d, const void *p, int n)
+{
+	if (d->rx_len + n > RX_SIZE) return;
+	memcpy(d->rx + d->rx_len, p, (size_t) n);
+	d->rx_len += n;
+}
+
+/* Automatic status back: drawer pin 3, offline, cover; no errors; paper roll sensor. */
+static void send_asb(device *d)
+{
+	int st = d->state;
+	unsigned char asb[4] = {
+		(unsigned char) (0x10 | (st & ST_DRAWER ? 0x04 : 0) | (offline(st) ? 0x08 : 0) | (st & ST_COVER ? 0x20 : 0)),
+		0x00, paper_bits(st, 0x03, 0x0C), 0x00
+	};
+	reply(d, asb, 4);
+}
+
+/* Power-on state: no ASB, nothing pending. */
+static void reset_device(device *d)
+{
+	d->asb = 0;
+	d->rx_len = d->hold_len = d->skip_to_nul = 0;
+	d->skip = 0;
+}
+
+/* Takes the current state; a change is sent as ASB when its kind (GS a bits: 1 drawer, 2 offline,
+ * 8 paper sensor) is enabled. Power coming back resets the device. */
+static void refresh(device *d)
+{
+	int st = read_state(), old = d->state;
+	if (st == old) return;
+	d->state = st;
+	if (st & ST_OFF) return;
+	if (old & ST_OFF) {
+		reset_device(d);
+		return;
+	}
+	int kinds = ((st ^ old) & ST_DRAWER ? 1 : 0) | (offline(st) != offline(old) || ((st ^ old) & ST_COVER) ? 2 : 0)
+		| ((st ^ old) & (ST_NEAREND | ST_PAPEREND) ? 8 : 0);
+	if (d->asb & kinds) send_asb(d);
+}
+
+/* ---- requests written to the device ---------------------------------------------------------- */
+
+static void gs_i(device *d, int n)
+{
+	if (n >= 1 && n <= 3) {
+		reply(d, &id_byte[n], 1);
+		return;
+	}
+	for (size_t i = 0; i < sizeof id_text / sizeof id_text[0]; i++) {
+		if (id_text[i].n == n) {
+			reply(d, "_", 1);
+			reply(d, id_text[i].text, (int) strlen(id_text[i].text) + 1);
+		}
+	}
+}
+
+static int custom_index(device *d, int a)
+{
+	for (int i = 0; i < d->n_custom; i++)
+		if (d->custom_a[i] == a) return i;
+	return -1;
+}
+
+/* GS ( E fn ...: 1 enter user setting mode (answers 37 20 00), 5 set customized values (a n1 n2)...,
+ * 6 transmit customized values a... (answers 37 27 "a" 1F "value" 00; value 1 when never set). */
+static void gs_paren_e(device *d, const unsigned char *q, int len)
+{
+	if (len >= 1 && q[0] == 1) {
+		reply(d, "\x37\x20", 3);
+	} else if (len >= 1 && q[0] == 5) {
+		for (int i = 1; i + 2 < len; i += 3) {
+			int k = custom_index(d, q[i]);
+			if (k < 0 && d->n_custom < CUSTOM_MAX) k = d->n_custom++;
+			if (k < 0) break;
+			d->custom_a[k] = q[i];
+			d->custom_v[k] = q[i + 1] | q[i + 2] << 8;
+		}
+	} else if (len >= 1 && q[0] == 6) {
+		for (int i = 1; i < len; i++) {
+			int k = custom_index(d, q[i]);
+			char text[32];
+			int n = snprintf(text, sizeof text, "\x37\x27%d\x1F%d", q[i], k < 0 ? 1 : d->custom_v[k]);
+			reply(d, text, n + 1);
+		}
+	}
+}
+
+/* Number of parameter bytes of ESC x, GS x and FS x commands that need no special handling. */
+static int params(unsigned char x, const char *one, const char *two)
+{
+	if (x && strchr(one, x)) return 1;
+	if (x && strchr(two, x)) return 2;
+	return 0;
+}
+
+/*
+ * The request dispatcher: handles the one command at p (n bytes available) and returns the number of
+ * bytes it takes, or 0 when the command is cut off. Payloads of images, barcodes and function
+ * commands are passed over (d->skip), so their bytes are not read as requests. Text and unknown
+ * bytes take one byte.
+ */
+static int dispatch(device *d, const unsigned char *p, int n)
+{
+	int len;
+	switch (p[0]) {
+	case 0x10:                                          /* DLE: real-time requests */
+		if (n < 3) return 0;
+		if (p[1] == 0x04) {                             /* DLE EOT n: one status byte */
+			if (p[2] >= 1 && p[2] <= 4) {
+				unsigned char b = dle_eot(d->state, p[2]);
+				reply(d, &b, 1);
+			}
+			return (p[2] == 7 || p[2] == 8) ? (n < 4 ? 0 : 4) : 3;
+		}
+		if (p[1] == 0x05) return 3;                     /* DLE ENQ n */
+		if (p[1] == 0x14) {                             /* DLE DC4 fn ... */
+			len = p[2] == 7 ? 4 : p[2] == 8 ? 10 : 5;
+			return n < len ? 0 : len;
+		}
+		return 1;
+	case 0x1B:                                          /* ESC */
+		if (n < 2) return 0;
+		switch (p[1]) {
+		case '*':                                       /* ESC * m nL nH: bit image */
+			if (n < 5) return 0;
+			d->skip = (long) (p[3] + p[4] * 256) * (p[2] >= 32 ? 3 : 1);
+			return 5;
+		case '(':                                       /* ESC ( fn pL pH ... */
+			if (n < 5) return 0;
+			d->skip = p[3] + p[4] * 256;
+			return 5;
+		case 'D':                                       /* ESC D n1 ... NUL */
+			d->skip_to_nul = 1;
+			return 2;
+		case 'W':                                       /* ESC W: print area in page mode */
+			return n < 10 ? 0 : 10;
+		case 'p':                                       /* ESC p m t1 t2: drawer kick */
+			return n < 5 ? 0 : 5;
+		default:                                        /* ESC = n selects printer / display */
+			len = 2 + params(p[1], " !%-3=?EGJKMRTUVadertu{", "$\\cfB");
+			return n < len ? 0 : len;
+		}
+	case 0x1D:                                          /* GS */
+		if (n < 3) return 0;
+		switch (p[1]) {
+		case 'I':                                       /* GS I n: identification */
+			gs_i(d, p[2]);
+			return 3;
+		case 'r':                                       /* GS r n: paper sensor, drawer status */
+			if (p[2] == 1 || p[2] == 49) {
+				unsigned char b = paper_bits(d->state, 0x03, 0x0C);
+				reply(d, &b, 1);
+			} else if (p[2] == 2 || p[2] == 50) {
+				unsigned char b = d->state & ST_DRAWER ? 0x01 : 0x00;
+				reply(d, &b, 1);
+			}
+			return 3;
+		case 'a':                                       /* GS a n: automatic status back */
+			d->asb = p[2];
+			if (d->asb) send_asb(d);
+			return 3;
+		case '(':                                       /* GS ( fn pL pH ... */
+			if (n < 5) return 0;
+			len = p[3] + p[4] * 256;
+			if (p[2] == 'E' && len <= HOLD_SIZE - 5) {
+				if (n < 5 + len) return 0;
+				gs_paren_e(d, p + 5, len);
+				return 5 + len;
+			}
+			d->skip = len;
+			return 5;
+		case '8':                                       /* GS 8 L p1 p2 p3 p4: graphics */
+			if (p[2] != 'L') return 3;
+			if (n < 7) return 0;
+			d->skip = (long) p[3] | (long) p[4] << 8 | (long) p[5] << 16 | (long) p[6] << 24;
+			return 7;
+		case 'v':                                       /* GS v 0 m xL xH yL yH: raster image */
+			if (n < 8) return 0;
+			d->skip = (long) (p[4] + p[5] * 256) * (p[6] + p[7] * 256);
+			return 8;
+		case '*':                                       /* GS * x y: downloaded image */
+			if (n < 4) return 0;
+			d->skip = (long) p[2] * p[3] * 8;
+			return 4;
+		case 'k':                                       /* GS k m: barcode */
+			if (p[2] <= 6) {
+				d->skip_to_nul = 1;
+				return 3;
+			}
+			if (n < 4) return 0;
+			d->skip = p[3];
+			return 4;
+		case 'V':                                       /* GS V m [n]: cut */
+			len = (p[2] == 65 || p[2] == 66 || p[2] >= 97) ? 4 : 3;
+			return n < len ? 0 : len;
+		default:
+			len = 2 + params(p[1], "!/BEHTZbfhjw", "$LPW\\^");
+			return n < len ? 0 : len;
+		}
+	case 0x1C:                                          /* FS */
+		if (n < 2) return 0;
+		if (p[1] == '(') {                              /* FS ( fn pL pH ... */
+			if (n < 5) return 0;
+			d->skip = p[3] + p[4] * 256;
+			return 5;
+		}
+		len = 2 + (p[1] == '2' ? 74 : params(p[1], "!-WC", "pS"));
+		return n < len ? 0 : len;
+	default:
+		return 1;
+	}
+}
+
+/* Takes written bytes; a command cut off at the end waits in d->hold for the next write. */
+static void feed(device *d, const unsigned char *p, int n)
+{
+	while (n > 0) {
+		if (d->skip > 0) {
+			long k = d->skip < n ? d->skip : n;
+			d->skip -= k;
+			p += k;
+			n -= (int) k;
+		} else if (d->skip_to_nul) {
+			const unsigned char *z = memchr(p, 0, (size_t) n);
+			if (!z) return;
+			d->skip_to_nul = 0;
+			n -= (int) (z + 1 - p);
+			p = z + 1;
+		} else if (d->hold_len > 0) {
+			int held = d->hold_len, k = n < HOLD_SIZE - held ? n : HOLD_SIZE - held;
+			memcpy(d->hold + held, p, (size_t) k);
+			int used = dispatch(d, d->hold, held + k);
+			if (used == 0 && held + k < HOLD_SIZE) {
+				d->hold_len = held + k;
+				return;
+			}
+			if (used == 0) used = 1;
+			if (used < held) {
+				memmove(d->hold, d->hold + used, (size_t) (held - used));
+				d->hold_len = held - used;
+			} else {
+				d->hold_len = 0;
+				p += used - held;
+				n -= used - held;
+			}
+		} else {
+			int used = dispatch(d, p, n);
+			if (used == 0) {
+				memcpy(d->hold, p, (size_t) n);
+				d->hold_len = n;
+				return;
+			}
+			p += used;
+			n -= used;
+		}
+	}
+}
+
+/* ---- the module's functions ------------------------------------------------------------------ */
+
+static device *get_device(void *h)
+{
+	handle *hd = (handle *) h;
+	return (hd && hd->magic == HANDLE_MAGIC) ? hd->dev : NULL;
+}
+
+int CS_Open(const uint16_t *url, const uint16_t *port, int type, void **out)
+{
+	char name[64];
+	(void) url;
+	(void) type;
+	if (!out) return PH_INVALID_PARAMETER;
+	*out = NULL;
+	from_utf16(port, 63, name, sizeof name);
+	pthread_mutex_lock(&lock);
+	if (!port_exists(name)) {
+		pthread_mutex_unlock(&lock);
+		return PH_PORT_OPEN_FAILURE;
+	}
+	device *d = devices;
+	while (d && strcasecmp(d->name, name) != 0) d = d->next;
+	if (!d) {
+		d = calloc(1, sizeof *d);
+		snprintf(d->name, sizeof d->name, "%s", name);
+		d->next = devices;
+		devices = d;
+		reset_device(d);
+		d->state = read_state();
+	}
+	handle *hd = malloc(sizeof *hd);
+	hd->magic = HANDLE_MAGIC;
+	hd->dev = d;
+	*out = hd;
+	pthread_mutex_unlock(&lock);
+	return PH_SUCCESS;
+}
+
+int CS_Close(void *h)
+{
+	pthread_mutex_lock(&lock);
+	if (!get_device(h)) {
+		pthread_mutex_unlock(&lock);
+		return PH_INVALID_HANDLE;
+	}
+	((handle *) h)->magic = 0;
+	free(h);
+	pthread_mutex_unlock(&lock);
+	return PH_SUCCESS;
+}
+
+int CS_Write(void *h, const unsigned char *data, int bytes, int timeout, int *written)
+{
+	int rc = PH_SUCCESS;
+	(void) timeout;
+	if (written) *written = 0;
+	pthread_mutex_lock(&lock);
+	device *d = get_device(h);
+	if (!d) rc = PH_INVALID_HANDLE;
+	else if (!data || bytes < 0) rc = PH_INVALID_PARAMETER;
+	else {
+		refresh(d);
+		if (d->state & ST_OFF) rc = PH_PORT_POWER_OFF;
+		else {
+			record(d, data, bytes);
+			feed(d, data, bytes);
+			if (written) *written = bytes;
+		}
+	}
+	pthread_mutex_unlock(&lock);
+	return rc;
+}
+
+int CS_Read(void *h, unsigned char *area, int bytes, int *received)
+{
+	int n = 0;
+	if (received) *received = 0;
+	pthread_mutex_lock(&lock);
+	device *d = get_device(h);
+	if (!d) {
+		pthread_mutex_unlock(&lock);
+		return PH_INVALID_HANDLE;
+	}
+	refresh(d);
+	if (!(d->state & ST_OFF) && area && bytes > 0) {
+		n = d->rx_len < bytes ? d->rx_len : bytes;
+		memcpy(area, d->rx, (size_t) n);
+		memmove(d->rx, d->rx + n, (size_t) (d->rx_len - n));
+		d->rx_len -= n;
+	}
+	if (received) *received = n;
+	pthread_mutex_unlock(&lock);
+	return PH_SUCCESS;
+}
+
+int CS_Clear(void *h)
+{
+	pthread_mutex_lock(&lock);
+	device *d = get_device(h);
+	if (d) d->rx_len = 0;
+	pthread_mutex_unlock(&lock);
+	return d ? PH_SUCCESS : PH_INVALID_HANDLE;
+}
+
+/* Driver requests: the printer ID keys "TM.PrinterID.n" (UTF-16LE, NUL-terminated) answer the text of
+ * GS I n as UTF-16LE with a NUL, or for IOCTL_GET_BINARY and n = 2 the type ID in 4 bytes; data sent
+ * with IOCTL_SEND_DATA is taken as written; setting requests are accepted. */
+int CS_IOCtl(void *h, int id, const unsigned char *send, int send_bytes, unsigned char *recv, int recv_bytes, int *received)
+{
+	int rc = PH_SUCCESS;
+	if (received) *received = 0;
+	pthread_mutex_lock(&lock);
+	device *d = get_device(h);
+	if (!d) rc = PH_INVALID_HANDLE;
+	else if (refresh(d), d->state & ST_OFF) rc = PH_PORT_POWER_OFF;
+	else if (id == IOCTL_GET_STRING || id == IOCTL_GET_BINARY) {
+		char key[64];
+		from_utf16((const uint16_t *) send, send ? send_bytes / 2 : 0, key, sizeof key);
+		int n = strncmp(key, "TM.PrinterID.", 13) == 0 ? atoi(key + 13) : -1;
+		const char *text = NULL;
+		for (size_t i = 0; i < sizeof id_text / sizeof id_text[0]; i++)
+			if (id_text[i].n == n) text = id_text[i].text;
+		if (id == IOCTL_GET_BINARY && n == 2) {
+			if (!recv || recv_bytes < 4) rc = PH_INSUFFICIENT_MEMORY;
+			else {
+				recv[0] = TYPE_ID;
+				recv[1] = recv[2] = recv[3] = 0;
+				if (received) *received = 4;
+			}
+		} else if (id == IOCTL_GET_STRING && text) {
+			int len = (int) strlen(text) + 1;
+			if (!recv || recv_bytes < len * 2) rc = PH_INSUFFICIENT_MEMORY;
+			else {
+				for (int i = 0; i < len; i++) {
+					recv[2 * i] = (unsigned char) text[i];
+					recv[2 * i + 1] = 0;
+				}
+				if (received) *received = len * 2;
+			}
+		} else rc = PH_NOT_SUPPORTED;
+	} else if (id == IOCTL_SEND_DATA) {
+		if (send && send_bytes > 0) {
+			record(d, send, send_bytes);
+			feed(d, send, send_bytes);
+		}
+	} else if ((id & 0xFFFFFF00) != 0x60070000) rc = PH_NOT_SUPPORTED;
+	pthread_mutex_unlock(&lock);
+	return rc;
+}
+
+int CS_GetProperty(void *h, int id, int64_t *value)
+{
+	(void) id;
+	if (value) *value = 0;
+	return get_device(h) ? PH_SUCCESS : PH_INVALID_HANDLE;
+}
+
+int CS_SetProperty(void *h, int behavior, int id, int64_t value)
+{
+	(void) behavior;
+	(void) id;
+	(void) value;
+	return get_device(h) ? PH_SUCCESS : PH_INVALID_HANDLE;
+}
+
+int CS_GetCapability(void *h, int id, int64_t *value)
+{
+	return CS_GetProperty(h, id, value);
+}
+
+/* Capability 21 (power status reporting): bits 0-2, advanced reporting. */
+int CS_GetPortCapability(const uint16_t *url, const uint16_t *port, int id, int type, int *value)
+{
+	(void) url;
+	(void) port;
+	(void) type;
+	if (value) *value = (id == 21) ? 0x07 : 0;
+	return PH_SUCCESS;
+}
+
+/* Resets the device to its power-on state. */
+int CS_ResetDevice(void *h, int behavior)
+{
+	(void) behavior;
+	pthread_mutex_lock(&lock);
+	device *d = get_device(h);
+	if (d) reset_device(d);
+	pthread_mutex_unlock(&lock);
+	return d ? PH_SUCCESS : PH_INVALID_HANDLE;
+}
+
+int CS_CheckEPurasPowerStatus(void *h)
+{
+	int status = POWER_UNKNOWN;
+	pthread_mutex_lock(&lock);
+	device *d = get_device(h);
+	if (d) {
+		refresh(d);
+		status = (d->state & ST_OFF) ? POWER_POWEROFF : POWER_ONLINE;
+	}
+	pthread_mutex_unlock(&lock);
+	return status;
+}
