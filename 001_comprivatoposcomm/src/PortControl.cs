@@ -86,12 +86,18 @@ namespace com.privato.pos.comm
 		{
 			lock (m_objOpenLock)
 			{
-				if (m_iOpenCounter > 0)
+				try
 				{
-					m_iOpenCounter = 1;
-					ClosePort();
+					if (m_iOpenCounter > 0)
+					{
+						m_iOpenCounter = 1;
+						ClosePort();
+					}
 				}
-				m_objPortIO.Term();
+				finally
+				{
+					m_objPortIO.Term();
+				}
 			}
 		}
 

@@ -38,7 +38,7 @@ namespace com.privato.pos.comm
 			m_bStop = true;
 			if (m_objThread != null && m_objThread != Thread.CurrentThread)
 			{
-				m_objThread.Join();
+				m_objThread.Join(5000);
 			}
 		}
 
