@@ -44,6 +44,16 @@ namespace com.privato.upos.firm
 		public virtual bool InitializeFirmware(FirmwareInitStruct objFirmwareInitStruct)
 		{
 			m_objFirmwareInitStruct = objFirmwareInitStruct;
+			// The library is loaded (FirmNativeAccess's static constructor) before the runtime
+			// looks up its first function, which it may do before running that constructor.
+			try
+			{
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(FirmNativeAccess).TypeHandle);
+			}
+			catch (TypeInitializationException)
+			{
+				return false;
+			}
 			return FirmNativeAccess.NativeInitialize();
 		}
 

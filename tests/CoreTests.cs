@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Xml;
+using Microsoft.PointOfService;
+using com.privato.upos;
+using com.privato.upos.firm;
+using com.privato.upos.stat;
+using com.privato.uposcommon.util.XML;
+using Xunit;
+
+/// <summary>A service as the firmware sees it: it lends its port and hears the progress.</summary>
+public class FirmService : BaseNotifyFirmProcess, BaseFirmEventListener
+{
+	public readonly List<string> Calls = new List<string>();
+	public readonly List<int> Progress = new List<int>();
+	public int End;
+	public readonly ManualResetEvent Ended = new ManualResetEvent(false);
+	public void ProcessStartOfFirm() { Calls.Add("start"); }
+	public void ProcessEndOfFirm() { Calls.Add("end"); }
+	public void CheckDeviceCondition() { Calls.Add("check"); }
+	public string GetConnectedPortName() { return "USB001"; }
+	public void FirmProgressEventOccurred(FirmProgressEvent e) { lock (Progress) Progress.Add(e.GetProgress()); }
+	public void FirmProcessEndEventOccurred(FirmProcessEndEvent e) { End = e.GetResult(); Ended.Set(); }
+	public void FirmProcessErrorEventOccurred(FirmProcessErrorEvent e) { Calls.Add("error"); }
+}
+
+/// <summary>The helper as a service sets it up.</summary>
+public class TestHelper : CommonServiceHelper
+{
+	public TestHelper(Microsoft.PointOfService.BasicServiceObjects.CommonProperties p) : base(p)
+	{
+		CreateUPOSEntry(new TestEntry("deviceCategory", "PosPrinter", "jposVersion", "1.14"));
+	}
+	public void InitFirmware(FirmService objService, string strLog)
+	{
+		CreateFirmwareLogStruct(strLog, 100000);
+		CreateFirmwareInitStruct(null, objService, objService, false, 20);
+		InitializeFirmwareInstance("com.privato.upos.firm.CommonFirmware", "");
+	}
+}
+
+public class CoreTests : IDisposable
+{
+	readonly string m_strDir = Path.Combine(Path.GetTempPath(), "core" + Guid.NewGuid().ToString("N"));
+
+	public CoreTests() { Directory.CreateDirectory(m_strDir); }
+	public void Dispose() { Directory.Delete(m_strDir, true); }
+
+	string Write(string strName, string strText)
+	{
+		string strPath = Path.Combine(m_strDir, strName);
+		File.WriteAllText(strPath, strText);
+		return strPath;
+	}
+
+	[Fact]
+	public void XMLParserReadsTheDeviceInformationFile()
+	{
+		XMLParser.ExecuteParser(Write("dev.xml", "<DeviceInformation><Device Name='TST-1'><Common><Statistics> a.B </Statistics>"
+			+ "<StatisticsAssem/></Common></Device><Device Name='TST-2'><Common/></Device></DeviceInformation>"));
+		XMLParser objParser = new XMLParser();
+		objParser.LoadDeviceTree("TST-1");
+		Assert.Equal("a.B", objParser.GetValue("Common", "Statistics"));
+		Assert.Equal("", objParser.GetValue("Common", "StatisticsAssem"));
+		BaseXMLDeviceInfo objInfo = new XMLParser().GetDeviceInfo("TST-2");
+		Assert.Equal("TST-2", objInfo.GetDeviceName());
+		Assert.Throws<XMLParserException>(() => objInfo.GetValue("Common", "Statistics"));
+		Assert.Throws<XMLParserException>(() => objParser.GetValue("PrinterIO", "ResponseAnalyzer"));
+		Assert.Throws<XMLParserException>(() => objParser.GetDeviceInfo("TST-3"));
+		Assert.Throws<XMLParserException>(() => XMLParser.ExecuteParser(Path.Combine(m_strDir, "none.xml")));
+	}
+
+	static XmlDocument Xml(string strXml)
+	{
+		XmlDocument objDoc = new XmlDocument();
+		objDoc.LoadXml(strXml);
+		return objDoc;
+	}
+
+	static string Value(string strXml, string strName)
+	{
+		return Xml(strXml).SelectSingleNode("/UPOSStat/*[Name='" + strName + "']/Value").InnerText;
+	}
+
+	[Fact]
+	public void StatisticsAreCountedRetrievedUpdatedResetAndKept()
+	{
+		string strDevice = "TST-" + Guid.NewGuid().ToString("N");
+		StatisticsDataStruct objDevice = new StatisticsDataStruct();
+		objDevice.SetPhysicalName(strDevice);
+		objDevice.SetSerialNumber("S1");
+		string strSaveFile = StatisticsFactory.GetSaveFileName("POSPrinter", objDevice);
+		try
+		{
+			TestHelper objHelper = new TestHelper(new Microsoft.PointOfService.BasicServiceObjects.CommonProperties());
+			objHelper.SetCapability(true, true);
+			objHelper.CreateDataStruct("com.privato.upos.stat.CommonStatistics", "", "S1", "1.0", 0, strDevice);
+			objHelper.CreateStatisticsInstance(null);
+			objHelper.CountData(2008, 2);
+			objHelper.CountData(1012, 1);
+			objHelper.CountData(9999, 1);
+			StatisticsPrintStruct objPrint = new StatisticsPrintStruct(0);
+			objPrint.SetLinePrintedCount(3);
+			// A 48 x 300 dot bar code in 12 x 24 characters at 30 dot lines covers 2 lines of 25.
+			objPrint.SetCharPrintedCount(48, 300, 24, 12, 30);
+			// A 100 x 20 image printed 200 wide is 40 high: 2 lines of 17.
+			objPrint.SetCharPrintedCount(200, 100, 20, 24, 12, 30);
+			objHelper.SetPrintData(objPrint);
+
+			string strXml = objHelper.RetrieveStatistics("PaperCutCount,ReceiptLinePrintedCount,ReceiptCharacterPrintedCount,CommunicationErrorCount,Nothing");
+			Assert.Equal("2", Value(strXml, "PaperCutCount"));
+			Assert.Equal("3", Value(strXml, "ReceiptLinePrintedCount"));
+			Assert.Equal("84", Value(strXml, "ReceiptCharacterPrintedCount"));
+			Assert.Equal("1", Value(strXml, "CommunicationErrorCount"));
+			Assert.Equal("", Value(strXml, "Nothing"));
+			Assert.Equal("S1", Xml(strXml).SelectSingleNode("/UPOSStat/Equipment/SerialNumber").InnerText);
+			Assert.Equal(22, Xml(objHelper.RetrieveStatistics("U_")).SelectNodes("/UPOSStat/Parameter").Count);
+
+			objHelper.UpdateStatistics("PaperCutCount=10,StampFiredCount=4");
+			Assert.Equal("10", Value(objHelper.RetrieveStatistics("PaperCutCount"), "PaperCutCount"));
+			Assert.Equal(ErrorCode.Illegal, Assert.Throws<PosControlException>(() => objHelper.UpdateStatistics("Nothing=1")).ErrorCode);
+			Assert.Equal(ErrorCode.Illegal, Assert.Throws<PosControlException>(() => objHelper.UpdateStatistics("PaperCutCount=x")).ErrorCode);
+			objHelper.ResetStatistics("StampFiredCount");
+			Assert.Equal("0", Value(objHelper.RetrieveStatistics(""), "StampFiredCount"));
+
+			// The counts outlast the service: a new one reads them from the save file.
+			objHelper.SaveStatisticsData(true);
+			objHelper.DeleteStatisticsInstance();
+			TestHelper objNext = new TestHelper(new Microsoft.PointOfService.BasicServiceObjects.CommonProperties());
+			objNext.SetCapability(true, false);
+			objNext.CreateDataStruct("com.privato.upos.stat.CommonStatistics", "", "S1", "1.0", 0, strDevice);
+			objNext.CreateStatisticsInstance(null);
+			Assert.Equal("10", Value(objNext.RetrieveStatistics("PaperCutCount"), "PaperCutCount"));
+			Assert.Equal(1003, Assert.Throws<PosControlException>(() => objNext.ResetStatistics("")).ErrorCodeExtended);
+			objNext.DeleteStatisticsInstance();
+		}
+		finally
+		{
+			File.Delete(strSaveFile);
+		}
+	}
+
+	[Fact]
+	public void FirmwareIsComparedAndUpdatedThroughTheFlashLibrary()
+	{
+		string strDevice = Write("device.fw", "1.10\nOLD IMAGE");
+		Environment.SetEnvironmentVariable("TMFLASH_DEVICE", strDevice);
+		Environment.SetEnvironmentVariable("TMFLASH_STEP_MS", "60");
+		var objProps = new Microsoft.PointOfService.BasicServiceObjects.CommonProperties();
+		objProps.CapCompareFirmwareVersion = objProps.CapUpdateFirmware = true;
+		TestHelper objHelper = new TestHelper(objProps);
+		FirmService objService = new FirmService();
+		string strLog = Path.Combine(m_strDir, "firm.log");
+		objHelper.InitFirmware(objService, strLog);
+
+		Assert.Equal(CompareFirmwareResult.Older, objHelper.CompareFirmwareVersion(Write("old.fw", "1.9\nX")));
+		Assert.Equal(CompareFirmwareResult.Same, objHelper.CompareFirmwareVersion(Write("same.fw", "1.10.0\nX")));
+		string strNew = Write("new.fw", "1.12\nNEW IMAGE " + new string('x', 1000));
+		Assert.Equal(CompareFirmwareResult.Newer, objHelper.CompareFirmwareVersion(strNew));
+		Assert.Equal(ErrorCode.NoExist, Assert.Throws<PosControlException>(() => objHelper.CompareFirmwareVersion(Path.Combine(m_strDir, "none.fw"))).ErrorCode);
+		Assert.Equal(ErrorCode.Illegal, Assert.Throws<PosControlException>(() => objHelper.CompareFirmwareVersion(Write("bad.fw", "image"))).ErrorCode);
+
+		objHelper.UpdateFirmware(strNew);
+		Assert.True(objService.Ended.WaitOne(10000));
+		Assert.Equal(2200, objService.End);
+		Assert.Equal(new[] { "check", "check", "check", "check", "check", "start", "end" }, objService.Calls.ToArray());
+		// Progress goes up by at least the range of 20 percent, to 100 percent.
+		Assert.Equal(2200, objService.Progress[objService.Progress.Count - 1]);
+		for (int i = 0; i < objService.Progress.Count; i++)
+		{
+			Assert.True((objService.Progress[i] - 2100) / 20 > (i == 0 ? 0 : (objService.Progress[i - 1] - 2100) / 20));
+		}
+		Assert.True(objService.Progress.Count >= 2);
+		Assert.Equal(File.ReadAllText(strNew), File.ReadAllText(strDevice));
+		Assert.Equal(CompareFirmwareResult.Same, objHelper.CompareFirmwareVersion(strNew));
+		Assert.Contains("UpdateFirmware end: 2200", File.ReadAllText(strLog));
+	}
+}
