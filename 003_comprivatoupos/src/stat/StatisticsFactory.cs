@@ -29,7 +29,7 @@ namespace com.privato.upos.stat
 		/// <param name="objDataStruct">The device.</param>
 		public static string GetSaveFileName(string strCategory, StatisticsDataStruct objDataStruct)
 		{
-			string strName = objDataStruct.GetPhysicalName();
+			string strName = objDataStruct.GetPhysicalName() + "";
 			if (objDataStruct.GetSerialNumber() != null && objDataStruct.GetSerialNumber().Length != 0)
 			{
 				strName += "_" + objDataStruct.GetSerialNumber();
