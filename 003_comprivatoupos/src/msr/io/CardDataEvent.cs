@@ -1,0 +1,9 @@
+namespace com.privato.upos.msr.io
+{
+	/// <summary>
+	/// Event of a card read, handed to a CardDataListener.
+	/// </summary>
+	public class CardDataEvent
+	{
+	}
+}
