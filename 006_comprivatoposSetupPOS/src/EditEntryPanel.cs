@@ -94,7 +94,7 @@ namespace com.privato.pos.SetupPOS
 			Log.Info("Loading..."+m_objEntry.ResourceName);
 			DynamicUIParser.Parse(objSetupXMLStream, m_objUIParent);
 			// Fires a load for index 0 after parsing.
-			m_objUIParent.FirePageEvent(PageEventArgs.TYPE_PAGE_LOAD, 0);
+			m_objUIParent.FirePageEvent(PageEventArgs.EVENT_PAGE_LOAD, 0);
 
 			if (objSetupXMLStream != null)
 			{
@@ -164,10 +164,10 @@ namespace com.privato.pos.SetupPOS
 
 			switch(objPageEventArgs.Type)
 			{
-				case PageEventArgs.TYPE_PAGE_LOAD:
+				case PageEventArgs.EVENT_PAGE_LOAD:
 					Load(objPageEventArgs.Index);
 					break;
-				case PageEventArgs.TYPE_PAGE_UNLOAD:
+				case PageEventArgs.EVENT_PAGE_UNLOAD:
 					Unload(objPageEventArgs.Index);
 					break;
 			}
@@ -360,10 +360,10 @@ namespace com.privato.pos.SetupPOS
 
 			switch(objValidationArgs.Type)
 			{
-				case EntryValidationArgs.TYPE_ERROR:
+				case EntryValidationArgs.EVENT_ENTRY_INVALID:
 					objMainFrame.StatusBarText = objValidationArgs.Message;
 					break;
-				case EntryValidationArgs.TYPE_INFO:
+				case EntryValidationArgs.EVENT_ENTRY_VALID:
 					objMainFrame.StatusBarText = objValidationArgs.Message;
 					break;
 			}

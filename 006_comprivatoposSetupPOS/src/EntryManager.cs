@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Win32;
 using com.privato.pos.SetupPOS.util;
+using opos.process;
 
 namespace com.privato.pos.SetupPOS {
 	
@@ -261,8 +262,11 @@ namespace com.privato.pos.SetupPOS {
 						objRegistryKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY);
 					}
 				} catch(Exception) {
-					// If the key is missing, OpenSubKey returns null rather than throwing, so this
-					// catch does not cover that case and the next line would then fail.
+					// If the key is missing, OpenSubKey returns null rather than throwing; that case
+					// is handled below.
+					return null;
+				}
+				if(objRegistryKey == null) {
 					return null;
 				}
 				string objReturnValue = (string) objRegistryKey.GetValue(REGISTRY_VALUE);

@@ -9,6 +9,7 @@ using com.privato.pos.SetupPOS.prop;
 using com.privato.pos.SetupPOS.tree;
 using com.privato.pos.SetupPOS.util;
 using com.privato.pos.SetupPOS.port;
+using opos.process;
 
 namespace com.privato.pos.SetupPOS
 {
@@ -95,6 +96,9 @@ namespace com.privato.pos.SetupPOS
         /// </summary>
         internal void CreateComponents()
         {
+            // The docked controls are laid out first, so that the edit panel and the splitter have
+            // their real sizes when the panel is fitted and the split is set.
+            PerformLayout();
             m_objUposEntryTree = new UposEntryTree(m_objTree);
             m_objEntryManager = EntryManager.Instance;
             try

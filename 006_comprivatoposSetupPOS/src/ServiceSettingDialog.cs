@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using com.privato.pos.SetupPOS.util;
 using com.privato.pos.SetupPOS.dynamic;
+using opos.process;
 
 namespace com.privato.pos.SetupPOS {
 	/// <summary>

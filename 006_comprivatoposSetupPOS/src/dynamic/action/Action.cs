@@ -60,7 +60,7 @@ namespace com.privato.pos.SetupPOS.dynamic.action
 					case "onChange": m_iType = ACTION_ON_CHANGE; break;
 					case "onExit": m_iType = ACTION_ON_EXIT; break;
 					default:
-						throw new SetupPOS.util.SetupPOSException(
+						throw new com.privato.pos.SetupPOS.util.SetupPOSException(
 							"Invalid action type found - " + strValue);
 				}
 			}
@@ -86,7 +86,7 @@ namespace com.privato.pos.SetupPOS.dynamic.action
 		{
 			if (m_objUIParent == null)
 			{
-				throw new SetupPOS.util.SetupPOSException("UIParent is null.");
+				throw new com.privato.pos.SetupPOS.util.SetupPOSException("UIParent is null.");
 			}
 
 			return m_objUIParent.IDManager.GetObject(strID);

@@ -25,7 +25,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util
 			// two short so at least one pair can follow.
 			for(; i < aobjParam.Length-2; i++)
 			{
-				if (aobjParam[i].Type == Param.TYPE_UI_OBJECT)
+				if (aobjParam[i].Type == Param.PARAM_TYPE_ID)
 				{
 					objDynamicUI = aobjParam[i].UIObject;
 					// Moves past the object so the pair loop starts on the first name.
@@ -47,7 +47,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util
 
 				switch(aobjParam[i].Type)
 				{
-					case Param.TYPE_CONST: strName = aobjParam[i].Const; break;
+					case Param.PARAM_TYPE_CONST: strName = aobjParam[i].Const; break;
 					default: Log.Warn("Const Param expected"); break;
 				}
 
@@ -55,9 +55,9 @@ namespace com.privato.pos.SetupPOS.dynamic.util
 
 				switch(aobjParam[i+1].Type)
 				{
-					case Param.TYPE_CONST:
+					case Param.PARAM_TYPE_CONST:
 						strValue = aobjParam[i+1].Const; break;
-					case Param.TYPE_XMLITEM:
+					case Param.PARAM_TYPE_XMLITEM:
 						// An XMLItem value is read from the entry of that param's own parent.
 						strValue = aobjParam[i+1].UIParent.Entry[aobjParam[i+1].XMLItem,true];
 						break;

@@ -95,7 +95,7 @@ namespace com.privato.pos.SetupPOS.@dynamic.util
 					// free space field.
 					switch (aobjParam[i].Type)
 					{
-						case Param.UIOBJECT:
+						case Param.PARAM_TYPE_ID:
 							if (aobjParam[i].UIObject is UIString)
 							{
 								if( i == 0)
@@ -214,7 +214,7 @@ namespace com.privato.pos.SetupPOS.@dynamic.util
 				{
 					switch (aobjParam[i].Type)
 					{
-						case Param.UIOBJECT:
+						case Param.PARAM_TYPE_ID:
 							if (aobjParam[i].UIObject is UIChoice)
 							{
 								objComboDiskDrive = (UIChoice)aobjParam[i].UIObject;
@@ -294,7 +294,7 @@ namespace com.privato.pos.SetupPOS.@dynamic.util
 				{
 					switch (aobjParam[i].Type)
 					{
-						case Param.UIOBJECT:
+						case Param.PARAM_TYPE_ID:
 							if (aobjParam[i].UIObject is UIString)
 							{
 								objhEJDir= (UIString)aobjParam[i].UIObject;
@@ -353,7 +353,7 @@ namespace com.privato.pos.SetupPOS.@dynamic.util
 				{
 					switch (aobjParam[i].Type)
 					{
-						case Param.UIOBJECT:
+						case Param.PARAM_TYPE_ID:
 							if (aobjParam[i].UIObject is UIInteger)
 							{
 								objhEJMaximumSize= (UIInteger)aobjParam[i].UIObject;

@@ -22,7 +22,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util
 				{
 					switch(aobjParam[i].Type)
 					{
-						case Param.TYPE_UI_OBJECT:
+						case Param.PARAM_TYPE_ID:
 							objDataUI = aobjParam[i].UIObject;
 							break;
 						default:

@@ -4,7 +4,6 @@ using System.Collections;
 using com.privato.pos.SetupPOS.dynamic.data;
 using com.privato.pos.SetupPOS.dynamic.ui;
 using com.privato.pos.SetupPOS.prop;
-using com.privato.pos.SetupPOS.UI;
 using com.privato.pos.SetupPOS.util;
 using com.privato.pos.SetupPOS.dynamic.action;
 
@@ -24,7 +23,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
             try {
                 for (int i=0; i < aobjParam.Length; i++) {
                     switch (aobjParam[i].Type) {
-                        case Param.TYPE_UI:
+                        case Param.PARAM_TYPE_ID:
                             UIObject obj=aobjParam[i].UIObject;
                             if (obj is UIString) {
                                 UIString uiString=(UIString)obj;
@@ -99,7 +98,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
             try {
                 for (int i=0; i< aobjParam.Length; i++) {
                     int type=aobjParam[i].Type;
-                    if (type==Param.TYPE_UI) {
+                    if (type==Param.PARAM_TYPE_ID) {
                         if (aobjParam[i].UIObject is UIChoice) {
                             if (i==0) {
                                 uiModelToThrow=(UIChoice)aobjParam[i].UIObject;
@@ -172,7 +171,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
             try {
                 for (int i=0; i< aobjParam.Length; i++) {
                     switch (aobjParam[i].Type) {
-                        case Param.TYPE_UI:
+                        case Param.PARAM_TYPE_ID:
                             if (aobjParam[i].UIObject is UIString) {
                                 uiLDN=(UIString)aobjParam[i].UIObject;                        
                             }
@@ -184,7 +183,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
                             ldnValTM=aobjParam[i].XMLItemValue;                                                                            
                             break;                        
                         case 1:
-                            ldnValKit=aobjParam[i].XMLItemValue;
+                            ldnValKit=aobjParam[i].Const;
                             break;
                         default:
                             Log.Warn("Invalid parameter type.");
@@ -240,7 +239,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
                 devCatStr=devCatStr.Remove(devCatStr.Length-1,1);
                 String[] devCat=devCatStr.Split(';');                       
                 if (aobjParam.Length==2) {
-                    if (aobjParam[0].Type==1 && aobjParam[1].Type==Param.TYPE_UI) {                        
+                    if (aobjParam[0].Type==1 && aobjParam[1].Type==Param.PARAM_TYPE_ID) {                        
                         String uiObjectIDToThrow=aobjParam[0].Const;
                         UIObject objDeviceClass=aobjParam[1].UIObject;
                         ArrayList itemsToRemove=new ArrayList();
@@ -257,7 +256,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
                                         // action targets the object named in the first parameter
                                         // but adds nothing. Choosing such an item would leave that
                                         // target list empty.
-                                        if (act is ActionAdd && act.Type==com.privato.pos.SetupPOS.dynamic.action.Action.TYPE_EVENT) {                                    
+                                        if (act is ActionAdd && act.Type==com.privato.pos.SetupPOS.dynamic.action.Action.ACTION_ON_ENTRY) {                                    
                                             ActionAdd actionAdd=(ActionAdd)act;                                                                            
                                             if (actionAdd.GetUIObjectID().Equals(uiObjectIDToThrow)) {                                            
                                                 if (actionAdd.GetListAddedItems().Count==0) {                                                    
@@ -332,7 +331,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
             Localize objRes=Localize.Instance;
             try {
                 if (aobjParam.Length==2) {
-                    if (aobjParam[0].Type==2 && aobjParam[1].Type==Param.TYPE_UI) {
+                    if (aobjParam[0].Type==2 && aobjParam[1].Type==Param.PARAM_TYPE_ID) {
                         uiParent=aobjParam[0].UIParent;
                         String xmlitem=aobjParam[0].XMLItem;                        
                         UIObject obj=aobjParam[1].UIObject;
@@ -377,7 +376,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
             Localize objRes=Localize.Instance;
             try {
                 if (aobjParam.Length==2) {
-                    if (aobjParam[0].Type==2 && aobjParam[1].Type==Param.TYPE_UI) {
+                    if (aobjParam[0].Type==2 && aobjParam[1].Type==Param.PARAM_TYPE_ID) {
                         uiParent=aobjParam[0].UIParent;
                         String xmlitem=aobjParam[0].XMLItem;                        
                         UIObject obj=aobjParam[1].UIObject;
@@ -419,7 +418,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
             UIParent uiParent=null;
             try {
                 if (aobjParam.Length==3) {
-                    if (aobjParam[0].Type==2 && aobjParam[1].Type==Param.TYPE_UI && aobjParam[2].Type==2) {
+                    if (aobjParam[0].Type==2 && aobjParam[1].Type==Param.PARAM_TYPE_ID && aobjParam[2].Type==2) {
                         uiParent=aobjParam[0].UIParent;
                         String xmlitem=aobjParam[0].XMLItem;
                         String xmlitemOther=aobjParam[2].XMLItem;
@@ -458,7 +457,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
             UIParent uiParent=null;
             try {
                 if (aobjParam.Length==3) {
-                    if (aobjParam[0].Type==Param.TYPE_UI && aobjParam[1].Type==Param.TYPE_UI && aobjParam[2].Type==Param.TYPE_UI) {
+                    if (aobjParam[0].Type==Param.PARAM_TYPE_ID && aobjParam[1].Type==Param.PARAM_TYPE_ID && aobjParam[2].Type==Param.PARAM_TYPE_ID) {
                         uiParent=aobjParam[0].UIParent;                        
                         UIObject objPort=aobjParam[0].UIObject;                                        
                         UIObject objStandardProfile=aobjParam[1].UIObject;
@@ -478,7 +477,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
                                     ArrayList itemActions=item.ListOfActions;
                                     foreach(object o2 in itemActions) {                                    
                                         com.privato.pos.SetupPOS.dynamic.action.Action act=(com.privato.pos.SetupPOS.dynamic.action.Action)o2;
-                                        if (act is ActionAdd && act.Type==com.privato.pos.SetupPOS.dynamic.action.Action.TYPE_EVENT) {                                    
+                                        if (act is ActionAdd && act.Type==com.privato.pos.SetupPOS.dynamic.action.Action.ACTION_ON_ENTRY) {                                    
                                             ActionAdd actionAdd=(ActionAdd)act;                                                                            
                                             if (actionAdd.GetUIObjectID().Equals(uiStandardProfile.ID)) {                                            
                                                 if (actionAdd.GetListAddedItems().Count==0) {                                                    
@@ -509,7 +508,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
                                         ArrayList itemActions=itemLDN.ListOfActions;
                                         foreach(object o2 in itemActions) {                                    
                                             com.privato.pos.SetupPOS.dynamic.action.Action act=(com.privato.pos.SetupPOS.dynamic.action.Action)o2;
-                                            if (act is ActionAdd && act.Type==com.privato.pos.SetupPOS.dynamic.action.Action.TYPE_EVENT) {                                    
+                                            if (act is ActionAdd && act.Type==com.privato.pos.SetupPOS.dynamic.action.Action.ACTION_ON_ENTRY) {                                    
                                                 ActionAdd actionAdd=(ActionAdd)act;                                                                            
                                                 if (actionAdd.GetUIObjectID().Equals(uiStandardProfile.ID)) {                                            
                                                     if (actionAdd.GetListAddedItems().Count==0) {                                                    
@@ -554,7 +553,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
             UIParent uiParent=null;
             try {
                 if (aobjParam.Length==4) {
-                    if (aobjParam[0].Type==Param.TYPE_UI && aobjParam[1].Type==Param.TYPE_UI && aobjParam[2].Type==Param.TYPE_UI && aobjParam[3].Type==Param.TYPE_UI) {
+                    if (aobjParam[0].Type==Param.PARAM_TYPE_ID && aobjParam[1].Type==Param.PARAM_TYPE_ID && aobjParam[2].Type==Param.PARAM_TYPE_ID && aobjParam[3].Type==Param.PARAM_TYPE_ID) {
                         uiParent=aobjParam[0].UIParent;                        
                         UIObject objPort=aobjParam[0].UIObject;              
                         UIObject objProfile=aobjParam[1].UIObject;
@@ -575,7 +574,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
                                 foreach(object o2 in itemActions) {                                    
                                     com.privato.pos.SetupPOS.dynamic.action.Action act=(com.privato.pos.SetupPOS.dynamic.action.Action)o2;
                                     //Add
-                                    if (act is ActionAdd && act.Type==com.privato.pos.SetupPOS.dynamic.action.Action.TYPE_EVENT) {                                    
+                                    if (act is ActionAdd && act.Type==com.privato.pos.SetupPOS.dynamic.action.Action.ACTION_ON_ENTRY) {                                    
                                         ActionAdd actionAdd=(ActionAdd)act;                                                                            
                                         //Get the uiObject which should be modified
                                         if (actionAdd.GetUIObjectID().Equals(uiStandardProfile.ID)) {        
@@ -590,7 +589,7 @@ namespace com.privato.pos.SetupPOS.dynamic.util {
                                                 ArrayList itemsToAdd=ldn.ListOfActions;
                                                 //get action of the added item
                                                 foreach (com.privato.pos.SetupPOS.dynamic.action.Action act2 in itemsToAdd) {
-                                                    if (act2 is ActionAdd && act2.Type==com.privato.pos.SetupPOS.dynamic.action.Action.TYPE_EVENT) {
+                                                    if (act2 is ActionAdd && act2.Type==com.privato.pos.SetupPOS.dynamic.action.Action.ACTION_ON_ENTRY) {
                                                         // get the uiObject which should be modified
                                                         ActionAdd actionAdd2=(ActionAdd)act2;
                                                         if (actionAdd2.GetUIObjectID().Equals(uiLDN.ID)) {                                                
