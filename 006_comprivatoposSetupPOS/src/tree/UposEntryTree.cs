@@ -798,6 +798,8 @@ namespace com.privato.pos.SetupPOS.tree
 			// remove all the entries
 			m_objEntryTree.AfterSelect -= new TreeViewEventHandler(TreeNodeSelected);
 			m_objEntryTree.Nodes.Clear();
+			// Mono keeps a removed node selected after Clear.
+			m_objEntryTree.SelectedNode = null;
 			m_objEntryTree.AfterSelect += new TreeViewEventHandler(TreeNodeSelected);
 
 			// Retrieve the entries

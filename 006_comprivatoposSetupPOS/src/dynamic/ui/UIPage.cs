@@ -133,6 +133,13 @@ namespace com.privato.pos.SetupPOS.@dynamic.ui
 			}
 			if (m_objLayoutManager != null)
 			{
+				// Selecting the page's own tab first keeps LayoutManager.Unload from moving tabs,
+				// which Mono's TabControl does by replacing them.
+				TabPage objTabPage = m_objControl as TabPage;
+				if ((objTabPage != null) && (objTabPage.Parent is TabControl))
+				{
+					((TabControl) objTabPage.Parent).SelectedTab = objTabPage;
+				}
 				m_objLayoutManager.Unload();
 				m_objLayoutManager = null;
 			}
