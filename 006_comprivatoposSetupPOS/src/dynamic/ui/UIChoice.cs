@@ -8,26 +8,15 @@ namespace com.privato.pos.SetupPOS.@dynamic.ui
 	/// <summary>
 	/// A drop-down list of items. Selecting an item writes its value to the entry, runs the
 	/// exit actions of the old item, the change actions and the entry actions of the new item.
-	/// Attribute besides the common ones: "editable" (true/false).
 	/// </summary>
 	internal class UIChoice : UIObject
 	{
 		private ArrayList m_listItems = new ArrayList();
 		private Item m_objSelectedItem = null;
 		private CommonChoice m_objChoice = null;
-		private bool m_bEditable = false;
 
 		public UIChoice()
 		{
-		}
-
-		public override void SetAttributes(string strName, string strValue)
-		{
-			base.SetAttributes(strName, strValue);
-			if (strName == "editable")
-			{
-				m_bEditable = (strValue == "true");
-			}
 		}
 
 		/// <summary>
@@ -49,7 +38,7 @@ namespace com.privato.pos.SetupPOS.@dynamic.ui
 		public override void Show(LayoutManager objLayoutManager)
 		{
 			m_objParentLayoutManager = objLayoutManager;
-			m_objChoice = new DropDown(this, m_objDataLabel, m_objDataToolTip, objLayoutManager, m_bEditable);
+			m_objChoice = new DropDown(this, m_objDataLabel, m_objDataToolTip, objLayoutManager);
 			foreach (Item objItem in new ArrayList(m_listItems))
 			{
 				if (m_objChoice.Add(objItem) == -1)

@@ -8,8 +8,8 @@ namespace com.privato.pos.SetupPOS.@dynamic.ui
 {
 	/// <summary>
 	/// A text field. Every edit is written to the entry at once and runs the change actions,
-	/// which may check the value and put back PreviousValue. Attributes besides the common
-	/// ones: "readonly" (true/false), "length" (maximum length) and "width" (pixels).
+	/// which may check the value and put back PreviousValue. Attribute besides the common ones:
+	/// "readonly" (true/false).
 	/// </summary>
 	internal class UIString : UIObject
 	{
@@ -26,11 +26,9 @@ namespace com.privato.pos.SetupPOS.@dynamic.ui
 		public override void SetAttributes(string strName, string strValue)
 		{
 			base.SetAttributes(strName, strValue);
-			switch (strName)
+			if (strName == "readonly")
 			{
-				case "readonly": m_objTextBox.ReadOnly = (strValue == "true"); break;
-				case "length": m_objTextBox.MaxLength = Int32.Parse(strValue); break;
-				case "width": m_objTextBox.Width = Int32.Parse(strValue); break;
+				m_objTextBox.ReadOnly = (strValue == "true");
 			}
 		}
 
