@@ -1,3 +1,4 @@
+using com.privato.upos.pntr.prop;
 namespace com.privato.upos.pntr.cmd
 {
 
