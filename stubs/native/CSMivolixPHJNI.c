@@ -11,7 +11,7 @@
  *   CSMIVOLIX_RECORD      file to which every byte written to a port is appended; "{port}" in it is
  *                         replaced by the port name. Unset: nothing is recorded.
  *   CSMIVOLIX_STATE       state of the device: words out of online, coveropen, nearend, paperend,
- *                         draweropen, off, separated by commas or spaces (default online).
+ *                         draweropen, drawer2open, off, separated by commas or spaces (default online).
  *   CSMIVOLIX_STATE_FILE  file holding the state in the same words; when it exists it overrides
  *                         CSMIVOLIX_STATE and is read on every poll, so a run can switch the state.
  *
@@ -46,8 +46,8 @@
 #define IOCTL_SEND_DATA  0x60040002
 
 /* State flags. Cover open and paper end make the printer offline. */
-enum { ST_COVER = 1, ST_NEAREND = 2, ST_PAPEREND = 4, ST_DRAWER = 8, ST_OFF = 16 };
-static const char *state_names[] = { "coveropen", "nearend", "paperend", "draweropen", "off" };
+enum { ST_COVER = 1, ST_NEAREND = 2, ST_PAPEREND = 4, ST_DRAWER = 8, ST_OFF = 16, ST_DRAWER2 = 32 };
+static const char *state_names[] = { "coveropen", "nearend", "paperend", "draweropen", "off", "drawer2open" };
 
 /* Identification of the device: GS I n one-byte answers (n = 1 model, 2 type, 3 ROM version), the
  * texts of GS I n (reply "_" text NUL) and of the "TM.PrinterID.n" keys, and the binary type ID. */
@@ -96,7 +96,7 @@ static int parse_state(const char *s)
 			s++;
 		}
 		word[n] = 0;
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < 6; i++)
 			if (strcmp(word, state_names[i]) == 0) st |= 1 << i;
 	}
 	return st;
@@ -185,13 +185,14 @@ static void reply(device *d, const void *p, int n)
 	d->rx_len += n;
 }
 
-/* Automatic status back: drawer pin 3, offline, cover; no errors; paper roll sensor. */
+/* Automatic status back: drawer pin 3, offline, cover; no errors; paper roll sensor; the second drawer
+ * (bit 6 of the fourth byte, which the drawer service reads with multi-drawer detection). */
 static void send_asb(device *d)
 {
 	int st = d->state;
 	unsigned char asb[4] = {
 		(unsigned char) (0x10 | (st & ST_DRAWER ? 0x04 : 0) | (offline(st) ? 0x08 : 0) | (st & ST_COVER ? 0x20 : 0)),
-		0x00, paper_bits(st, 0x03, 0x0C), 0x00
+		0x00, paper_bits(st, 0x03, 0x0C), (unsigned char) (st & ST_DRAWER2 ? 0x40 : 0x00)
 	};
 	reply(d, asb, 4);
 }
@@ -216,7 +217,7 @@ static void refresh(device *d)
 		reset_device(d);
 		return;
 	}
-	int kinds = ((st ^ old) & ST_DRAWER ? 1 : 0) | (offline(st) != offline(old) || ((st ^ old) & ST_COVER) ? 2 : 0)
+	int kinds = ((st ^ old) & (ST_DRAWER | ST_DRAWER2) ? 1 : 0) | (offline(st) != offline(old) || ((st ^ old) & ST_COVER) ? 2 : 0)
 		| ((st ^ old) & (ST_NEAREND | ST_PAPEREND) ? 8 : 0);
 	if (d->asb & kinds) send_asb(d);
 }
