@@ -1,4 +1,3 @@
-using com.privato.upos.pntr.prop;
 namespace com.privato.upos.pntr.cmd
 {
 

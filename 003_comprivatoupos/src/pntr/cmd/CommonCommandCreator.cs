@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Drawing;
-using com.privato.upos.pntr.prop;
 
 namespace com.privato.upos.pntr.cmd
 {

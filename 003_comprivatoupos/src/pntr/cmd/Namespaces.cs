@@ -7,7 +7,3 @@ namespace com.privato.upos.pntr.if_stm
 namespace com.privato.upos.pntr.log
 {
 }
-
-namespace com.privato.upos.pntr.resultcode
-{
-}
