@@ -222,6 +222,7 @@ namespace com.privato.upos.drw
 			{
 				m_objState.Open();
 				m_objEntry = m_objServiceHelper.CreateUPOSEntry(this);
+				m_objServiceHelper.SetSupportCheckHealth(3);
 				try
 				{
 					if (m_objEntry == null)
@@ -650,14 +651,14 @@ namespace com.privato.upos.drw
 			objSettings.SetPulseStep(GetIntSetting("PulseStep", objSettings.GetPulseStep()));
 			objSettings.SetOpenPulseLevel(GetIntSetting("OpenPulseLevel", objSettings.GetOpenPulseLevel()));
 			objSettings.SetWaitOpenTimeout(GetIntSetting("WaitOpenTimeout", objSettings.GetWaitOpenTimeout()));
-			objSettings.SetForceSendSupport(GetIntSetting("ForceSendSupport", 0) != 0);
-			objSettings.SetStatusMultiDrawerDetect(GetIntSetting("StatusMultiDrawerDetect", 0) != 0);
+			objSettings.SetForceSendSupport(GetBoolSetting("ForceSendSupport"));
+			objSettings.SetStatusMultiDrawerDetect(GetBoolSetting("StatusMultiDrawerDetect"));
 			objSettings.SetInitResponseTimeout(GetIntSetting("InitializeResponseTimeout", objSettings.GetInitResponseTimeout()));
 			objSettings.SetInitThreadTime(GetIntSetting("InitializeThreadTime", objSettings.GetInitThreadTime()));
 			objSettings.SetMemorySwitch(GetIntSetting("MemorySwitch", objSettings.GetMemorySwitch()));
-			m_bXmlSupportStatistics = GetIntSetting("SupportStatistics", 0) != 0;
-			m_bXmlSupportFirmware = GetIntSetting("SupportFirmware", 0) != 0;
-			m_bXmlFirmNotifyAllProgressEvents = GetIntSetting("FirmNotifyAllProgressEvents", 0) != 0;
+			m_bXmlSupportStatistics = GetBoolSetting("SupportStatistics");
+			m_bXmlSupportFirmware = GetBoolSetting("SupportFirmware");
+			m_bXmlFirmNotifyAllProgressEvents = GetBoolSetting("FirmNotifyAllProgressEvents");
 			m_iXmlFirmProgressRange = GetIntSetting("FirmProgressRange", m_iXmlFirmProgressRange);
 			objSettings.SetSupportStatistics(m_bXmlSupportStatistics);
 			try
@@ -752,6 +753,21 @@ namespace com.privato.upos.drw
 			catch (Exception)
 			{
 				return iDefault;
+			}
+		}
+
+		/// <summary>
+		/// A true/false (or number) setting of the entry, false when the entry has none.
+		/// </summary>
+		protected bool GetBoolSetting(string strName)
+		{
+			try
+			{
+				return m_objEntry.GetBooleanValue(strName);
+			}
+			catch (Exception)
+			{
+				return false;
 			}
 		}
 

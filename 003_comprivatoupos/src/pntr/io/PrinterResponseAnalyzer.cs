@@ -91,9 +91,16 @@ namespace com.privato.upos.pntr.io
 			return (abyData[iOffset] << 24) | (abyData[iOffset + 1] << 16) | (abyData[iOffset + 2] << 8) | abyData[iOffset + 3];
 		}
 
+		/// <summary>
+		/// Takes the state that hears the statuses; it hears the power state known already.
+		/// </summary>
 		public virtual void SetStateAnalyze(BaseStateAnalyzer stateAnalyze)
 		{
 			m_objStateAnalyze = stateAnalyze;
+			if (stateAnalyze != null && m_iPowerState != 0)
+			{
+				stateAnalyze.AnalyzePowerState(m_iPowerState);
+			}
 		}
 
 		public virtual void SetOutputResponse(BaseOutputResponse outputResponse)
@@ -102,7 +109,8 @@ namespace com.privato.upos.pntr.io
 		}
 
 		/// <summary>
-		/// Starts (or, with null, ends) reading the port.
+		/// Starts (or, with null, ends) reading the port; the power state of an open port is
+		/// taken at once.
 		/// </summary>
 		public virtual void SetBasePortControl(BasePortControl portControl)
 		{
@@ -116,6 +124,13 @@ namespace com.privato.upos.pntr.io
 			{
 				m_objPort.DataEvent += CommDataOccurred;
 				m_objPort.PowerEvent += CommPowerOccurred;
+				try
+				{
+					m_iPowerState = GetPowerState(m_objPort.GetPowerStatus());
+				}
+				catch (CommControlException)
+				{
+				}
 			}
 		}
 
@@ -251,8 +266,7 @@ namespace com.privato.upos.pntr.io
 			{
 				return;
 			}
-			int iCapPower = objPort.GetCapPowerStatus();
-			int iPowerState = CommHelper.GetEventPowerStatus(objEvent.GetPower(), (iCapPower == 1 || iCapPower == 2) ? iCapPower : 0, objPort.GetPortInitStruct());
+			int iPowerState = GetPowerState(objEvent.GetPower());
 			bool bReset = (iPowerState == 2001) && (m_iPowerState == 2002 || m_iPowerState == 2004);
 			m_iPowerState = iPowerState;
 			if (m_objStateAnalyze != null)
@@ -274,6 +288,15 @@ namespace com.privato.upos.pntr.io
 					objOutput.NotifyStateResponse(1);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The UnifiedPOS power state (2001-2004) of a power status of the port.
+		/// </summary>
+		protected virtual int GetPowerState(int iPortPower)
+		{
+			int iCapPower = m_objPort.GetCapPowerStatus();
+			return CommHelper.GetEventPowerStatus(iPortPower, (iCapPower == 1 || iCapPower == 2) ? iCapPower : 0, m_objPort.GetPortInitStruct());
 		}
 
 		/// <summary>

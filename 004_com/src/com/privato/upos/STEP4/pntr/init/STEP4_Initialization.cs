@@ -284,7 +284,7 @@ namespace com.privato.upos.STEP4.pntr.init
 		/// <summary>
 		/// プリンタ機能の確認
 		/// </summary>
-		protected virtual void CheckPrinterFunction()
+		protected override void CheckPrinterFunction()
 		{
 			base.CheckPrinterFunction();
 
