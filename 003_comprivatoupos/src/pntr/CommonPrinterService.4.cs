@@ -434,7 +434,7 @@ namespace com.privato.upos.pntr
             // Only the exact strings "false" and "true" are handled; any other value leaves the
             // async queue suspended. Under "false", properties, commands, image, barcode and
             // statistics setup run only while m_bInitialized is false.
-            String sUposVer = CommonProperties.GetUposVersion();
+            String sUposVer = com.privato.upos.CommonProperties.GetUposVersion();
             if (sUposVer == "false")
             {
                 //非同期キューを有効化。
@@ -462,7 +462,7 @@ namespace com.privato.upos.pntr
         /// </exception>
         protected virtual void DisableDevice()
         {
-            String sVersion = CommonProperties.GetUposVersion();
+            String sVersion = com.privato.upos.CommonProperties.GetUposVersion();
 
             // 外部イベントを無効状態にする。
             this.m_bStatusUpdateDone = false;
