@@ -3,9 +3,8 @@ namespace com.privato.upos.pntr.image
     /// <summary>
     /// The image commands each station can print with, in the order they are to be tried, and
     /// which one to use next: for SetBitmap every command of the list (non-volatile, download,
-    /// memory, as the list orders them), for printing only those that are not downloads; turned
-    /// printing (90 degrees) takes commands usable in page mode, the others commands usable in
-    /// normal mode. Also keeps the bitmap number held in the download memory.
+    /// memory, as the list orders them), for printing only those that are not downloads. Also
+    /// keeps the bitmap number held in the download memory.
     /// </summary>
     public class ImageCommandControl
     {
@@ -49,8 +48,8 @@ namespace com.privato.upos.pntr.image
         }
 
         /// <summary>
-        /// A copy of the next command of the station that fits the rotation and the kind of
-        /// output, with the key code (unless it is -1); null when none is left.
+        /// A copy of the next command of the station that fits the kind of output, with the key
+        /// code (unless it is -1); null when none is left.
         /// </summary>
         public virtual ImageCommandStruct NextImageCommandStruct(int iRotateMode, int iKeyCode)
         {
@@ -59,7 +58,6 @@ namespace com.privato.upos.pntr.image
                 return null;
             }
             ImageCommandStruct[] aobjInfo = m_aaobjImageCommandInfo[m_iStationIndex];
-            bool bTurned = (iRotateMode == ImageConst.IMG_ROTATE_RIGHT90 || iRotateMode == ImageConst.IMG_ROTATE_LEFT90);
             while (m_iNextIndex < aobjInfo.Length)
             {
                 ImageCommandStruct objInfo = aobjInfo[m_iNextIndex++];
@@ -68,10 +66,6 @@ namespace com.privato.upos.pntr.image
                     continue;
                 }
                 if (!m_bSetBitmap && (objInfo.GetCommandType() & ImageConst.IMG_CMD_DL) != 0)
-                {
-                    continue;
-                }
-                if (bTurned ? !objInfo.GetPageMode() : !objInfo.GetNormal())
                 {
                     continue;
                 }
