@@ -1,27 +1,28 @@
-// Stand-in for Verifiability, the outside library with which the ST-EP4 printer initialization
-// (Thermal1stIII_Initialization.CheckUniqueDevice) checks that the device is genuine: it builds a
-// challenge for the device and checks the device's answer against it. The library cannot be had
-// and the check stays in force: this stand-in builds a challenge of its own form, which no device
-// answers, and refuses every answer. Compiled into Thermal.opos.tm.service.STEP4.
+// Stand-in for Verifiability, the outside library with which the ST-EP4 printer initialization checks that the
+// printer is genuine (Thermal1stIII_Initialization.CheckUniqueDevice): it builds the challenge sent to the
+// printer and checks the printer's answer. The library cannot be had, so this stand-in refuses every answer
+// (the check stays in force, DESIGN.md "Checks that stay in force"); the device stand-in does not answer the
+// challenge either. Compiled into Thermal.opos.tm.service.STEP4, beside its callers.
+
 namespace com.privato.upos.STEP4.pntr.init
 {
+	/// <summary>
+	/// Challenge and answer of the unique-device check.
+	/// </summary>
 	public class Verifiability
 	{
 		/// <summary>
-		/// The challenge to send to the device: GS ( H with the function and the random value.
+		/// The challenge: GS ( H pL pH with the function and the random value (low, high byte).
 		/// </summary>
-		/// <param name="iFunction">Function of the challenge</param>
-		/// <param name="iNL">Random value, low byte</param>
-		/// <param name="iNH">Random value, high byte</param>
 		public byte[] GetVerifiabilityCommand(int iFunction, int iNL, int iNH)
 		{
-			return new byte[] { 0x1D, 0x28, 0x48, 0x04, 0x00, 0x30, (byte)iFunction, (byte)iNL, (byte)iNH };
+			return new byte[] { 0x1D, 0x28, 0x48, 0x03, 0x00, (byte)iFunction, (byte)iNL, (byte)iNH };
 		}
 
 		/// <summary>
-		/// Checks the device's answer to a challenge: no answer is genuine here.
+		/// Whether the printer's answer to the challenge is the genuine one: never, here.
 		/// </summary>
-		public bool CheckPattern(int iFunction, int iRandom, string strAnswer)
+		public bool CheckPattern(int iKind, int iValue, string strAnswer)
 		{
 			return false;
 		}
