@@ -2,3 +2,7 @@
 namespace com.privato.pos.admin
 {
 }
+
+namespace com.privato.upos.io
+{
+}

@@ -22,6 +22,7 @@ namespace com.privato.upos.pntr.state
         void EndFirmwareUpdate();
         void SetBuzzer(bool bSet);
         void SetUsbSerialMode(bool bSet);
+        int GetPrintSide();
     }
     
 }

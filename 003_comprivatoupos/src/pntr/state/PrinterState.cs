@@ -30,6 +30,8 @@ namespace com.privato.upos.pntr.state
 		public const int ERROR_OFFLINE = -2;
 		/// <summary>Station of ConfirmCondition: the device as a whole.</summary>
 		public const int STATION_DEVICE = -1;
+		/// <summary>Station index of the receipt (its paper is what the ASB tells).</summary>
+		private const int REC = com.privato.upos.pntr.init.BasePrinterInitialization.REC;
 
 		/// <summary>A state listener, what it wants to hear and whether it hears first.</summary>
 		private class Listener
@@ -134,7 +136,7 @@ namespace com.privato.upos.pntr.state
 				if (m_iASB != int.MinValue)
 				{
 					aiStates.Add(m_objPropStruct.GetCoverOpen() ? 11 : 12);
-					aiStates.Add(GetPaperEvent(m_objPropStruct.GetPaperState(1)));
+					aiStates.Add(GetPaperEvent(m_objPropStruct.GetPaperState(REC)));
 				}
 			}
 			foreach (int iState in aiStates)
@@ -144,8 +146,9 @@ namespace com.privato.upos.pntr.state
 		}
 
 		/// <summary>
-		/// Throws the state error that keeps a station (0 journal, 1 receipt, 2 slip, -1 the
-		/// device, any other the device without paper and cover, as a drawer) from taking output.
+		/// Throws the state error that keeps a station (BasePrinterInitialization.REC, SLP, JRN,
+		/// -1 the device, any other the device without paper and cover, as a drawer) from taking
+		/// output.
 		/// </summary>
 		public virtual void ConfirmCondition(int iStation)
 		{
@@ -166,7 +169,7 @@ namespace com.privato.upos.pntr.state
 					{
 						throw new PrinterStateException(201, "The cover is open.");
 					}
-					if (iStation != 0 && iStation != 2 && m_objPropStruct.GetPaperState(1) == PrinterStatePropStruct.PAPER_END)
+					if ((iStation == STATION_DEVICE || iStation == REC) && m_objPropStruct.GetPaperState(REC) == PrinterStatePropStruct.PAPER_END)
 					{
 						throw new PrinterStateException(203, "The receipt paper is empty.");
 					}
@@ -378,6 +381,14 @@ namespace com.privato.upos.pntr.state
 		}
 
 		/// <summary>
+		/// The side of the slip being printed: unknown, as this state has no slip station.
+		/// </summary>
+		public virtual int GetPrintSide()
+		{
+			return 0;
+		}
+
+		/// <summary>
 		/// In the USB-serial compatible mode a printer that is off is reported off or offline.
 		/// </summary>
 		public virtual void SetUsbSerialMode(bool bSet)
@@ -419,12 +430,12 @@ namespace com.privato.upos.pntr.state
 				{
 					vChanges.Add(new int[] { NOTIFY_COVER, bCover ? 11 : 12 });
 				}
-				if (bFirst || iPaper != m_objPropStruct.GetPaperState(1))
+				if (bFirst || iPaper != m_objPropStruct.GetPaperState(REC))
 				{
 					vChanges.Add(new int[] { NOTIFY_PAPER, GetPaperEvent(iPaper) });
 				}
 				m_objPropStruct.SetCoverOpen(bCover);
-				m_objPropStruct.SetPaperState(1, iPaper);
+				m_objPropStruct.SetPaperState(REC, iPaper);
 				m_objPropStruct.SetRecOffline((iASB & objCap.GetASB_Offline()) != 0);
 				m_objPropStruct.SetErrorState(GetErrorState(iASB));
 			}

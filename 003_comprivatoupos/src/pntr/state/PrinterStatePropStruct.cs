@@ -2,7 +2,7 @@ namespace com.privato.upos.pntr.state
 {
 	/// <summary>
 	/// The printer's state as the printer state last analyzed it: power, error, cover, offline
-	/// stations and paper of each station (0 journal, 1 receipt, 2 slip).
+	/// stations and paper of each station (BasePrinterInitialization.REC, SLP, JRN).
 	/// </summary>
 	public class PrinterStatePropStruct : uposcommon.util.CommonStruct
 	{
