@@ -2033,10 +2033,10 @@ namespace com.privato.upos.pntr.cmd
 						byBuffer2 = 0x00;
 						break;
 					case BasePOSKeywords.PTR_TP_RIGHT:
-						byBuffer2 = 0x01;
+						byBuffer2 = 0x02;
 						break;
 					case BasePOSKeywords.PTR_TP_CENTER:
-						byBuffer2 = 0x02;
+						byBuffer2 = 0x01;
 						break;
 					default:
 						return bytesRetrun;

@@ -261,16 +261,18 @@ namespace com.privato.upos.pntr.image
                     abyPrimary = ConvertImageArray.ConvRasterToColumn(abyPrimary, iPixelWidth, iCount);
                     abyCustom = (abyCustom == null) ? null : ConvertImageArray.ConvRasterToColumn(abyCustom, iPixelWidth, iCount);
                 }
-                SidewayPrintImageStruct objPart = new SidewayPrintImageStruct();
+                // A sideways struct changes a column command (its last band is not fed), so it
+                // is given only when one is asked for.
+                SidewayPrintImageStruct objPart = (objSideway == null) ? null : new SidewayPrintImageStruct();
                 byte[] abyCommand = objImageCommand.GetImageCommand(abyPrimary, abyCustom, objCommand, objPart);
                 if (abyCommand == null)
                 {
                     throw new PrinterImageException(ImageConst.POS_E_EXTENDED, ImageConst.POS_EPTR_TOOBIG, "The bitmap cannot be printed with the image command.");
                 }
                 objOutput.Write(abyCommand, 0, abyCommand.Length);
-                iTotalHeight += objPart.GetDotHeight();
                 if (objSideway != null)
                 {
+                    iTotalHeight += objPart.GetDotHeight();
                     objSideway.SetCommandType(objPart.GetCommandType());
                     objSideway.SetDotWidth(objPart.GetDotWidth());
                     objSideway.SetLineFeedDots(objPart.GetLineFeedDots());

@@ -74,7 +74,7 @@ namespace com.privato.upos.pntr.image
                 m_iCheckSum = CalculateCheckSum(aabyPlanes, imageDataStruct);
                 m_iPageModeWidth = imageDataStruct.GetMaxPaperWidth();
 
-                SidewayPrintImageStruct objPrint = new SidewayPrintImageStruct();
+                SidewayPrintImageStruct objPrint = IsDownload(imageCommandStruct) ? new SidewayPrintImageStruct() : null;
                 byte[] abyCommand = m_objPrintBitmap.CreateImageCommand(aabyPlanes, imageCommandStruct, iAlignment, m_iPageModeWidth, objPrint);
                 if (IsDownload(imageCommandStruct))
                 {
