@@ -59,6 +59,8 @@ namespace com.privato.upos.pntr
 
 		/// <summary>Polling interval of the slip waits, in milliseconds.</summary>
 		private const int WAIT_POLL_INTERVAL = 50;
+		/// <summary>StatusUpdate: the printer is idle (UnifiedPOS PTR_SUE_IDLE).</summary>
+		private const int PTR_SUE_IDLE = 1001;
 
 		#region Open, Claim, Release, Close
 		/// <summary>
@@ -779,7 +781,7 @@ namespace com.privato.upos.pntr
 				return;
 			}
 			m_objProperties.SetFlagWhenIdle(false);
-			QueueEvent(new StatusUpdateEventArgs((int)PosPrinter.StatusIdle));
+			QueueEvent(new StatusUpdateEventArgs(PTR_SUE_IDLE));
 		}
 
 		/// <summary>
@@ -1036,7 +1038,7 @@ namespace com.privato.upos.pntr
 		{
 			int iSide = m_objProperties.GetSlpPrintSide();
 			long lEnd = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond + iTimeout;
-			while(m_objConfirmState.GetPrintSide() == iSide)
+			while(((BaseSlipState)m_objConfirmState).GetPrintSide() == iSide)
 			{
 				if(DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond >= lEnd)
 				{
@@ -1044,7 +1046,7 @@ namespace com.privato.upos.pntr
 				}
 				Thread.Sleep(WAIT_POLL_INTERVAL);
 			}
-			m_objProperties.SetSlpPrintSide(m_objConfirmState.GetPrintSide());
+			m_objProperties.SetSlpPrintSide(((BaseSlipState)m_objConfirmState).GetPrintSide());
 		}
 
 		/// <summary>

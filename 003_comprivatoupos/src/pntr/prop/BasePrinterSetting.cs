@@ -75,6 +75,17 @@ namespace com.privato.upos.pntr.prop
         void SetCurrent2ByteCharAboveBaseLine(int iCurrent2ByteCharAboveBaseLine);
         int GetTransmitImageSize();
         /// <summary>
+        /// What the device was last told by the Unicode text (character table, international
+        /// character set, kanji mode); -1 is not known. ResetCharacterSettingForUnicode forgets them.
+        /// </summary>
+        int GetCharacterTableForUnicode();
+        void SetCharacterTableForUnicode(int iCharacterTable);
+        int GetInternationalCharForUnicode();
+        void SetInternationalCharForUnicode(int iInternationalChar);
+        int GetKanjiModeForUnicode();
+        void SetKanjiModeForUnicode(int iKanjiMode);
+        void ResetCharacterSettingForUnicode();
+        /// <summary>
         /// Settings as seen from the given station.
         /// </summary>
         BasePrinterSetting GetPrinterSetting(int iStationIndex);

@@ -22,6 +22,9 @@ namespace com.privato.upos.pntr.prop
 		private int m_iErrorState = 0;
 		private long m_lIndependentProperties = 0;
 		private int m_iTransmitImageSize = 0;
+		private int m_iCharacterTableForUnicode = -1;
+		private int m_iInternationalCharForUnicode = -1;
+		private int m_iKanjiModeForUnicode = -1;
 		private BaseStationSetting[] m_aobjStationSetting = new BaseStationSetting[STATION_COUNT];
 		/// <summary>The settings kept by UpdateProperties(null), which CompareProperties(null) compares with.</summary>
 		private UnicodePrinterSetting m_objReference = null;
@@ -88,6 +91,19 @@ namespace com.privato.upos.pntr.prop
 		public virtual int GetTransmitImageSize() { return m_iTransmitImageSize; }
 		public virtual void IncrementTransmitImageSize(int iImageSize) { m_iTransmitImageSize += iImageSize; }
 		public virtual void ClearTransmitImageSize() { m_iTransmitImageSize = 0; }
+
+		public virtual int GetCharacterTableForUnicode() { return m_iCharacterTableForUnicode; }
+		public virtual void SetCharacterTableForUnicode(int iCharacterTable) { m_iCharacterTableForUnicode = iCharacterTable; }
+		public virtual int GetInternationalCharForUnicode() { return m_iInternationalCharForUnicode; }
+		public virtual void SetInternationalCharForUnicode(int iInternationalChar) { m_iInternationalCharForUnicode = iInternationalChar; }
+		public virtual int GetKanjiModeForUnicode() { return m_iKanjiModeForUnicode; }
+		public virtual void SetKanjiModeForUnicode(int iKanjiMode) { m_iKanjiModeForUnicode = iKanjiMode; }
+		public virtual void ResetCharacterSettingForUnicode()
+		{
+			m_iCharacterTableForUnicode = -1;
+			m_iInternationalCharForUnicode = -1;
+			m_iKanjiModeForUnicode = -1;
+		}
 
 		/// <summary>
 		/// The settings as seen from the given station: a copy whose current station is it.
