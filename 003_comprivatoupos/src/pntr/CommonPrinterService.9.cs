@@ -694,22 +694,16 @@ namespace com.privato.upos.pntr
 		}
 
 		/// <summary>
-		/// The international character set (ESC R n) that suits a character set.
+		/// The international character set (ESC R n) that suits a character set, by the list
+		/// SetInternalCharList made; 0 (U.S.A.) for the others.
 		/// </summary>
 		protected virtual int GetInternalCharConst(int iCharacterSet)
 		{
-			switch(iCharacterSet)
+			if(m_objInternalCharList == null || !m_objInternalCharList.ContainsKey(iCharacterSet))
 			{
-				case 932:
-					return 8;
-				case 936:
-				case 18030:
-					return 15;
-				case 949:
-					return 13;
-				default:
-					return 0;
+				return 0;
 			}
+			return (int)m_objInternalCharList[iCharacterSet];
 		}
 
 		/// <summary>
@@ -717,11 +711,21 @@ namespace com.privato.upos.pntr
 		/// </summary>
 		protected virtual void SetInternalCharList()
 		{
-			m_objInternalCharList = new System.Collections.Hashtable();
-			foreach(int iCharacterSet in new int[] { 437, 932, 936, 949, 18030 })
+			AddInternalCharList(932, 0x0008);
+			AddInternalCharList(936, 0x000F);
+			AddInternalCharList(18030, 0x000F);
+		}
+
+		/// <summary>
+		/// Adds a character set and the international character set it takes to the list.
+		/// </summary>
+		protected virtual void AddInternalCharList(int iCharacterSet, int iInternationalCharacter)
+		{
+			if(m_objInternalCharList == null)
 			{
-				m_objInternalCharList[iCharacterSet] = GetInternalCharConst(iCharacterSet);
+				m_objInternalCharList = new System.Collections.Hashtable();
 			}
+			m_objInternalCharList[iCharacterSet] = iInternationalCharacter;
 		}
 
 		/// <summary>Character sizes of the journal, from its font.</summary>

@@ -1590,7 +1590,7 @@ namespace com.privato.upos.STEP4.pntr
 					throw new PosControlException("\"width\" parameter is illegal.", ErrorCode.Illegal, 1004);
 				}
                 
-				string command = ((com.privato.upos.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]).GetCommandLeftMargin(iAlignment, iStationIndex);
+				byte[] command = ((com.privato.upos.pntr.cmd.BaseCommandCreator)m_aobjCommandSetter[iStationIndex]).GetCommandLeftMargin(iAlignment, iStationIndex);
 				bool isNgCommand = (command.Length == 0);
 				if (isNgCommand)
 				{
