@@ -7,6 +7,22 @@ namespace com.privato.upos.pntr.cmd
 	/// </summary>
 	public class UnicodeAnalyzeESCSequence_thermal : UnicodeAnalyzeESCSequence
 	{
+		/// <summary>True while the attributes are set back; the alignment then goes where it stands.</summary>
+		protected bool m_bNormalCommand = false;
+
+		protected override byte[] CreateNormalCommand()
+		{
+			m_bNormalCommand = true;
+			try
+			{
+				return base.CreateNormalCommand();
+			}
+			finally
+			{
+				m_bNormalCommand = false;
+			}
+		}
+
 		protected override byte[] CreateAlignmentCommand(int iAlignment, bool bThrowException)
 		{
 			int iStation = GetStation();
@@ -16,7 +32,7 @@ namespace com.privato.upos.pntr.cmd
 			}
 			byte[] abyCommand = m_objCommandCreator.GetCommandAlignment(iAlignment, iStation);
 			m_iAlignment = iAlignment;
-			if (m_iCursorPosition == 0 || abyCommand.Length == 0)
+			if (m_iCursorPosition == 0 || abyCommand.Length == 0 || m_bNormalCommand)
 			{
 				return abyCommand;
 			}
