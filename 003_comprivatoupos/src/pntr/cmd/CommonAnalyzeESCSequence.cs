@@ -154,7 +154,8 @@ namespace com.privato.upos.pntr.cmd
 				throw new IllegalParameterException(1004, "objPrinterSetting");
 			}
 			m_objPrinterCommonProperties = objPrinterProperties;
-			m_objPrinterSetting = objPrinterSetting;
+			// Validation must leave the setting as it is (a typeface sequence changes it).
+			m_objPrinterSetting = bThrowException ? (BasePrinterSetting)objPrinterSetting.Clone() : objPrinterSetting;
 			m_objPrintStruct = new StatisticsPrintStruct(m_objPrinterSetting.GetStation());
 			m_objBufferData = CreateBuffer();
 			m_iCursorPosition = 0;
