@@ -40,6 +40,8 @@ namespace com.privato.upos.pntr.cmd
 		protected int m_iCursorPosition = 0;
 		/// <summary>Offset in the buffer where the current line starts.</summary>
 		protected int m_iLineStartOffset = 0;
+		/// <summary>A line ended; the next line starts at the end of what is appended now.</summary>
+		protected bool m_bLineStart = false;
 		protected int m_iAlignment = -1;
 		protected bool m_bBold = false;
 		protected int m_iUnderLineThickness = 0;
@@ -160,6 +162,7 @@ namespace com.privato.upos.pntr.cmd
 			m_objBufferData = CreateBuffer();
 			m_iCursorPosition = 0;
 			m_iLineStartOffset = 0;
+			m_bLineStart = false;
 			m_iCharPrinted = 0;
 			m_iLineFeed = 0;
 			m_bESCCommandIncluded = false;
@@ -176,6 +179,7 @@ namespace com.privato.upos.pntr.cmd
 					iStartOffset = AppendActualStringData(strLocal, iStartOffset, ii);
 					int[] aiCheckLength = new int[1];
 					m_objBufferData.Append(CheckESC(strLocal, ii + 2, aiCheckLength, bThrowException));
+					MarkLineStart();
 					ii += aiCheckLength[0];
 					if (m_iLogoType != 0)
 					{
@@ -195,6 +199,7 @@ namespace com.privato.upos.pntr.cmd
 					iStartOffset = AppendActualStringData(strLocal, iStartOffset, ii);
 					m_objBufferData.Append((byte)0x0A);
 					NewLine();
+					MarkLineStart();
 					m_iLineFeed++;
 				}
 				else if (cInput < ' ')
@@ -229,7 +234,17 @@ namespace com.privato.upos.pntr.cmd
 		protected virtual void NewLine()
 		{
 			m_iCursorPosition = 0;
-			m_iLineStartOffset = m_objBufferData.Length();
+			m_bLineStart = true;
+		}
+
+		/// <summary>After a line ended, the new line starts at the end of the buffer.</summary>
+		protected virtual void MarkLineStart()
+		{
+			if (m_bLineStart)
+			{
+				m_iLineStartOffset = m_objBufferData.Length();
+				m_bLineStart = false;
+			}
 		}
 
 		/// <summary>Appends the text from iOffset to iEnd (none when iOffset is -1); returns -1.</summary>
@@ -259,7 +274,6 @@ namespace com.privato.upos.pntr.cmd
 				return new byte[0];
 			}
 			NewLine();
-			m_iLineStartOffset++;
 			return new byte[] { 0x0A };
 		}
 
