@@ -92,8 +92,8 @@ namespace com.privato.upos.pntr
 					DevicePath = m_objPortInitStruct.GetPortName();
 
 					CreateCommandInstance();
-					InitializeUsingCommand();
 					InitializeProperties();
+					InitializeUsingCommand();
 					for(int i = 0; i < m_aobjCommandSetter.Length; i++)
 					{
 						if(m_aobjStationSetting[i] != null)
