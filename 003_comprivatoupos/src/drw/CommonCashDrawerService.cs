@@ -154,18 +154,22 @@ namespace com.privato.upos.drw
 			{
 				lock (this)
 				{
-					bool bWasEnabled = m_objState.DeviceEnabled;
-					m_objState.DeviceEnabled = value;
+					bool bWasEnabled;
+					lock (m_objDrawerLock)
+					{
+						bWasEnabled = m_objState.DeviceEnabled;
+						m_objState.DeviceEnabled = value;
+						if (value && !bWasEnabled)
+						{
+							m_bDrawerStateKnown = false;
+						}
+						Monitor.PulseAll(m_objDrawerLock);
+					}
 					m_objProperties.SetDeviceEnabled(value);
 					if (value && !bWasEnabled)
 					{
-						m_bDrawerStateKnown = false;
 						m_objPortControl.FireStatusUpdateEvent();
 					}
-				}
-				lock (m_objDrawerLock)
-				{
-					Monitor.PulseAll(m_objDrawerLock);
 				}
 			}
 		}
@@ -391,18 +395,17 @@ namespace com.privato.upos.drw
 				}
 				return;
 			}
-			bool bChanged;
 			lock (m_objDrawerLock)
 			{
 				bool bOpened = (iStatus == CASH_SUE_DRAWEROPEN);
-				bChanged = !m_bDrawerStateKnown || bOpened != m_objProperties.GetDrawerOpened();
+				bool bChanged = !m_bDrawerStateKnown || bOpened != m_objProperties.GetDrawerOpened();
 				m_objProperties.SetDrawerOpened(bOpened);
 				m_bDrawerStateKnown = true;
 				Monitor.PulseAll(m_objDrawerLock);
-			}
-			if (bChanged && m_objState.DeviceEnabled)
-			{
-				m_objState.QueueEvent(objEvent);
+				if (bChanged && m_objState.DeviceEnabled)
+				{
+					m_objState.QueueEvent(objEvent);
+				}
 			}
 		}
 
