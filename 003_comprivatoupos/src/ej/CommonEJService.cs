@@ -94,6 +94,8 @@ namespace com.privato.upos.ej
 		protected object m_objJobLock = new object();
 		protected Thread m_objWorker;
 		protected volatile bool m_bWorkerStop;
+		/// <summary>Whether the journal is enabled to record.</summary>
+		protected bool m_bRecording;
 		#endregion
 
 		public CommonEJService()
@@ -580,6 +582,7 @@ namespace com.privato.upos.ej
 					}
 				}
 			}
+			m_bRecording = bEnable;
 			UpdateStorage();
 		}
 
@@ -757,10 +760,10 @@ namespace com.privato.upos.ej
 			}
 		}
 
-		/// <summary>The printer output of the journal's own prints goes to the journal only when asked.</summary>
+		/// <summary>The printer's output is recorded while the journal is enabled and StorageEnabled is true.</summary>
 		protected virtual void UpdateStorage()
 		{
-			bool bStore = m_objState.DeviceEnabled && m_objProperties.GetStorageEnabled();
+			bool bStore = m_bRecording && m_objProperties.GetStorageEnabled();
 			m_objProperties.GetStateStruct().SetIsTransactionStart(bStore);
 			if (m_objDataQueue != null)
 			{
@@ -1225,9 +1228,18 @@ namespace com.privato.upos.ej
 		}
 		#endregion
 
+		/// <summary>The [ServiceObject] of this class or of the nearest class it derives from.</summary>
 		protected ServiceObjectAttribute GetServiceObjectAttribute()
 		{
-			return (ServiceObjectAttribute)Attribute.GetCustomAttribute(GetType(), typeof(ServiceObjectAttribute), true);
+			for (Type objType = GetType(); objType != null; objType = objType.BaseType)
+			{
+				ServiceObjectAttribute objAttribute = (ServiceObjectAttribute)Attribute.GetCustomAttribute(objType, typeof(ServiceObjectAttribute), false);
+				if (objAttribute != null)
+				{
+					return objAttribute;
+				}
+			}
+			return null;
 		}
 
 		/// <summary>

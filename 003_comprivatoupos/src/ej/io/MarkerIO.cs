@@ -226,13 +226,14 @@ namespace com.privato.upos.ej.io
 		/// to-marker's end.
 		/// </summary>
 		/// <returns>Start data file, end data file, start position, end position.</returns>
-		/// <exception cref="EJException">11 a marker does not exist, 12 the from-marker lies after
+		/// <exception cref="EJException">11 a marker does not exist, 12 the from-marker starts after
 		/// the to-marker.</exception>
 		public virtual long[] GetRange(string strFromMarker, string strToMarker, long[] alHead, long[] alTail)
 		{
 			long[] alFrom = GetPosition(strFromMarker, true, alHead, alTail);
+			long[] alToStart = GetPosition(strToMarker, true, alHead, alTail);
 			long[] alTo = GetPosition(strToMarker, false, alHead, alTail);
-			if (alFrom[0] > alTo[0] || (alFrom[0] == alTo[0] && alFrom[1] > alTo[1]))
+			if (alFrom[0] > alToStart[0] || (alFrom[0] == alToStart[0] && alFrom[1] > alToStart[1]))
 			{
 				throw new EJException(EJConst.IO_E_MARKERORDER, "The from-marker lies after the to-marker");
 			}

@@ -101,6 +101,7 @@ namespace com.privato.upos.ej.io.files
             // padding lengths in bytes depend on it.
             m_objFileReader = new FileReader(this.m_FilesStream, System.Text.Encoding.UTF7);
             m_objFileWriter = new FileWriter(m_FilesStream, System.Text.Encoding.UTF7);
+            IsOpened = true;
 
             // Initialize the header struct and compose header
             m_HeaderStruct = new QueryHeaderStruct();
