@@ -1036,8 +1036,10 @@ namespace com.privato.upos.ej
 		}
 
 		/// <summary>
-		/// The printer's output class: the journal prints through it and records what it sends for
-		/// the printer service.
+		/// The printer's output class: the journal prints through it, and the printer service's
+		/// instance on the same port queues what it prints to the journal through it. The printer's
+		/// answers stay with the printer service's instance: the journal's prints wait until they
+		/// are sent (TransmitType 1).
 		/// </summary>
 		protected virtual void CreateOutputInstance()
 		{
@@ -1045,7 +1047,7 @@ namespace com.privato.upos.ej
 			{
 				m_objOutputToPrinter = (BaseOutputToPrinter)CreateInstance(m_strXmlOutputClass, m_strXmlOutputClassAssem);
 				m_objOutputToPrinter.SetCreateExceptionClass(m_objUPOSExceptionCreator);
-				m_objOutputToPrinter.Open(m_objPort, null, m_objResponseAnalyzer);
+				m_objOutputToPrinter.Open(m_objPort, null);
 				((LogDataPrinter)m_objOutputToPrinter).SetConfirmState(m_objConfirmState);
 				((LogDataPrinter)m_objOutputToPrinter).SetEJRelatedInstances(this, m_objDataQueue);
 			}

@@ -40,6 +40,12 @@ namespace com.privato.upos.pntr.io
         /// </summary>
         protected bool m_bUseProcessID = false;
 
+        /// <summary>
+        /// The journal's instance of each port: the printer service's instance on the same port
+        /// queues its journal copies to that journal.
+        /// </summary>
+        private static System.Collections.Hashtable g_JournalOutputs = new System.Collections.Hashtable();
+
 
         public CommonOutputToPrinterAndEJ()
             : base()
@@ -64,6 +70,13 @@ namespace com.privato.upos.pntr.io
         {
             m_EJService = EJService;
             m_TransactionQueue = dataQueue;
+            lock (g_JournalOutputs)
+            {
+                if (m_objPort != null)
+                {
+                    g_JournalOutputs[m_objPort] = this;
+                }
+            }
         }
 
 
@@ -352,6 +365,15 @@ namespace com.privato.upos.pntr.io
         /// </summary>
         public override void OutputToPrinter(OutputDataStruct dataStruct)  // class OutputToPrinter.OutputToPrinter()
         {   // ##UPOS_FOR_GSR_ONLY
+            lock (g_JournalOutputs)
+            {
+                CommonOutputToPrinterAndEJ objJournal = (m_objPort == null) ? null : (CommonOutputToPrinterAndEJ)g_JournalOutputs[m_objPort];
+                if (objJournal != this)
+                {
+                    m_EJService = (objJournal == null) ? null : objJournal.m_EJService;
+                    m_TransactionQueue = (objJournal == null) ? null : objJournal.m_TransactionQueue;
+                }
+            }
             // After journal output the printer may hold the journal's settings, so the first start
             // setting is reset and moved to station 0 to force it to be resent.
             if (m_PrinterLastUsedByEJ == true)
@@ -610,6 +632,13 @@ namespace com.privato.upos.pntr.io
 
         public override void Close()
         {   // ##UPOS_FOR_GSR_ONLY
+            lock (g_JournalOutputs)
+            {
+                if (m_objPort != null && g_JournalOutputs[m_objPort] == this)
+                {
+                    g_JournalOutputs.Remove(m_objPort);
+                }
+            }
             base.Close();
 
             m_bIsOpen = false;
