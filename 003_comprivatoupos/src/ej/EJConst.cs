@@ -46,8 +46,6 @@ namespace com.privato.upos.ej
 		public const int EEJ_EXISTING = 201;
 		/// <summary>The medium is full (EEJ_MEDIUM_FULL).</summary>
 		public const int EEJ_MEDIUM_FULL = 202;
-		/// <summary>The data on the medium cannot be read (EEJ_CORRUPTED_MEDIUM).</summary>
-		public const int EEJ_CORRUPTED_MEDIUM = 205;
 		#endregion
 
 		#region Files and settings
