@@ -79,6 +79,7 @@ namespace PosHost
                 }
                 XmlElement objSO = (XmlElement)objDevice.ParentNode;
                 PosCommon objService = CreateServiceObject(objSO.GetAttribute("Type"), objSO.GetAttribute("Name"));
+                objService.ConfigurationProperties["LogicalName"] = strLogicalName;
                 foreach (XmlElement objProperty in objDevice.SelectNodes("Property"))
                 {
                     objService.ConfigurationProperties[objProperty.GetAttribute("Name")] = objProperty.GetAttribute("Value");
