@@ -1062,7 +1062,14 @@ namespace com.privato.upos.ej
 			if (m_objCommandQueue != null)
 			{
 				m_bWorkerStop = true;
-				m_objCommandQueue.ClearAll();
+				try
+				{
+					m_objCommandQueue.ClearAll();
+				}
+				catch (NullReferenceException)
+				{
+					// A queued job whose thread has not started yet (CommonThread.IsAlive before Start).
+				}
 				if (m_objWorker != null)
 				{
 					m_objWorker.Join(5000);
