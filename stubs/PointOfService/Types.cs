@@ -38,6 +38,7 @@ namespace Microsoft.PointOfService
         public const string ElectronicJournal = "ElectronicJournal";
         public const string Keylock = "Keylock";
         public const string PosPrinter = "PosPrinter";
+        public const string Scanner = "Scanner";
     }
 
     /// <summary>What DirectIO returns: the data and object the service handed back.</summary>

@@ -217,7 +217,7 @@ namespace com.privato.upos.scan
 					
 					if (value == true)
 					{
-						if ((m_objProperties.GetCapPowerReporting() != (int) PowerReporting.None) && (m_objProperties.GetPowerNotify() == (int) PowerNotification.Enabled))
+						if ((m_objProperties.GetCapPowerReporting() != (int) PowerReporting.None) && (PowerNotify == PowerNotification.Enabled))
 						{
 							// A failed power read yields -1, which SetStatusUpdateEvent records
 							// without raising an event.
