@@ -14,6 +14,7 @@
  *                         draweropen, off, separated by commas or spaces (default online).
  *   CSMIVOLIX_STATE_FILE  file holding the state in the same words; when it exists it overrides
  *                         CSMIVOLIX_STATE and is read on every poll, so a run can switch the state.
+ *   CSMIVOLIX_SCAN        file of scanner frames, read once by the next read of the port (scan_input).
  *
  * To teach the device a new request, add a case to dispatch() (data written) or CS_IOCtl (driver
  * requests); the status bytes of every request are built from the state flags in one place each.
@@ -439,6 +440,30 @@ static void feed(device *d, const unsigned char *p, int n)
 	}
 }
 
+/* ---- scanner --------------------------------------------------------------------------------- */
+
+/* A scanner on the port sends what is scanned: when the file that CSMIVOLIX_SCAN names ("{port}" in it
+ * is replaced by the port name) exists and is not empty, its bytes (frames: head, label, term) become
+ * read data and the file is removed, so each scan is read once. Write the file after enabling the
+ * scanner; a scanner that is off reads nothing. */
+static void scan_input(device *d)
+{
+	const char *path = getenv("CSMIVOLIX_SCAN");
+	char file[1024];
+	unsigned char buf[RX_SIZE];
+	if (!path || !*path) return;
+	const char *at = strstr(path, "{port}");
+	if (at) snprintf(file, sizeof file, "%.*s%s%s", (int) (at - path), path, d->name, at + 6);
+	else snprintf(file, sizeof file, "%s", path);
+	FILE *fp = fopen(file, "rb");
+	if (!fp) return;
+	int n = (int) fread(buf, 1, (size_t) (RX_SIZE - d->rx_len), fp);
+	fclose(fp);
+	if (n <= 0) return;
+	reply(d, buf, n);
+	remove(file);
+}
+
 /* ---- the module's functions ------------------------------------------------------------------ */
 
 static device *get_device(void *h)
@@ -525,6 +550,7 @@ int CS_Read(void *h, unsigned char *area, int bytes, int *received)
 	}
 	refresh(d);
 	if (!(d->state & ST_OFF) && area && bytes > 0) {
+		scan_input(d);
 		n = d->rx_len < bytes ? d->rx_len : bytes;
 		memcpy(area, d->rx, (size_t) n);
 		memmove(d->rx, d->rx + n, (size_t) (d->rx_len - n));
