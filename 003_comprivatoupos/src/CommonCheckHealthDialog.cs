@@ -19,6 +19,7 @@ namespace com.privato.upos {
 		private CheckHealthCallback	m_objCallback;
 		private string				m_strResult = "Cancel";
 		private Exception			m_objException;
+		private volatile bool		m_bEnded;
 
 		/// <summary>
 		/// Constructor.
@@ -79,7 +80,7 @@ namespace com.privato.upos {
 		/// </summary>
 		public void SetError(Exception objException){
 			m_objException = objException;
-			RunOnDialog(delegate { Close(); });
+			EndDialog();
 		}
 
 		/// <summary>
@@ -87,7 +88,7 @@ namespace com.privato.upos {
 		/// </summary>
 		public void SetComplete(){
 			m_strResult = "Complete";
-			RunOnDialog(delegate { Close(); });
+			EndDialog();
 		}
 
 		public void ShowHealthDialog(){
@@ -126,6 +127,23 @@ namespace com.privato.upos {
 		private void OnCancel(object sender, EventArgs e){
 			m_strResult = "Cancel";
 			Close();
+		}
+
+		/// <summary>
+		/// Closes the dialog; a check that ends before the dialog shows closes it as soon as it shows.
+		/// </summary>
+		private void EndDialog(){
+			m_bEnded = true;
+			if(IsHandleCreated){
+				RunOnDialog(delegate { Close(); });
+			}
+		}
+
+		protected override void OnShown(EventArgs e){
+			base.OnShown(e);
+			if(m_bEnded){
+				Close();
+			}
 		}
 
 		/// <summary>
