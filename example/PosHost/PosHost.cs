@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Runtime.Remoting.Metadata.W3cXsd2001;
 using System.Threading;
 using System.Xml;
 using Microsoft.PointOfService;
@@ -19,7 +20,8 @@ namespace PosHost
     ///   open | claim | enable | disable | release | close | sleep:ms
     ///   Name             read a property, or call a method without arguments
     ///   Name=value       set a property
-    ///   Name:a,b,...     call a method with arguments (enums by name or number, arrays with '|')
+    ///   Name:a,b,...     call a method with arguments (enums by name or number, arrays with '|',
+    ///                    an object argument 0x1B40... as the bytes 1B 40 ...)
     /// </summary>
     public static class Program
     {
@@ -230,6 +232,7 @@ namespace PosHost
         private static object Convert(string strValue, Type objType)
         {
             if (objType == typeof(string)) return strValue;
+            if (objType == typeof(object) && strValue.StartsWith("0x")) return SoapHexBinary.Parse(strValue.Substring(2)).Value;
             if (objType.IsArray)
             {
                 string[] astrItems = strValue.Length == 0 ? new string[0] : strValue.Split('|');
