@@ -2,3 +2,6 @@
 namespace com.privato.pos.admin
 {
 }
+namespace com.privato.upos.msr.util
+{
+}

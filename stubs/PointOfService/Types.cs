@@ -37,6 +37,7 @@ namespace Microsoft.PointOfService
         public const string CashDrawer = "CashDrawer";
         public const string ElectronicJournal = "ElectronicJournal";
         public const string Keylock = "Keylock";
+        public const string LineDisplay = "LineDisplay";
         public const string PosPrinter = "PosPrinter";
     }
 

@@ -14,6 +14,8 @@
  *                         draweropen, off, separated by commas or spaces (default online).
  *   CSMIVOLIX_STATE_FILE  file holding the state in the same words; when it exists it overrides
  *                         CSMIVOLIX_STATE and is read on every poll, so a run can switch the state.
+ *   CSMIVOLIX_DISPLAY_RECORD  file to which every byte the customer display takes (written after
+ *                         ESC = 2) is appended, "{port}" as in CSMIVOLIX_RECORD. Unset: not recorded.
  *
  * To teach the device a new request, add a case to dispatch() (data written) or CS_IOCtl (driver
  * requests); the status bytes of every request are built from the state flags in one place each.
@@ -73,6 +75,9 @@ typedef struct device {
 	long skip;                            /* payload bytes still to pass over */
 	int skip_to_nul;                      /* pass over the bytes up to a NUL */
 	int custom_a[CUSTOM_MAX], custom_v[CUSTOM_MAX], n_custom; /* customized values (GS ( E) */
+	int display;                          /* ESC = 2: the customer display takes the data */
+	long display_skip;                    /* payload bytes of a display command still to come */
+	int glyph_codes, glyph_y;             /* ESC & y c1 c2: characters still to come, bytes a column */
 	struct device *next;
 } device;
 
@@ -133,9 +138,9 @@ static int port_exists(const char *name)
 	return 0;
 }
 
-static void record(const device *d, const unsigned char *p, int n)
+static void record_to(const char *var, const device *d, const unsigned char *p, int n)
 {
-	const char *path = getenv("CSMIVOLIX_RECORD");
+	const char *path = getenv(var);
 	char file[1024];
 	if (!path || !*path || n <= 0) return;
 	const char *at = strstr(path, "{port}");
@@ -146,6 +151,11 @@ static void record(const device *d, const unsigned char *p, int n)
 		fwrite(p, 1, (size_t) n, fp);
 		fclose(fp);
 	}
+}
+
+static void record(const device *d, const unsigned char *p, int n)
+{
+	record_to("CSMIVOLIX_RECORD", d, p, n);
 }
 
 /* UTF-16 string of the caller to ASCII. */
@@ -201,6 +211,8 @@ static void reset_device(device *d)
 {
 	d->asb = 0;
 	d->rx_len = d->hold_len = d->skip_to_nul = 0;
+	d->display = d->glyph_codes = 0;
+	d->display_skip = 0;
 	d->skip = 0;
 }
 
@@ -277,6 +289,44 @@ static int params(unsigned char x, const char *one, const char *two)
 }
 
 /*
+ * The customer display, which hangs on the printer (or stands on its own port): ESC = n selects who
+ * takes the data (bit 0 the printer, bit 1 the display). While the display alone is selected the
+ * bytes (ESC = 2 first) are its data, not requests to the printer, and are appended to
+ * CSMIVOLIX_DISPLAY_RECORD.
+ * The payloads of US ( fn pL pH ... and ESC & y c1 c2 [x d1...d(y*x)]... are taken whole, so their
+ * bytes are not read as ESC = n. Returns the bytes taken, 0 when a command is cut off.
+ */
+static int display(device *d, const unsigned char *p, int n)
+{
+	int len = 1;
+	if (d->display_skip > 0) {
+		len = d->display_skip < n ? (int) d->display_skip : n;
+		d->display_skip -= len;
+	} else if (d->glyph_codes > 0) {
+		d->display_skip = (long) d->glyph_y * p[0];
+		d->glyph_codes--;
+	} else if (p[0] == 0x1B && (n < 2 || p[1] == '=')) {
+		if (n < 3) return 0;
+		d->display = (p[2] & 3) == 2;
+		len = 3;
+	} else if (p[0] == 0x1B && p[1] == '&') {
+		if (n < 5) return 0;
+		d->glyph_y = p[2];
+		d->glyph_codes = p[4] >= p[3] ? p[4] - p[3] + 1 : 0;
+		len = 5;
+	} else if (p[0] == 0x1F && (n < 2 || p[1] == '(')) {
+		if (n < 5) return 0;
+		d->display_skip = p[3] + p[4] * 256;
+		len = 5;
+	} else {
+		while (len < n && p[len] != 0x1B && p[len] != 0x1F) len++;
+	}
+	if (d->display)
+		record_to("CSMIVOLIX_DISPLAY_RECORD", d, p, len);
+	return len;
+}
+
+/*
  * The request dispatcher: handles the one command at p (n bytes available) and returns the number of
  * bytes it takes, or 0 when the command is cut off. Payloads of images, barcodes and function
  * commands are passed over (d->skip), so their bytes are not read as requests. Text and unknown
@@ -285,6 +335,8 @@ static int params(unsigned char x, const char *one, const char *two)
 static int dispatch(device *d, const unsigned char *p, int n)
 {
 	int len;
+	if (d->display || (p[0] == 0x1B && (n < 2 || p[1] == '=')))
+		return display(d, p, n);
 	switch (p[0]) {
 	case 0x10:                                          /* DLE: real-time requests */
 		if (n < 3) return 0;

@@ -19,6 +19,7 @@ using com.privato.uposcommon.util;
 using com.privato.uposcommon.util.XML;
 namespace com.privato.upos.disp
 {
+    [ServiceObject(DeviceType.LineDisplay, "StandardDisplay", "Standard LineDisplay", 1, 11)]
     public class CommonDisplayService : LineDisplayShimBasic, CheckHealthCallback, CheckHealthCallbackInteractive, BaseConfigProperties
     {
         protected bool m_bStatusUpdateDone;
@@ -105,6 +106,8 @@ namespace com.privato.upos.disp
 
         public CommonDisplayService()
         {
+            base.CommonProperties.DeviceName = "StandardDisplay";
+            base.CommonProperties.DeviceDescription = "Standard LineDisplay";
             m_objProperties = new LineDisplayProperties(base.CommonProperties);
 
             m_objServiceHelper = new CommonServiceHelper(base.CommonProperties);
@@ -2271,7 +2274,7 @@ namespace com.privato.upos.disp
                     "TextMarqueeAssem");
                 m_objWindowClassName.SetTextMarqueeAssem(strAssemName);
                 strAssemName = objDeviceInfo.GetValue("DisplayWindow",
-                    "TextTeletypeeAssem");
+                    "TextTeletypeAssem");
                 m_objWindowClassName.SetTextTeletypeAssem(strAssemName);
                 strAssemName = objDeviceInfo.GetValue("DisplayWindow",
                     "GraphicDisplayDataAssem");
@@ -2280,7 +2283,7 @@ namespace com.privato.upos.disp
                     "GraphicMarqueeAssem");
                 m_objWindowClassName.SetGraphicMarqueeAssem(strAssemName);
                 strAssemName = objDeviceInfo.GetValue("DisplayWindow",
-                    "GraphicTeletypeeAssem");
+                    "GraphicTeletypeAssem");
                 m_objWindowClassName.SetGraphicTeletypeAssem(strAssemName);
                 strAssemName = objDeviceInfo.GetValue("DisplayImage",
                     "DisplayImageAssem");

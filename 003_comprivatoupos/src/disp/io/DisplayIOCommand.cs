@@ -10,6 +10,21 @@ namespace com.privato.upos.disp.io
 	/// </since>
 	public class DisplayIOCommand
 	{
+		/// <summary> Output flags of DisplayPortControl.OutputToDisplay. </summary>
+		public const int OUTPUT_BLINK = DisplayIOConst.COMMAND_ATTRIBUTE_CHANGE_BLINK;
+		public const int OUTPUT_REVERSE = DisplayIOConst.COMMAND_ATTRIBUTE_CHANGE_REVERSE;
+		public const int OUTPUT_ALL = DisplayIOConst.COMMAND_ATTRIBUTE_CHANGE_ALL;
+		public const int OUTPUT_USECURRENTATTRIBUTE = DisplayIOConst.COMMAND_ATTRIBUTE_USE_INTERNAL;
+		public const int OUTPUT_WITHOUTCOMMAND = DisplayIOConst.COMMAND_ATTRIBUTE_NOT_OUTPUT;
+		public const int OUTPUT_SELECTDEVICE = DisplayIOConst.COMMAND_NOT_APPEND_SELECT_DEVICE;
+		public const int OUTPUT_CANCELATTRIBUTE = DisplayIOConst.COMMAND_APPEND_INITIALIZE;
+
+		/// <summary> Window number of output for the whole device (blink rate, brightness). </summary>
+		public const int FOR_CHECK_COMMON_CONDITION = DisplayIOConst.DEVICE_ID;
+
+		/// <summary> Graphic window number when there is none. </summary>
+		public const int NO_GRAPHIC = -1;
+
 		/// <summary> Get the command to select the equipment.
 		/// <br> &lt;ESC&gt;=;Cn
 		/// 
