@@ -19,7 +19,8 @@ namespace PosHost
     ///   open | claim | enable | disable | release | close | sleep:ms
     ///   Name             read a property, or call a method without arguments
     ///   Name=value       set a property
-    ///   Name:a,b,...     call a method with arguments (enums by name or number, arrays with '|')
+    ///   Name:a,b,...     call a method with arguments (enums by name or number, arrays with '|',
+    ///                    bytes:a|b|... for bytes where any object is taken)
     /// </summary>
     public static class Program
     {
@@ -230,6 +231,7 @@ namespace PosHost
         private static object Convert(string strValue, Type objType)
         {
             if (objType == typeof(string)) return strValue;
+            if (objType == typeof(object) && strValue.StartsWith("bytes:")) return Convert(strValue.Substring(6), typeof(byte[]));
             if (objType.IsArray)
             {
                 string[] astrItems = strValue.Length == 0 ? new string[0] : strValue.Split('|');

@@ -549,7 +549,7 @@ namespace com.privato.upos.drw
 			objSrc.SetInitResponseTimeout(m_iXmlInitializeResponseTimeout);
 			objSrc.SetInitThreadTime(m_iXmlInitThreadTime);
 			objSrc.SetMemorySwitch(m_iMemorySwitch);
-            // m_strExceptionClassName is not copied, so the clone keeps its default of null.
+            objSrc.SetExceptionClassName(m_strExceptionClassName);
             objSrc.SetSupportStatistics(m_bSupportStatistics);
 			
 			return objSrc;

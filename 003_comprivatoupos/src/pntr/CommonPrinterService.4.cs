@@ -135,7 +135,7 @@ namespace com.privato.upos.pntr
             try
             {
                 this.CheckBarCodeType(
-                    this.m_objPrinterSetting.GetStation(), CommonProperties.PTR_BCS_CODE128);
+                    this.m_objPrinterSetting.GetStation(), com.privato.upos.CommonProperties.PTR_BCS_CODE128);
             }
             catch (PosControlException ex)
             {
@@ -158,9 +158,9 @@ namespace com.privato.upos.pntr
         protected virtual void SetBinaryConversionType(System.Int32 iData)
         {
             // バイナリ変換タイプの変更。
-            if (iData != CommonProperties.BINARYCONVERSION_NONE
-                        && iData != CommonProperties.BINARYCONVERSION_NIBBLE
-                        && iData != CommonProperties.BINARYCONVERSION_DECIMAL)
+            if (iData != com.privato.upos.CommonProperties.BINARYCONVERSION_NONE
+                        && iData != com.privato.upos.CommonProperties.BINARYCONVERSION_NIBBLE
+                        && iData != com.privato.upos.CommonProperties.BINARYCONVERSION_DECIMAL)
             {
                 throw new PosControlException("The 2nd parameter is illegal.", ErrorCode.Illegal, 1004);
             }
@@ -434,7 +434,7 @@ namespace com.privato.upos.pntr
             // Only the exact strings "false" and "true" are handled; any other value leaves the
             // async queue suspended. Under "false", properties, commands, image, barcode and
             // statistics setup run only while m_bInitialized is false.
-            String sUposVer = CommonProperties.GetUposVersion();
+            String sUposVer = com.privato.upos.CommonProperties.GetUposVersion();
             if (sUposVer == "false")
             {
                 //非同期キューを有効化。
@@ -462,7 +462,7 @@ namespace com.privato.upos.pntr
         /// </exception>
         protected virtual void DisableDevice()
         {
-            String sVersion = CommonProperties.GetUposVersion();
+            String sVersion = com.privato.upos.CommonProperties.GetUposVersion();
 
             // 外部イベントを無効状態にする。
             this.m_bStatusUpdateDone = false;
@@ -483,7 +483,7 @@ namespace com.privato.upos.pntr
             }
 
             // プロパティのPowerStateを変更
-            this.m_objProperties.SetPowerState(CommonProperties.PTR_PS_UNKNOWN);
+            this.m_objProperties.SetPowerState(com.privato.upos.CommonProperties.PTR_PS_UNKNOWN);
             // 非同期キューを無効化。
             this.m_objAsyncThread.SuspendThread();
 
@@ -657,15 +657,15 @@ namespace com.privato.upos.pntr
             Int32 iStationIndex = 0;
             switch (iStation)
             {
-                case CommonProperties.PTR_S_RECEIPT:
+                case com.privato.upos.CommonProperties.PTR_S_RECEIPT:
                     iStationIndex = BasePrinterInitialization.REC;
                     break;
 
-                case CommonProperties.PTR_S_JOURNAL:
+                case com.privato.upos.CommonProperties.PTR_S_JOURNAL:
                     iStationIndex = BasePrinterInitialization.JRN;
                     break;
 
-                case CommonProperties.PTR_S_SLIP:
+                case com.privato.upos.CommonProperties.PTR_S_SLIP:
                     iStationIndex = BasePrinterInitialization.SLP;
                     break;
 
@@ -843,8 +843,8 @@ namespace com.privato.upos.pntr
             // 縦方向最大サイズを取得
             Int32 iMaxPageHeight = GetMaxPageHeight(iStationIndex, true);
             // 縦印字時は反転
-            if ((iRotateMode == CommonProperties.PTR_RP_RIGHT90)
-                        || (iRotateMode == CommonProperties.PTR_RP_LEFT90))
+            if ((iRotateMode == com.privato.upos.CommonProperties.PTR_RP_RIGHT90)
+                        || (iRotateMode == com.privato.upos.CommonProperties.PTR_RP_LEFT90))
             {
                 Int32 iTemp = iMaxPageHeight;
                 iMaxPageHeight = iLineWidth;
@@ -861,7 +861,7 @@ namespace com.privato.upos.pntr
                 int iBarCodeHeightLimit = 255;
                 // 高さのマップモード設定のため、ここで取得し直す。
                 Int32 iMapMode = m_objProperties.GetMapMode();
-                if (iMapMode != CommonProperties.PTR_MM_DOTS)
+                if (iMapMode != com.privato.upos.CommonProperties.PTR_MM_DOTS)
                 {
                     Int32 iResolutionY = m_objCapStruct.GetPrintDpiY(iStationIndex);
 
@@ -937,7 +937,7 @@ namespace com.privato.upos.pntr
                 // 文字列から１文字づつ取り出し、１バイト配列に格納した物にする。
                 String strEditData = strData;
                 //CODE128系の場合、先頭にコードセット指示文字を付加する
-                if ((iSymbology == CommonProperties.PTR_BCS_CODE128)
+                if ((iSymbology == com.privato.upos.CommonProperties.PTR_BCS_CODE128)
                         || (iSymbology == 123))
                 {
                     strEditData = AppendCode128Function(strData);
@@ -1021,8 +1021,8 @@ namespace com.privato.upos.pntr
                 // 縦方向最大サイズを取得
                 Int32 iMaxPageHeight = GetMaxPageHeight(iStationIndex, false);
                 // 縦印字時は反転
-                if ((iRotateMode == CommonProperties.PTR_RP_RIGHT90)
-                            || (iRotateMode == CommonProperties.PTR_RP_LEFT90))
+                if ((iRotateMode == com.privato.upos.CommonProperties.PTR_RP_RIGHT90)
+                            || (iRotateMode == com.privato.upos.CommonProperties.PTR_RP_LEFT90))
                 {
                     Int32 iTemp = iMaxPageHeight;
                     iMaxPageHeight = iLineWidth;

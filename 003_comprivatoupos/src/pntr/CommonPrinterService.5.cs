@@ -652,7 +652,7 @@ namespace com.privato.upos.pntr
         protected virtual ImageDataStruct GetImageDataStruct(
                                                 int iStationIndex,
                                                 int iRotateMode){
-            String UposVersion = CommonProperties.GetUposVersion();
+            String UposVersion = com.privato.upos.CommonProperties.GetUposVersion();
 			// Initialization is checked only when the version string is "false".
 			if (UposVersion == "false")
 			{

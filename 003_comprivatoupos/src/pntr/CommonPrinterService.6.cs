@@ -22,7 +22,7 @@ namespace com.privato.upos.pntr
 {
 public abstract partial class CommonPrinterService : Opos.PointOfService.BasicShimServiceObjects.PosPrinterShimBasic,
                                         com.privato.upos.pntr.io.BaseAccessToService,
-                                        com.privato.upos.pntr.CheckHealthCallback,
+                                        com.privato.upos.CheckHealthCallback,
                                         com.privato.uposcommon.util.BaseConfigProperties,
                                         com.privato.upos.firm.BaseNotifyFirmProcess,
                                         com.privato.upos.firm.BaseFirmEventListener,

@@ -364,7 +364,7 @@ namespace com.privato.upos.pntr
 				int iPrintMethod;
 				
 				CheckOpenClaimEnable();
-				uposVersion = CommonProperties.GetUposVersion();
+				uposVersion = com.privato.upos.CommonProperties.GetUposVersion();
 				// The version string is compared with the literal "false". Only then is the
 				// initialization check run before the insertion.
 				if(uposVersion == "false")
@@ -411,7 +411,7 @@ namespace com.privato.upos.pntr
 		{
 			// The version is read before taking the lock here, unlike BeginInsertion. The value is
 			// only read and does not change the lock's role.
-			string uposVersion = CommonProperties.GetUposVersion();
+			string uposVersion = com.privato.upos.CommonProperties.GetUposVersion();
 			lock(this)
 			{
 				int iPrintMethod;
@@ -472,7 +472,7 @@ namespace com.privato.upos.pntr
 				string uposVersion;
 				int iPrintMethod;
 				
-				uposVersion = CommonProperties.GetUposVersion();
+				uposVersion = com.privato.upos.CommonProperties.GetUposVersion();
 				CheckOpenClaimEnable();
 				if(uposVersion == "false")
 				{
@@ -516,7 +516,7 @@ namespace com.privato.upos.pntr
 
 			lock(this)
 			{
-				uposVersion = CommonProperties.GetUposVersion();
+				uposVersion = com.privato.upos.CommonProperties.GetUposVersion();
 				CheckOpenClaimEnable();
 				if(uposVersion == "false")
 				{
@@ -792,7 +792,7 @@ namespace com.privato.upos.pntr
 		public override void PageModePrint(PageModePrintControl objControl)
 		{
 			CheckOpenClaimEnable();
-			string uposVersion = CommonProperties.GetUposVersion();
+			string uposVersion = com.privato.upos.CommonProperties.GetUposVersion();
 			if(uposVersion == "false")
 			{
 				// check data processing

@@ -25,7 +25,7 @@ using com.privato.upos.pntr.prop.Validator;
 using com.privato.upos.pntr.state;
 using com.privato.upos.firm;
 using com.privato.upos.firm.util;
-using com.privato.upos.Service.com.privato.upos;
+using Service.com.privato.upos;
 
 using com.privato.upos.pntr.barcode;
 
@@ -538,7 +538,7 @@ namespace com.privato.upos.pntr {
 
 	using com.privato.uposcommon;
 	using com.privato.uposcommon.util;
-	using com.privato.upos.Service.com.privato.upos;
+	using Service.com.privato.upos;
 
 	using com.privato.upos.stat;
 	using com.privato.upos.pntr;

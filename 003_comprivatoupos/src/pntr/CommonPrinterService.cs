@@ -234,7 +234,7 @@ namespace com.privato.upos.pntr
 
                     CheckOpenClaim();
 
-                    string strVersion = CommonProperties.GetUposVersion();
+                    string strVersion = com.privato.upos.CommonProperties.GetUposVersion();
                     // The power-off check only runs on the "false" version path and only when
                     // enabling. The "true" path goes straight to the state change.
                     if (strVersion == "false")

@@ -197,7 +197,7 @@ namespace com.privato.upos.pntr {
                 // the "true" version, once the device has answered.
                 m_objConfirmState.SetPrinterCapStruct(objPrinterCapStruct);
             } catch (IllegalParameterException ex) {
-                throw new PosControlException(ex.GetMessage(), unchecked((ErrorCode)-1), (Exception)ex);
+                throw new PosControlException(ex.GetMessage(), unchecked((ErrorCode)(-1)), (Exception)ex);
             }
         }
         
@@ -259,7 +259,7 @@ namespace com.privato.upos.pntr {
                 try {
                     ((com.privato.upos.pntr.state.BaseConfirmState)m_objConfirmState).ConfirmCondition(-1);
                 } catch (IllegalParameterException iex) {
-                    throw new PosControlException(iex.GetMessage(), unchecked((ErrorCode)-1), (Exception)iex);
+                    throw new PosControlException(iex.GetMessage(), unchecked((ErrorCode)(-1)), (Exception)iex);
                 } catch (PrinterStateException pex) {
                     // Error codes -2 and 2004 from the condition check are ignored, and the last
                     // ASB is examined instead.
@@ -298,7 +298,7 @@ namespace com.privato.upos.pntr {
                     m_objConfirmState.SetPrinterCapStruct(objPrinterCapStruct);
                 }
             } catch (IllegalParameterException e) {
-                throw new PosControlException(e.GetMessage(), unchecked((ErrorCode)-1), (Exception)e);
+                throw new PosControlException(e.GetMessage(), unchecked((ErrorCode)(-1)), (Exception)e);
             }
         }
         
@@ -377,7 +377,7 @@ namespace com.privato.upos.pntr {
                 if (m_objAsyncThread == null) {
                     m_objOutputToPrinter = (BaseOutputToPrinter)CreateInstance(m_strXmlOutputClass, m_strXmlOutputClassAssem);
                     if (m_objOutputToPrinter == null) {
-                        throw new PosControlException("Could not create an instance.", unchecked((ErrorCode)-1));
+                        throw new PosControlException("Could not create an instance.", unchecked((ErrorCode)(-1)));
                     }
                     
                     // Bit 16384 of the printer's other-function flags decides whether the output
@@ -388,13 +388,13 @@ namespace com.privato.upos.pntr {
                     
                     m_objDataQueue = new AsyncDataQueue();
                     if (m_objDataQueue == null) {
-                        throw new PosControlException("Could not create an instance.", unchecked((ErrorCode)-1));
+                        throw new PosControlException("Could not create an instance.", unchecked((ErrorCode)(-1)));
                     }
                     m_objDataQueue.SetMaxProcessingSize(m_iXmlAsyncProcessingSize);
                     
                     m_objAsyncThread = (AsyncThread)CreateInstance(m_strXmlAsyncThreadClass, m_strXmlAsyncThreadClassAssem);
                     if (m_objAsyncThread == null) {
-                        throw new PosControlException("Could not create an instance.", unchecked((ErrorCode)-1));
+                        throw new PosControlException("Could not create an instance.", unchecked((ErrorCode)(-1)));
                     }
                     m_objAsyncThread.SetInstance(m_objOutputToPrinter, this, null, m_objDataQueue);
                     // The thread is started and then suspended at once; output stays paused until
@@ -403,7 +403,7 @@ namespace com.privato.upos.pntr {
                     m_objAsyncThread.SuspendThread();
                 }
             } catch (Exception ex) {
-                throw new PosControlException(ex.Message, unchecked((ErrorCode)-1), ex);
+                throw new PosControlException(ex.Message, unchecked((ErrorCode)(-1)), ex);
             }
         }
         
@@ -654,14 +654,14 @@ namespace com.privato.upos.pntr {
                     try {
                         pageModeInstance.SetPrinterService(this);
                     } catch (IllegalParameterException e) {
-                        throw new PosControlException(e.GetMessage(), unchecked((ErrorCode)-1), 0, (Exception)e);
+                        throw new PosControlException(e.GetMessage(), unchecked((ErrorCode)(-1)), 0, (Exception)e);
                     }
                     // Emphasis is applied only on station 1.
                     if (iStationIndex == 1) {
                         pageModeInstance.SetEmphasis(m_iSlipEmphasis);
                     }
                 } catch (IllegalParameterException e) {
-                    throw new PosControlException(e.GetMessage(), unchecked((ErrorCode)-1), (Exception)e);
+                    throw new PosControlException(e.GetMessage(), unchecked((ErrorCode)(-1)), (Exception)e);
                 }
                 m_aobjPageMode[iStationIndex] = pageModeInstance;
             }
@@ -673,7 +673,7 @@ namespace com.privato.upos.pntr {
             try {
                 pageModeInstance = (BasePageMode)CreateInstance(strClassName, strAssemblyName);
             } catch (Exception e) {
-                throw new PosControlException(e.Message, unchecked((ErrorCode)-1), e);
+                throw new PosControlException(e.Message, unchecked((ErrorCode)(-1)), e);
             }
 
             return pageModeInstance;

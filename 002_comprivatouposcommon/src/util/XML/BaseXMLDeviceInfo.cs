@@ -12,6 +12,12 @@ namespace com.privato.uposcommon.util.XML
 		string GetValue(string strSection, string strKey);
 
 		/// <summary>
+		/// Value of a key in whichever section of the device holds it (the first in file order).
+		/// </summary>
+		/// <exception cref="XMLParserException">No section holds the key.</exception>
+		string GetValue(string strKey);
+
+		/// <summary>
 		/// Name of the device.
 		/// </summary>
 		string GetDeviceName();

@@ -142,6 +142,22 @@ namespace com.privato.uposcommon.util.XML
 			return strValue;
 		}
 
+		public virtual string GetValue(string strKey)
+		{
+			string strValue;
+			if (m_mapSections != null)
+			{
+				foreach (Dictionary<string, string> mapKeys in m_mapSections.Values)
+				{
+					if (mapKeys.TryGetValue(strKey, out strValue))
+					{
+						return strValue;
+					}
+				}
+			}
+			throw new XMLParserException("The key is not described: " + strKey);
+		}
+
 		public virtual string GetDeviceName()
 		{
 			return m_strDeviceName;

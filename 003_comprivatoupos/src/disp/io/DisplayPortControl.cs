@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 using com.privato.upos.pntr.init;
 using com.privato.upos.pntr.io;
 using com.privato.upos.pntr.state;
+using com.privato.upos.pntr.status;
 using com.privato.pos.comm;
 using com.privato.uposcommon.util;
 using com.privato.uposcommon;

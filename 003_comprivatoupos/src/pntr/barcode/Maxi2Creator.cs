@@ -24,6 +24,7 @@ namespace com.privato.upos.pntr.barcode
 		protected byte m_byMode = ((byte) 50);
 		
 		protected int m_iMaxLength = 70;
+		protected const byte GS = 0x1D;
 		
 		public Maxi2Creator()
 		{

@@ -27,6 +27,7 @@ namespace com.privato.upos.pntr.barcode
 		protected byte m_iMode = 4;
 		protected byte m_byMode = ((byte) 52);
 		protected int m_iMaxLength = 80;
+		protected const byte GS = 0x1D;
 		
 		public Maxi4_5Creator()
 		{

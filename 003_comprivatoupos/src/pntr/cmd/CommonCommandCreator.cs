@@ -71,6 +71,10 @@ namespace com.privato.upos.pntr.cmd
 		protected string							m_strLineHeadCommand			= "";
 		protected string							m_strPrintFlashBitmapCommand	= "";
 		protected string							m_strSlipClampTimeCommand		= "";    
+		protected string							m_strCutterFuncBCommand		= "";
+		protected string							m_strPrintFlashBitmapColorCommand	= "";
+		protected string							m_strSlipPaperTypeCommand		= "";
+		protected string							m_strSoundMelodyCommand		= "";
 		#endregion
 
 		//******************************************************************************************
@@ -2029,10 +2033,10 @@ namespace com.privato.upos.pntr.cmd
 						byBuffer2 = 0x00;
 						break;
 					case BasePOSKeywords.PTR_TP_RIGHT:
-						byBuffer2 = 0x01;
+						byBuffer2 = 0x02;
 						break;
 					case BasePOSKeywords.PTR_TP_CENTER:
-						byBuffer2 = 0x02;
+						byBuffer2 = 0x01;
 						break;
 					default:
 						return bytesRetrun;
@@ -3634,6 +3638,187 @@ namespace com.privato.upos.pntr.cmd
 		}
 		
       
+
+		/// <summary>
+		/// 紙送り量を指定したカットのコマンドを設定する。
+		/// </summary>
+		/// <param name="strNewCommand">カットのコマンド。</param>
+		public virtual void SetCommandCutterFuncB(string strNewCommand)
+		{
+			if(strNewCommand == null)
+			{
+				strNewCommand = "";
+			}
+
+			this.m_strCutterFuncBCommand = "";
+			if(strNewCommand.Equals("") || strNewCommand.Equals("\x1DV"))
+			{
+				this.m_strCutterFuncBCommand = strNewCommand;
+				return;
+			}
+			else
+			{
+				throw new com.privato.uposcommon.IllegalParameterException(-1, "Illegal value was set in setCommandCutterFuncB");
+			}
+		}
+
+		/// <summary>
+		/// カット位置まで紙送りしてiFeed分送った後にカットするコマンドを取得する。(GS V m n, m = 65:フル/66:パーシャル)
+		/// </summary>
+		/// <param name="iPercentage">カットする紙の位置の％値。</param>
+		/// <param name="iFeed">カット前の紙送り量(0～255)。</param>
+		/// <returns>カットのコマンド。</returns>
+		public virtual byte[] GetCommandCutterFuncB(Int32 iPercentage, Int32 iFeed)
+		{
+			byte[] bytesRetrun	= new byte[0];
+			if(iPercentage > 100 || iPercentage <= 0 || iFeed < 0 || iFeed > 255)
+			{
+				return bytesRetrun;
+			}
+
+			if(this.m_strCutterFuncBCommand.Equals("\x1DV"))
+			{
+				com.privato.uposcommon.util.ByteArray objByteArray = new com.privato.uposcommon.util.ByteArray();
+				byte byCutType = 66;	//PARTIAL_CUT
+				if(iPercentage == 100)
+				{
+					Int32 iCutType = m_objDeviceCapabilityStruct.GetCutterType(BasePOSKeywords.PTR_S_RECEIPT);
+					if((iCutType & BasePOSKeywords.PTR_CT_CONTINUOUS) == BasePOSKeywords.PTR_CT_CONTINUOUS)
+					{
+						byCutType = 65;	//FULL_CUT
+					}
+				}
+				objByteArray.Append(m_strCutterFuncBCommand);
+				objByteArray.Append(byCutType);
+				objByteArray.Append(iFeed);
+				bytesRetrun = objByteArray.GetBytes();
+			}
+			return bytesRetrun;
+		}
+
+		/// <summary>
+		/// キーコード指定のビットマップ(NVグラフィックス)印刷コマンドを設定する。
+		/// </summary>
+		/// <param name="strNewCommand">ビットマップ印刷のコマンド。</param>
+		public virtual void SetCommandPrintFlashBitmapColor(string strNewCommand)
+		{
+			if(strNewCommand == null)
+			{
+				strNewCommand = "";
+			}
+
+			this.m_strPrintFlashBitmapColorCommand = "";
+			if(strNewCommand.Equals("") || strNewCommand.Equals("\x1D(L\x06"))
+			{
+				this.m_strPrintFlashBitmapColorCommand = strNewCommand;
+				return;
+			}
+			else
+			{
+				throw new com.privato.uposcommon.IllegalParameterException(-1, "Illegal value was set in setCommandPrintFlashBitmapColor.");
+			}
+		}
+
+		/// <summary>
+		/// キーコード指定のビットマップ(NVグラフィックス)印刷コマンドを取得する。(GS ( L 6 0 48 69 kc1 kc2 1 1)
+		/// </summary>
+		/// <param name="iStationIndex">ビットマップ印刷を行うステーション。</param>
+		/// <param name="byUpperKey">キーコード1。</param>
+		/// <param name="byLowerKey">キーコード2。</param>
+		/// <param name="bLetterQuality">レターモードならtrue。(サーマルでは区別しない)</param>
+		/// <returns>ビットマップ印刷のコマンド。</returns>
+		public virtual byte[] GetCommandPrintFlashBitmapColor(Int32 iStationIndex, Byte byUpperKey, Byte byLowerKey, bool bLetterQuality)
+		{
+			byte[] bytesRetrun = new byte[0];
+			if(m_strPrintFlashBitmapColorCommand.Equals("\x1D(L\x06"))
+			{
+				com.privato.uposcommon.util.ByteArray objByteArray = new com.privato.uposcommon.util.ByteArray();
+				objByteArray.Append(m_strPrintFlashBitmapColorCommand);
+				objByteArray.Append(new byte[] { 0x00, 0x30, 0x45, byUpperKey, byLowerKey, 0x01, 0x01 });
+				bytesRetrun = objByteArray.GetBytes();
+			}
+			return bytesRetrun;
+		}
+
+		/// <summary>
+		/// 伝票用紙種別のコマンドを設定する。(対応するコマンドを持つ機種はない)
+		/// </summary>
+		/// <param name="strNewCommand">伝票用紙種別のコマンド。</param>
+		public virtual void SetCommandSlipPaperType(string strNewCommand)
+		{
+			if(strNewCommand == null)
+			{
+				strNewCommand = "";
+			}
+
+			this.m_strSlipPaperTypeCommand = "";
+			if(strNewCommand.Equals(""))
+			{
+				return;
+			}
+			throw new com.privato.uposcommon.IllegalParameterException(-1, "Illegal value was set in setCommandSlipPaperType.");
+		}
+
+		/// <summary>
+		/// 伝票用紙種別のコマンドを取得する。
+		/// </summary>
+		/// <param name="iPaperType">用紙種別。</param>
+		/// <returns>伝票用紙種別のコマンド。(コマンド未設定なので空)</returns>
+		public virtual byte[] GetCommandSlipPaperType(Int32 iPaperType)
+		{
+			return new byte[0];
+		}
+
+		/// <summary>
+		/// ブザー(メロディ)コマンドを設定する。
+		/// </summary>
+		/// <param name="strNewCommand">ブザーのコマンド。</param>
+		public virtual void SetSoundMelodyCommand(string strNewCommand)
+		{
+			if(strNewCommand == null)
+			{
+				strNewCommand = "";
+			}
+
+			this.m_strSoundMelodyCommand = "";
+			if(strNewCommand.Equals("") || strNewCommand.Equals("\x1B(A\x03\0a"))
+			{
+				this.m_strSoundMelodyCommand = strNewCommand;
+				return;
+			}
+			else
+			{
+				throw new com.privato.uposcommon.IllegalParameterException(-1, "Illegal value was set in setSoundMelodyCommand.");
+			}
+		}
+
+		/// <summary>
+		/// ブザー(メロディ)コマンドを取得する。(ESC ( A pL pH 97 n c t)
+		/// </summary>
+		/// <param name="iMelodyPattern">鳴動パターン。</param>
+		/// <param name="iCounter">鳴動回数(1～255)。</param>
+		/// <param name="iInterval">鳴動間隔(ms、100ms単位、25500msまで)。</param>
+		/// <returns>ブザーのコマンド。</returns>
+		public virtual byte[] GetSoundMelodyCommand(Int32 iMelodyPattern, Int32 iCounter, Int32 iInterval)
+		{
+			byte[] bytesRetrun = new byte[0];
+			if(m_strSoundMelodyCommand.Equals("\x1B(A\x03\0a"))
+			{
+				Int32 iTime = iInterval / 100;
+				if(iTime > 255)
+				{
+					iTime = 255;
+				}
+				com.privato.uposcommon.util.ByteArray objByteArray = new com.privato.uposcommon.util.ByteArray();
+				// パラメータ3つ(n c t)を付けるので pL は fn を含めて4
+				objByteArray.Append(new byte[] { 0x1B, 0x28, 0x41, 0x04, 0x00, 0x61 });
+				objByteArray.Append(iMelodyPattern);
+				objByteArray.Append(iCounter);
+				objByteArray.Append(iTime);
+				bytesRetrun = objByteArray.GetBytes();
+			}
+			return bytesRetrun;
+		}
 
 		#endregion
 		//******************************************************************************************

@@ -1651,6 +1651,54 @@ namespace com.privato.upos.pntr.cmd
         }
 
         /// <summary>
+        /// スリップ副走査フォントの有無<br>
+        /// Slip rotated font in use
+        /// </summary>
+        protected bool               m_bSlipRotateFont                 = false;
+
+        /// <summary>
+        /// スリップ副走査フォント種別<br>
+        /// Slip rotated font type
+        /// </summary>
+        protected int                m_iSlipRotateFontType             = 0;
+
+        /// <summary>
+        /// スリップ副走査フォントの有無を返す<br>
+        /// Returns whether the slip rotated font is in use
+        /// </summary>
+        virtual public bool GetSlipRotateFont()
+        {
+            return m_bSlipRotateFont;
+        }
+
+        /// <summary>
+        /// スリップ副走査フォントの有無を設定する<br>
+        /// Sets whether the slip rotated font is in use
+        /// </summary>
+        virtual public void SetSlipRotateFont(bool bSet)
+        {
+            m_bSlipRotateFont = bSet;
+        }
+
+        /// <summary>
+        /// スリップ副走査フォント種別を返す<br>
+        /// Returns the slip rotated font type
+        /// </summary>
+        virtual public int GetSlipRotateFontType()
+        {
+            return m_iSlipRotateFontType;
+        }
+
+        /// <summary>
+        /// スリップ副走査フォント種別を設定する<br>
+        /// Sets the slip rotated font type
+        /// </summary>
+        virtual public void SetSlipRotateFontType(int iFontType)
+        {
+            m_iSlipRotateFontType = iFontType;
+        }
+
+        /// <summary>
         /// 通常の印刷データをBufferに追加する<br>
         /// </summary>
         /// <param name="strData">印刷データ<br>print data</param>

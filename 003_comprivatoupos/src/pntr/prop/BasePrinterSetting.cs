@@ -5,6 +5,23 @@ namespace com.privato.upos.pntr.prop
     /// </summary>
     public interface BasePrinterSetting
     {
+        /// <summary>CompareProperties bits of the station settings (CommonStationSetting).</summary>
+        const long DIFF_ROTATION_MODE = 0x01;
+        const long DIFF_FONT_INDEX = 0x02;
+        const long DIFF_LINE_HEIGHT = 0x04;
+        const long DIFF_LETTER_QUALITY = 0x08;
+        const long DIFF_LINE_SPACING = 0x10;
+        const long DIFF_ALIGNMENT = 0x20;
+        const long DIFF_LEFT_MARGIN = 0x40;
+        /// <summary>The ESC sequence state that a print left behind (bold, underline, ...).</summary>
+        const long DIFF_PROCESS_PARAMETER = 0x80;
+        const long DIFF_STATION_ALL = 0xFF;
+        /// <summary>CompareProperties bits of the settings shared by the stations.</summary>
+        const long DIFF_CHARACTER_SET = 0x100;
+        const long DIFF_FONT_TYPEFACE = 0x200;
+        const long DIFF_INTERNATIONAL_CHARACTER = 0x400;
+        const long DIFF_SLIP_SELECTION = 0x800;
+
         bool GetBuffer();
         void SetBuffer(bool bBuffer);
         bool GetBecomeWaitRemoval();
@@ -58,6 +75,17 @@ namespace com.privato.upos.pntr.prop
         void SetCurrent2ByteCharAboveBaseLine(int iCurrent2ByteCharAboveBaseLine);
         int GetTransmitImageSize();
         /// <summary>
+        /// What the device was last told by the Unicode text (character table, international
+        /// character set, kanji mode); -1 is not known. ResetCharacterSettingForUnicode forgets them.
+        /// </summary>
+        int GetCharacterTableForUnicode();
+        void SetCharacterTableForUnicode(int iCharacterTable);
+        int GetInternationalCharForUnicode();
+        void SetInternationalCharForUnicode(int iInternationalChar);
+        int GetKanjiModeForUnicode();
+        void SetKanjiModeForUnicode(int iKanjiMode);
+        void ResetCharacterSettingForUnicode();
+        /// <summary>
         /// Settings as seen from the given station.
         /// </summary>
         BasePrinterSetting GetPrinterSetting(int iStationIndex);
@@ -87,6 +115,11 @@ namespace com.privato.upos.pntr.prop
     /// </summary>
     public interface BaseStationSetting
     {
+        /// <summary>Station indexes.</summary>
+        const int RECEIPT = 0;
+        const int SLIP = 1;
+        const int JOURNAL = 2;
+
         int GetRotationMode();
         void SetRotationMode(int iRotationMode);
         int GetFontIndex();

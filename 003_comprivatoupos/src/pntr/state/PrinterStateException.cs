@@ -6,6 +6,10 @@ namespace com.privato.upos.pntr.state
     /// </summary>
     public class PrinterStateException : System.Exception
     {
+        /// <summary>The printer is being initialized, or being reset.</summary>
+        public const int INITIALIZING = com.privato.uposcommon.ThermalPOSPrinterConst.UPOS_EPTR_INITIALIZING;
+        public const int RESETTING = com.privato.uposcommon.ThermalPOSPrinterConst.UPOS_EPTR_RESTART;
+
         private int m_iErrorCode;
         private int m_iErrorCodeExtended;
 

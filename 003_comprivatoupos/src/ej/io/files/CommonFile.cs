@@ -53,6 +53,14 @@ namespace com.privato.upos.ej.io.files
             return m_FilesStream.Position;
         }
 
+        /// <summary>
+        /// Path of the file, once InitializeInstance has named it.
+        /// </summary>
+        public String GetFullPath()
+        {
+            return m_strFullPath;
+        }
+
         public long GetRemainingSpace()
         {
             CheckIsOpenedAndInitialized();

@@ -28,7 +28,7 @@ namespace com.privato.upos.ej.io.files
             // including negative, is used as given.
             if (maxfileSize == 0L)
             {
-                maxfileSize = 29L;                                                        // Default max file size
+                maxfileSize = 29L * 1024 * 1024;                                                      // Default max file size
             }
 
             m_ContentParser = ContentParser.GetInstance();
@@ -40,9 +40,8 @@ namespace com.privato.upos.ej.io.files
             m_MaxFileSize = maxfileSize;
             if (Directory.Exists(strDirectory))
             {
-                // The separator test checks the device name, not the directory; InitializeInstance
-                // adds its own separator anyway.
-                m_strDirectory = strDirectory + (strDeviceName.EndsWith("\\") ? "" : "\\");
+                // InitializeInstance adds its own separator anyway.
+                m_strDirectory = strDirectory + (strDirectory.EndsWith("\\") ? "" : "\\");
             }
             else
             {
@@ -102,6 +101,7 @@ namespace com.privato.upos.ej.io.files
             // padding lengths in bytes depend on it.
             m_objFileReader = new FileReader(this.m_FilesStream, System.Text.Encoding.UTF7);
             m_objFileWriter = new FileWriter(m_FilesStream, System.Text.Encoding.UTF7);
+            IsOpened = true;
 
             // Initialize the header struct and compose header
             m_HeaderStruct = new QueryHeaderStruct();
