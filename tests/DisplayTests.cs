@@ -340,11 +340,11 @@ public class DisplayTests : IDisposable
 	}
 
 	[Theory]
-	[InlineData(3, 1, "-4 -3 -2 -1 0 1 2 3 | -4")]  // left, walk: in from the right edge to the window's end
-	[InlineData(3, 2, "0 1 2 3 | 0")]                // left, place
-	[InlineData(4, 1, "7 6 5 4 3 2 1 0 | 7")]        // right, walk
-	[InlineData(4, 2, "3 2 1 0 | 3")]                // right, place
-	[InlineData(1, 2, "0 1 2 | 0")]                  // up, place, over 3 rows
+	[InlineData(3, 0, "-4 -3 -2 -1 0 1 2 3 | -4")]  // left, walk: in from the right edge to the window's end
+	[InlineData(3, 1, "0 1 2 3 | 0")]                // left, place
+	[InlineData(4, 0, "7 6 5 4 3 2 1 0 | 7")]        // right, walk
+	[InlineData(4, 1, "3 2 1 0 | 3")]                // right, place
+	[InlineData(1, 1, "0 1 2 | 0")]                  // up, place, over 3 rows
 	public void MarqueeOffsets(int iType, int iFormat, string strOffsets)
 	{
 		bool bRows = iType < 3;

@@ -116,7 +116,7 @@ namespace Microsoft.PointOfService
 
     public enum DisplayReverse { None = 0, All = 1, Each = 2 }
 
-    public enum DisplayMarqueeFormat { Walk = 1, Place = 2 }
+    public enum DisplayMarqueeFormat { Walk = 0, Place = 1 }
 
     public enum DisplayMarqueeType { None = 0, Up = 1, Down = 2, Left = 3, Right = 4, Init = 5 }
 

@@ -37,8 +37,8 @@ namespace com.privato.upos.disp
 		public const int DISP_GF_FONT_TYPE_A = 1;
 		public const int DISP_GF_FONT_TYPE_B = 2;
 		/// <summary>Marquee formats (DisplayMarqueeFormat): walk, place.</summary>
-		public const int DISP_MF_WALK = 1;
-		public const int DISP_MF_PLAIN = 2;
+		public const int DISP_MF_WALK = 0;
+		public const int DISP_MF_PLAIN = 1;
 		/// <summary>Marquee types (DisplayMarqueeType).</summary>
 		public const int DISP_MT_NONE = 0;
 		public const int DISP_MT_UP = 1;
