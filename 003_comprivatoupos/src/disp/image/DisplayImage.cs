@@ -27,7 +27,8 @@ namespace com.privato.upos.disp.image
 		}
 
 		/// <summary>
-		/// The command that shows a part of an image (from its top left) at a dot of the window.
+		/// The command that shows an image at a dot of the window, with all its data (the display
+		/// shows what falls in the window).
 		/// </summary>
 		public override byte[] GetDisplayCommand(int iImageNumber, int iX, int iY, int iWidth, int iHeight)
 		{
