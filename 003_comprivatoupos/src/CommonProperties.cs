@@ -48,6 +48,7 @@ namespace com.privato.upos {
 		private bool	m_bClaimed;
 		private bool	m_bDeviceEnabled;
 		private bool	m_bFreezeEvents;
+		private bool	m_bDataEventEnabled;
 		private int		m_iOutputID;
 		private int		m_iPowerNotify;
 		private int		m_iPowerState = (int)PowerState.Unknown;
@@ -141,6 +142,13 @@ namespace com.privato.upos {
 		}
 		public virtual void SetFreezeEvents(bool bFreezeEvents) {
 			m_bFreezeEvents = bFreezeEvents;
+		}
+
+		public virtual bool GetDataEventEnabled() {
+			return m_bDataEventEnabled;
+		}
+		public virtual void SetDataEventEnabled(bool bDataEventEnabled) {
+			m_bDataEventEnabled = bDataEventEnabled;
 		}
 
 		public virtual int GetOutputID() {

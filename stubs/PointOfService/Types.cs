@@ -35,6 +35,7 @@ namespace Microsoft.PointOfService
     public static class DeviceType
     {
         public const string CashDrawer = "CashDrawer";
+        public const string CheckScanner = "CheckScanner";
         public const string ElectronicJournal = "ElectronicJournal";
         public const string Keylock = "Keylock";
         public const string PosPrinter = "PosPrinter";

@@ -13,6 +13,12 @@ namespace com.privato.upos.pntr.init
     /// </summary>
     public interface BasePrinterInitialization
     {
+        /// <summary>
+        /// Station indexes: receipt, slip, journal.
+        /// </summary>
+        const int REC = 0;
+        const int SLP = 1;
+        const int JRN = 2;
         void SetPortControl(BasePortControl port);
         /// <summary>
         /// Limits how long initialization may wait for the printer.

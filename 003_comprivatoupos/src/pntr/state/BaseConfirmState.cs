@@ -3,7 +3,7 @@ namespace com.privato.upos.pntr.state
     /// <summary>
     /// Shared printer state: startup, offline checks and state listeners.
     /// </summary>
-    public interface BaseConfirmState
+    public interface BaseConfirmState : BaseStateAnalyzer
     {
         void SetPowerNotify(bool bPowerNotify);
         bool GetAsyncOutputStatus();

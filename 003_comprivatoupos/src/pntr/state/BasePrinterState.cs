@@ -21,6 +21,8 @@ namespace com.privato.upos.pntr.state
         void StartFirmwareUpdate();
         void EndFirmwareUpdate();
         void SetBuzzer(bool bSet);
+        void SetUsbSerialMode(bool bSet);
+        int GetPrintSide();
     }
     
 }
