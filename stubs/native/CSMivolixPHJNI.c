@@ -11,7 +11,8 @@
  *   CSMIVOLIX_RECORD      file to which every byte written to a port is appended; "{port}" in it is
  *                         replaced by the port name. Unset: nothing is recorded.
  *   CSMIVOLIX_STATE       state of the device: words out of online, coveropen, nearend, paperend,
- *                         draweropen, off, separated by commas or spaces (default online).
+ *                         draweropen, drawer2open, check, off, separated by commas or spaces (default
+ *                         online); check: a check is put into the check scanner (check_*).
  *   CSMIVOLIX_STATE_FILE  file holding the state in the same words; when it exists it overrides
  *                         CSMIVOLIX_STATE and is read on every poll, so a run can switch the state.
  *
@@ -46,8 +47,8 @@
 #define IOCTL_SEND_DATA  0x60040002
 
 /* State flags. Cover open and paper end make the printer offline. */
-enum { ST_COVER = 1, ST_NEAREND = 2, ST_PAPEREND = 4, ST_DRAWER = 8, ST_OFF = 16 };
-static const char *state_names[] = { "coveropen", "nearend", "paperend", "draweropen", "off" };
+enum { ST_COVER = 1, ST_NEAREND = 2, ST_PAPEREND = 4, ST_DRAWER = 8, ST_OFF = 16, ST_DRAWER2 = 32, ST_CHECK = 64 };
+static const char *state_names[] = { "coveropen", "nearend", "paperend", "draweropen", "off", "drawer2open", "check" };
 
 /* Identification of the device: GS I n one-byte answers (n = 1 model, 2 type, 3 ROM version), the
  * texts of GS I n (reply "_" text NUL) and of the "TM.PrinterID.n" keys, and the binary type ID. */
@@ -58,9 +59,10 @@ static const struct { int n; const char *text; } id_text[] = {
 };
 #define TYPE_ID 0x02
 
-#define RX_SIZE 4096
+#define RX_SIZE (1 << 18)
 #define HOLD_SIZE 256
 #define CUSTOM_MAX 16
+#define STORE_MAX 16
 
 typedef struct device {
 	char name[64];
@@ -73,8 +75,17 @@ typedef struct device {
 	long skip;                            /* payload bytes still to pass over */
 	int skip_to_nul;                      /* pass over the bytes up to a NUL */
 	int custom_a[CUSTOM_MAX], custom_v[CUSTOM_MAX], n_custom; /* customized values (GS ( E) */
+	struct scanner {                      /* the check scanner (check_*) */
+		int ejected;                      /* the check of the state has been passed out */
+		unsigned char *last;              /* packets of the last image */
+		int last_len, n, id[STORE_MAX], len[STORE_MAX];
+		unsigned char *img[STORE_MAX];    /* device memory: packets of the images by index */
+	} scan;
 	struct device *next;
 } device;
+
+/* A check is in the scanner: the state puts one in and it has not been passed out since. */
+static int check_in(const device *d) { return (d->state & ST_CHECK) && !d->scan.ejected; }
 
 #define HANDLE_MAGIC 0x43534D56
 typedef struct { int magic; device *dev; } handle;
@@ -96,7 +107,7 @@ static int parse_state(const char *s)
 			s++;
 		}
 		word[n] = 0;
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < 7; i++)
 			if (strcmp(word, state_names[i]) == 0) st |= 1 << i;
 	}
 	return st;
@@ -185,13 +196,14 @@ static void reply(device *d, const void *p, int n)
 	d->rx_len += n;
 }
 
-/* Automatic status back: drawer pin 3, offline, cover; no errors; paper roll sensor. */
+/* Automatic status back: drawer pin 3, offline, cover; no errors; paper roll sensor; the second drawer
+ * (bit 6 of the fourth byte, which the drawer service reads with multi-drawer detection). */
 static void send_asb(device *d)
 {
 	int st = d->state;
 	unsigned char asb[4] = {
 		(unsigned char) (0x10 | (st & ST_DRAWER ? 0x04 : 0) | (offline(st) ? 0x08 : 0) | (st & ST_COVER ? 0x20 : 0)),
-		0x00, paper_bits(st, 0x03, 0x0C), 0x00
+		0x00, paper_bits(st, 0x03, 0x0C), (unsigned char) ((st & ST_DRAWER2 ? 0x40 : 0x00) | check_in(d))
 	};
 	reply(d, asb, 4);
 }
@@ -216,9 +228,283 @@ static void refresh(device *d)
 		reset_device(d);
 		return;
 	}
-	int kinds = ((st ^ old) & ST_DRAWER ? 1 : 0) | (offline(st) != offline(old) || ((st ^ old) & ST_COVER) ? 2 : 0)
+	int kinds = ((st ^ old) & (ST_DRAWER | ST_DRAWER2) ? 1 : 0) | (offline(st) != offline(old) || ((st ^ old) & ST_COVER) ? 2 : 0)
 		| ((st ^ old) & (ST_NEAREND | ST_PAPEREND) ? 8 : 0);
+	if ((st ^ old) & ST_CHECK) d->scan.ejected = 0, kinds |= d->asb;
 	if (d->asb & kinds) send_asb(d);
+}
+
+/* ---- check scanner ---------------------------------------------------------------------------- */
+
+/*
+ * The check scanner in the printer answers FS ( S pL pH fn [parameters] (pL + pH * 256 bytes from fn on):
+ * '0' its functions "7tI" slip "," other NUL (48: check and card scanning; 13: device memory, sharpness,
+ * binary transfer); '1' scan (type, side, color, format, x and y dpi in 2 bytes, threshold + 128,
+ * sharpness, prescan, store, index in 2 bytes, clamp time in 2 bytes, read area, number of filter areas,
+ * filter areas; an area is left, top, width, height in mm of the frame); '2' index in 2 bytes: the image
+ * stored under it (0: the last image) again; '3' prescan: "7tP" NUL; '4' free device memory "7tM" bytes
+ * NUL; '5' stored indexes "7tL" i,j,... NUL; '6' cancel (nothing is pending: it answers at once).
+ * An image goes as packets: "7tF" color,format,x dpi,y dpi,data bytes NUL, "7tS" width,height NUL, then
+ * "7tD" data NUL ... "7tE" last data NUL with 256 data bytes a packet in hexadecimal digits; an error is
+ * "7tX" '@' + error NUL (1 memory read, 3 cover open, 5 area, 6 no check, 9 memory full: the image
+ * follows all the same). The image is of its own making: a frame of 256 x 128 dots at 200 dpi, dark (10h)
+ * without paper, a light check (F0h) from dot 32 across and down to dot 112 with three dark lines (20h)
+ * and a mid-gray box (80h), all in blocks of 8 dots. The read area keeps a part of the frame, the filter
+ * areas turn white; monochrome dots are those darker than the threshold. Formats: 1 gray (a byte a dot),
+ * 2 binary (uncompressed: monochrome a bit a dot, 1 black, rows in whole bytes; gray a byte a dot), 3 TIFF (uncompressed; 1 bit BlackIsZero when
+ * monochrome, else 8 bit), 4 JPEG (baseline gray, each 8 x 8 block one level). A scanned check passes
+ * through the printer, and FF ejects a check: either is sent as ASB (bit 0 of the fourth byte).
+ */
+#define FRAME_W 256
+#define FRAME_H 128
+#define MEMORY_SIZE (1 << 20)
+
+typedef struct { unsigned char *p; int n, cap; } buf;
+
+static void put(buf *b, const void *s, int n)
+{
+	if (b->n + n > b->cap) {
+		b->cap = (b->n + n) * 2;
+		b->p = realloc(b->p, (size_t) b->cap);
+	}
+	memcpy(b->p + b->n, s, (size_t) n);
+	b->n += n;
+}
+
+static void put1(buf *b, int c) { unsigned char x = (unsigned char) c; put(b, &x, 1); }
+static void put16(buf *b, int v) { put1(b, v & 0xFF); put1(b, (v >> 8) & 0xFF); }
+static void put32(buf *b, int v) { put16(b, v & 0xFFFF); put16(b, (v >> 16) & 0xFFFF); }
+
+static int mm_dots(int mm) { return mm * 2000 / 254; }
+
+static int frame_dot(int x, int y)
+{
+	if (x < 32 || y >= 112) return 0x10;
+	if (x >= 48 && ((y >= 16 && y < 24 && x < 208) || (y >= 40 && y < 48 && x < 176) || (y >= 64 && y < 72 && x < 144)))
+		return 0x20;
+	if (y >= 80 && y < 104 && x >= 160 && x < 240) return 0x80;
+	return 0xF0;
+}
+
+static void check_error(device *d, int error)
+{
+	unsigned char e[5] = { 0x37, 0x74, 'X', (unsigned char) ('@' + error), 0 };
+	reply(d, e, 5);
+}
+
+static void check_eject(device *d)
+{
+	if (!check_in(d)) return;
+	d->scan.ejected = 1;
+	if (d->asb) send_asb(d);
+}
+
+static int check_find(const struct scanner *s, int id)
+{
+	for (int k = 0; k < s->n; k++)
+		if (s->id[k] == id) return k;
+	return -1;
+}
+
+static int check_free(const struct scanner *s)
+{
+	int used = 0;
+	for (int k = 0; k < s->n; k++) used += s->len[k];
+	return MEMORY_SIZE - used;
+}
+
+/* The dots of the read area (q: scan parameters) with the filter areas white; 0 when it is empty. */
+static int scan_image(const unsigned char *q, int len, unsigned char *g, int *w, int *h)
+{
+	int x0 = 0, y0 = 0;
+	*w = FRAME_W;
+	*h = FRAME_H;
+	if (q[18] && q[19]) {
+		x0 = mm_dots(q[16]);
+		y0 = mm_dots(q[17]);
+		*w = mm_dots(q[18]) < FRAME_W - x0 ? mm_dots(q[18]) : FRAME_W - x0;
+		*h = mm_dots(q[19]) < FRAME_H - y0 ? mm_dots(q[19]) : FRAME_H - y0;
+		if (*w <= 0 || *h <= 0) return 0;
+	}
+	for (int y = 0; y < *h; y++)
+		for (int x = 0; x < *w; x++) {
+			int dot = frame_dot(x0 + x, y0 + y);
+			for (int i = 0; i < q[20] && 24 + 4 * i < len; i++) {
+				const unsigned char *f = q + 21 + 4 * i;
+				int fx = mm_dots(f[0]) - x0, fy = mm_dots(f[1]) - y0;
+				if (x >= fx && x < fx + mm_dots(f[2]) && y >= fy && y < fy + mm_dots(f[3])) dot = 0xFF;
+			}
+			g[y * *w + x] = (unsigned char) dot;
+		}
+	return 1;
+}
+
+/* TIFF: 1 bit BlackIsZero (dots darker than thr black) or, with thr < 0, 8 bit gray. */
+static void tiff(buf *o, const unsigned char *g, int w, int h, int thr)
+{
+	int stride = thr < 0 ? w : (w + 7) / 8;
+	int tags[9][3] = { { 256, 4, w }, { 257, 4, h }, { 258, 3, thr < 0 ? 8 : 1 }, { 259, 3, 1 }, { 262, 3, 1 },
+		{ 273, 4, 8 + 2 + 9 * 12 + 4 }, { 277, 3, 1 }, { 278, 4, h }, { 279, 4, stride * h } };
+	put(o, "II*\0", 4);
+	put32(o, 8);
+	put16(o, 9);
+	for (int i = 0; i < 9; i++) {
+		put16(o, tags[i][0]);
+		put16(o, tags[i][1]);
+		put32(o, 1);
+		if (tags[i][1] == 3) put16(o, tags[i][2]), put16(o, 0);
+		else put32(o, tags[i][2]);
+	}
+	put32(o, 0);
+	for (int y = 0; y < h; y++) {
+		if (thr < 0) {
+			put(o, g + y * w, w);
+			continue;
+		}
+		for (int x = 0; x < w; x += 8) {
+			int bits = 0;
+			for (int k = 0; k < 8; k++)
+				if (x + k < w && g[y * w + x + k] >= thr) bits |= 0x80 >> k;
+			put1(o, bits);
+		}
+	}
+}
+
+static void put_bits(buf *o, unsigned *acc, int *cnt, int v, int n)
+{
+	while (n-- > 0) {
+		*acc = (*acc << 1) | (unsigned) ((v >> n) & 1);
+		if (++*cnt == 8) {
+			put1(o, (int) *acc);
+			if (*acc == 0xFF) put1(o, 0);
+			*acc = 0;
+			*cnt = 0;
+		}
+	}
+}
+
+/* Baseline gray JPEG whose 8 x 8 blocks each hold their mean level (only DC coefficients; all
+ * quantizers 1; DC categories 0-11 coded in 4 bits, end of block in 1 bit). thr >= 0: monochrome. */
+static void jpeg(buf *o, const unsigned char *g, int w, int h, int thr)
+{
+	static const unsigned char dht[] = {
+		0xFF, 0xC4, 0, 31, 0x00, 0, 0, 0, 12, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11,
+		0xFF, 0xC4, 0, 20, 0x10, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
+	static const unsigned char sos[] = { 0xFF, 0xDA, 0, 8, 1, 1, 0x00, 0, 63, 0 };
+	unsigned char sof[] = { 0xFF, 0xC0, 0, 11, 8, (unsigned char) (h >> 8), (unsigned char) h,
+		(unsigned char) (w >> 8), (unsigned char) w, 1, 1, 0x11, 0 };
+	unsigned acc = 0;
+	int cnt = 0, prev = 0;
+	put(o, "\xFF\xD8\xFF\xDB\x00\x43\x00", 7);
+	for (int i = 0; i < 64; i++) put1(o, 1);
+	put(o, sof, sizeof sof);
+	put(o, dht, sizeof dht);
+	put(o, sos, sizeof sos);
+	for (int by = 0; by < (h + 7) / 8; by++)
+		for (int bx = 0; bx < (w + 7) / 8; bx++) {
+			int sum = 0, cat = 0;
+			for (int y = 0; y < 8; y++)
+				for (int x = 0; x < 8; x++) {
+					int px = bx * 8 + x < w ? bx * 8 + x : w - 1, py = by * 8 + y < h ? by * 8 + y : h - 1;
+					int v = g[py * w + px];
+					sum += thr < 0 ? v : (v < thr ? 0 : 255);
+				}
+			int dc = (sum + 32) / 64 * 8 - 1024, diff = dc - prev;
+			prev = dc;
+			while ((diff < 0 ? -diff : diff) >> cat) cat++;
+			put_bits(o, &acc, &cnt, cat, 4);
+			put_bits(o, &acc, &cnt, diff < 0 ? diff + (1 << cat) - 1 : diff, cat);
+			put_bits(o, &acc, &cnt, 0, 1);
+		}
+	if (cnt) put_bits(o, &acc, &cnt, 0xFF, 8 - cnt);
+	put(o, "\xFF\xD9", 2);
+}
+
+/* Scans the check: the packets of the image go out, into the device memory when asked (q[11]), and
+ * are kept as the last image; then the check has passed through. */
+static void check_scan(device *d, const unsigned char *q, int len)
+{
+	static unsigned char g[FRAME_W * FRAME_H];
+	struct scanner *s = &d->scan;
+	int w, h, mono = q[2] == 1, thr = q[8];
+	char head[64];
+	buf data = { 0 }, out = { 0 };
+	if ((d->state & ST_COVER) || !check_in(d) || !scan_image(q, len, g, &w, &h)) {
+		check_error(d, (d->state & ST_COVER) ? 3 : !check_in(d) ? 6 : 5);
+		return;
+	}
+	if (q[3] == 1 || (q[3] == 2 && !mono))
+		for (int i = 0; i < w * h; i++) put1(&data, mono ? (g[i] < thr ? 0 : 255) : g[i]);
+	else if (q[3] == 2)
+		for (int y = 0; y < h; y++)
+			for (int x = 0; x < w; x += 8) {
+				int bits = 0;
+				for (int k = 0; k < 8; k++)
+					if (x + k < w && g[y * w + x + k] < thr) bits |= 0x80 >> k;
+				put1(&data, bits);
+			}
+	else if (q[3] == 3) tiff(&data, g, w, h, mono ? thr : -1);
+	else jpeg(&data, g, w, h, mono ? thr : -1);
+	put(&out, head, snprintf(head, sizeof head, "7tF%d,%d,%d,%d,%d", q[2], q[3], q[4] | q[5] << 8, q[6] | q[7] << 8, data.n) + 1);
+	put(&out, head, snprintf(head, sizeof head, "7tS%d,%d", w, h) + 1);
+	for (int i = 0; i == 0 || i < data.n; i += 256) {
+		put(&out, i + 256 >= data.n ? "7tE" : "7tD", 3);
+		for (int j = i; j < i + 256 && j < data.n; j++) put(&out, head, snprintf(head, sizeof head, "%02X", data.p[j]));
+		put1(&out, 0);
+	}
+	free(data.p);
+	if (q[11]) {
+		int id = q[12] | q[13] << 8, k = check_find(s, id);
+		if ((k < 0 && s->n == STORE_MAX) || check_free(s) + (k < 0 ? 0 : s->len[k]) < out.n) check_error(d, 9);
+		else {
+			if (k < 0) k = s->n++, s->id[k] = id, s->img[k] = NULL;
+			s->img[k] = realloc(s->img[k], (size_t) out.n);
+			memcpy(s->img[k], out.p, (size_t) out.n);
+			s->len[k] = out.n;
+		}
+	}
+	reply(d, out.p, out.n);
+	free(s->last);
+	s->last = out.p;
+	s->last_len = out.n;
+	check_eject(d);
+}
+
+/* FS ( S pL pH fn ...: returns the bytes it takes, 0 while it is cut off. */
+static int check_request(device *d, const unsigned char *p, int n)
+{
+	int len = p[3] + p[4] * 256, k;
+	const unsigned char *q = p + 6;
+	struct scanner *s = &d->scan;
+	char text[16 + STORE_MAX * 6];
+	if (n < 5 + len) return 0;
+	switch (len > 0 ? p[5] : 0) {
+	case '0':
+		reply(d, "7tI48,13", 9);
+		break;
+	case '1':
+		if (len > 21) check_scan(d, q, len - 1);
+		break;
+	case '2':
+		k = len > 2 ? check_find(s, q[0] | q[1] << 8) : -1;
+		if (len > 2 && (q[0] | q[1]) == 0 && s->last) reply(d, s->last, s->last_len);
+		else if (k >= 0) reply(d, s->img[k], s->len[k]);
+		else check_error(d, 1);
+		break;
+	case '3':
+		if (check_in(d)) reply(d, "7tP", 4);
+		else check_error(d, 6);
+		break;
+	case '4':
+		reply(d, text, snprintf(text, sizeof text, "7tM%d", check_free(s)) + 1);
+		break;
+	case '5':
+		k = snprintf(text, sizeof text, "7tL");
+		for (int i = 0; i < s->n; i++) k += snprintf(text + k, sizeof text - k, i ? ",%d" : "%d", s->id[i]);
+		reply(d, text, k + 1);
+		break;
+	}
+	return 5 + len;
 }
 
 /* ---- requests written to the device ---------------------------------------------------------- */
@@ -384,11 +670,15 @@ static int dispatch(device *d, const unsigned char *p, int n)
 		if (n < 2) return 0;
 		if (p[1] == '(') {                              /* FS ( fn pL pH ... */
 			if (n < 5) return 0;
+			if (p[2] == 'S') return check_request(d, p, n);
 			d->skip = p[3] + p[4] * 256;
 			return 5;
 		}
 		len = 2 + (p[1] == '2' ? 74 : params(p[1], "!-WC", "pS"));
 		return n < len ? 0 : len;
+	case 0x0C:                                          /* FF: ejects the check */
+		check_eject(d);
+		return 1;
 	default:
 		return 1;
 	}

@@ -37,8 +37,9 @@ namespace com.privato.upos.check.image
 			return GetCodec(iFormat).Encode(objImage);
 		}
 
-		/// <summary> Decodes scanned data: gray dots (a byte a dot), binary dots (a bit a dot, 1 black,
-		/// each row filling whole bytes, the first dot in the high bit), TIFF or JPEG.</summary>
+		/// <summary> Decodes scanned data: gray dots (a byte a dot), binary dots (uncompressed: a
+		/// monochrome image a bit a dot, 1 black, each row filling whole bytes, the first dot in the high
+		/// bit; a gray one a byte a dot), TIFF or JPEG.</summary>
 		/// <exception cref="ImageException">the data is not a readable image</exception>
 		public virtual ImageData Decode(ImageDataStruct objData)
 		{
@@ -48,30 +49,31 @@ namespace com.privato.upos.check.image
 			ImageData objImage;
 			try
 			{
-				switch (objData.GetFormat())
+				int iFormat = objData.GetFormat();
+				if (iFormat == ImageDataStruct.FORMAT_BINARY && objData.GetColor() == ImageData.COLOR_MONO)
 				{
-					case ImageDataStruct.FORMAT_GRAY:
-						objImage = new ImageData(iWidth, iHeight, objData.GetColor());
-						System.Array.Copy(abyData, objImage.GetData(), iWidth * iHeight);
-						break;
-					case ImageDataStruct.FORMAT_BINARY:
-						objImage = new ImageData(iWidth, iHeight, ImageData.COLOR_MONO);
-						int iStride = (iWidth + 7) / 8;
-						for (int iY = 0; iY < iHeight; iY++)
+					objImage = new ImageData(iWidth, iHeight, ImageData.COLOR_MONO);
+					int iStride = (iWidth + 7) / 8;
+					for (int iY = 0; iY < iHeight; iY++)
+					{
+						for (int iX = 0; iX < iWidth; iX++)
 						{
-							for (int iX = 0; iX < iWidth; iX++)
+							if ((abyData[iY * iStride + iX / 8] & (0x80 >> (iX % 8))) != 0)
 							{
-								if ((abyData[iY * iStride + iX / 8] & (0x80 >> (iX % 8))) != 0)
-								{
-									objImage.GetData()[iY * iWidth + iX] = 0;
-								}
+								objImage.GetData()[iY * iWidth + iX] = 0;
 							}
 						}
-						break;
-					default:
-						Bitmap objBitmap = GetCodec(objData.GetFormat()).Decode(objData);
-						objImage = CommonCodec.ToImageData(objBitmap, objData.GetColor());
-						break;
+					}
+				}
+				else if (iFormat == ImageDataStruct.FORMAT_BINARY || iFormat == ImageDataStruct.FORMAT_GRAY)
+				{
+					objImage = new ImageData(iWidth, iHeight, objData.GetColor());
+					System.Array.Copy(abyData, objImage.GetData(), iWidth * iHeight);
+				}
+				else
+				{
+					Bitmap objBitmap = GetCodec(iFormat).Decode(objData);
+					objImage = CommonCodec.ToImageData(objBitmap, objData.GetColor());
 				}
 			}
 			catch (System.Exception e)

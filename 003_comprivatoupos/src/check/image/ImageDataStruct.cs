@@ -1,7 +1,7 @@
 namespace com.privato.upos.check.image
 {
-	/// <summary> Encoded image: what the scanner sends (format 0 gray dots, 1 binary dots, 2 TIFF,
-	/// 3 JPEG) or what a codec made (the codec's format: 1 BMP, 2 TIFF, 3 JPEG).
+	/// <summary> Encoded image: what the scanner sends (format 0 gray dots, 1 binary (uncompressed)
+	/// dots, 2 TIFF, 3 JPEG) or what a codec made (the codec's format: 1 BMP, 2 TIFF, 3 JPEG).
 	/// </summary>
 	public class ImageDataStruct : com.privato.uposcommon.util.CommonStruct
 	{

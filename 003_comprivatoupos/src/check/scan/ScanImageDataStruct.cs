@@ -1,7 +1,7 @@
 namespace com.privato.upos.check.scan
 {
 	/// <summary> An image the scanner sent: color (1 monochrome, 2 gray scale), format (1 gray dots,
-	/// 2 binary dots, 3 compressed (TIFF), 4 JPEG), size in dots, resolution and data.
+	/// 2 binary (uncompressed) dots, 3 compressed (TIFF), 4 JPEG), size in dots, resolution and data.
 	/// </summary>
 	public class ScanImageDataStruct : com.privato.uposcommon.util.CommonStruct
 	{

@@ -21,7 +21,7 @@ namespace com.privato.upos.check.scan
 		private int m_iType = 1;
 		/// <summary> Color: 1 monochrome, 2 gray scale</summary>
 		private int m_iColor = 1;
-		/// <summary> Format of the data: 1 gray, 2 binary, 3 compressed (TIFF), 4 JPEG</summary>
+		/// <summary> Format of the data: 1 gray, 2 binary (uncompressed), 3 compressed (TIFF), 4 JPEG</summary>
 		private int m_iFormat = 3;
 		/// <summary> Side: 1 front, 2 back</summary>
 		private int m_iSide = 1;

@@ -22,6 +22,7 @@ namespace com.privato.upos.pntr.state
 		private string m_strValidationClassName = "";
 		private string m_strValidationClassAssemName = "";
 
+		public virtual string GetMainClassName() { return m_strMainClassName; }
 		public virtual void SetMainClassName(string strName) { m_strMainClassName = strName; }
 		public virtual void SetMainClassAssemName(string strName) { m_strMainClassAssemName = strName; }
 		public virtual void SetInkClassName(string strName) { m_strInkClassName = strName; }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using com.privato.uposcommon.util;
 
@@ -47,8 +48,10 @@ namespace com.privato.upos.pntr.state
 				if (objItem == null)
 				{
 					objItem = new StateEntry();
-					objItem.m_objState = new PrinterState();
 					PrinterStateClassNameStruct objNames = InitStructCreator.CreateClassNameStruct(strDeviceName);
+					// the main state class the file names (StateMain), PrinterState by default
+					objItem.m_objState = (objNames == null || objNames.GetMainClassName().Length == 0) ? new PrinterState()
+						: (BaseConfirmState)Activator.CreateInstance(Type.GetType(objNames.GetMainClassName(), true));
 					if (objNames != null)
 					{
 						objItem.m_objState.Initialize(objNames);
