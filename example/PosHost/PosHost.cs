@@ -191,14 +191,18 @@ namespace PosHost
             foreach (MethodInfo objMethod in objType.GetMethods())
             {
                 ParameterInfo[] aobjParams = objMethod.GetParameters();
-                if (objMethod.Name.Equals(strName, StringComparison.OrdinalIgnoreCase) && aobjParams.Length == astrArgs.Length)
+                // a last argument of type string or object takes the rest, commas and all
+                bool bRest = aobjParams.Length > 0 && aobjParams.Length < astrArgs.Length
+                    && (aobjParams[aobjParams.Length - 1].ParameterType == typeof(string) || aobjParams[aobjParams.Length - 1].ParameterType == typeof(object));
+                if (objMethod.Name.Equals(strName, StringComparison.OrdinalIgnoreCase) && (aobjParams.Length == astrArgs.Length || bRest))
                 {
                     object[] aobjArgs = new object[aobjParams.Length];
                     try
                     {
                         for (int i = 0; i < aobjArgs.Length; i++)
                         {
-                            aobjArgs[i] = Convert(astrArgs[i], aobjParams[i].ParameterType);
+                            string strArg = (bRest && i == aobjArgs.Length - 1) ? string.Join(",", astrArgs, i, astrArgs.Length - i) : astrArgs[i];
+                            aobjArgs[i] = Convert(strArg, aobjParams[i].ParameterType);
                         }
                     }
                     catch (FormatException)

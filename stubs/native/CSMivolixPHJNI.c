@@ -241,18 +241,20 @@ static void refresh(device *d)
  * '0' its functions "7tI" slip "," other NUL (48: check and card scanning; 13: device memory, sharpness,
  * binary transfer); '1' scan (type, side, color, format, x and y dpi in 2 bytes, threshold + 128,
  * sharpness, prescan, store, index in 2 bytes, clamp time in 2 bytes, read area, number of filter areas,
- * filter areas; an area is left, top, width, height in mm of the frame); '2' index in 2 bytes: the image
+ * filter areas; an area is left, top, width, height in mm of the frame turned a quarter: left runs up from
+ * its bottom edge, top leftward from its right edge); '2' index in 2 bytes: the image
  * stored under it (0: the last image) again; '3' prescan: "7tP" NUL; '4' free device memory "7tM" bytes
  * NUL; '5' stored indexes "7tL" i,j,... NUL; '6' cancel (nothing is pending: it answers at once).
  * An image goes as packets: "7tF" color,format,x dpi,y dpi,data bytes NUL, "7tS" width,height NUL, then
  * "7tD" data NUL ... "7tE" last data NUL with 256 data bytes a packet in hexadecimal digits; an error is
  * "7tX" '@' + error NUL (1 memory read, 3 cover open, 5 area, 6 no check, 9 memory full: the image
  * follows all the same). The image is of its own making: a frame of 256 x 128 dots at 200 dpi, dark (10h)
- * without paper, a light check (F0h) from dot 32 across and down to dot 112 with three dark lines (20h)
+ * without paper, a light check (F0h) from dot 32 across to the right edge with three dark lines (20h)
  * and a mid-gray box (80h), all in blocks of 8 dots. The read area keeps a part of the frame, the filter
  * areas turn white; monochrome dots are those darker than the threshold. Formats: 1 gray (a byte a dot),
- * 2 binary (uncompressed: monochrome a bit a dot, 1 black, rows in whole bytes; gray a byte a dot), 3 TIFF (uncompressed; 1 bit BlackIsZero when
- * monochrome, else 8 bit), 4 JPEG (baseline gray, each 8 x 8 block one level). A scanned check passes
+ * 2 binary (uncompressed: monochrome a bit a dot, 1 black, rows in whole bytes; gray a byte a dot),
+ * 3 TIFF (uncompressed; 1 bit BlackIsZero when monochrome, else 8 bit), 4 JPEG (baseline gray, each
+ * 8 x 8 block one level). A scanned check passes
  * through the printer, and FF ejects a check: either is sent as ASB (bit 0 of the fourth byte).
  */
 #define FRAME_W 256
@@ -279,10 +281,10 @@ static int mm_dots(int mm) { return mm * 2000 / 254; }
 
 static int frame_dot(int x, int y)
 {
-	if (x < 32 || y >= 112) return 0x10;
-	if (x >= 48 && ((y >= 16 && y < 24 && x < 208) || (y >= 40 && y < 48 && x < 176) || (y >= 64 && y < 72 && x < 144)))
+	if (x < 32) return 0x10;
+	if (x >= 48 && ((y >= 24 && y < 32 && x < 208) || (y >= 48 && y < 56 && x < 176) || (y >= 72 && y < 80 && x < 144)))
 		return 0x20;
-	if (y >= 80 && y < 104 && x >= 160 && x < 240) return 0x80;
+	if (y >= 88 && y < 112 && x >= 160 && x < 240) return 0x80;
 	return 0xF0;
 }
 
@@ -313,26 +315,36 @@ static int check_free(const struct scanner *s)
 	return MEMORY_SIZE - used;
 }
 
+/* An area of the request (a: left, top, width, height in mm, the frame turned a quarter: "left" runs up
+ * from the bottom edge, "top" leftward from the right edge) in dots of the frame: r[4]. */
+static void area_dots(const unsigned char *a, int *r)
+{
+	r[2] = mm_dots(a[3]);
+	r[3] = mm_dots(a[2]);
+	r[0] = FRAME_W - mm_dots(a[1]) - r[2];
+	r[1] = FRAME_H - mm_dots(a[0]) - r[3];
+}
+
 /* The dots of the read area (q: scan parameters) with the filter areas white; 0 when it is empty. */
 static int scan_image(const unsigned char *q, int len, unsigned char *g, int *w, int *h)
 {
-	int x0 = 0, y0 = 0;
-	*w = FRAME_W;
-	*h = FRAME_H;
+	int r[4] = { 0, 0, FRAME_W, FRAME_H }, f[4];
 	if (q[18] && q[19]) {
-		x0 = mm_dots(q[16]);
-		y0 = mm_dots(q[17]);
-		*w = mm_dots(q[18]) < FRAME_W - x0 ? mm_dots(q[18]) : FRAME_W - x0;
-		*h = mm_dots(q[19]) < FRAME_H - y0 ? mm_dots(q[19]) : FRAME_H - y0;
-		if (*w <= 0 || *h <= 0) return 0;
+		area_dots(q + 16, r);
+		if (r[0] < 0) r[2] += r[0], r[0] = 0;
+		if (r[1] < 0) r[3] += r[1], r[1] = 0;
+		if (r[0] + r[2] > FRAME_W) r[2] = FRAME_W - r[0];
+		if (r[1] + r[3] > FRAME_H) r[3] = FRAME_H - r[1];
+		if (r[2] <= 0 || r[3] <= 0) return 0;
 	}
+	*w = r[2];
+	*h = r[3];
 	for (int y = 0; y < *h; y++)
 		for (int x = 0; x < *w; x++) {
-			int dot = frame_dot(x0 + x, y0 + y);
+			int dot = frame_dot(r[0] + x, r[1] + y);
 			for (int i = 0; i < q[20] && 24 + 4 * i < len; i++) {
-				const unsigned char *f = q + 21 + 4 * i;
-				int fx = mm_dots(f[0]) - x0, fy = mm_dots(f[1]) - y0;
-				if (x >= fx && x < fx + mm_dots(f[2]) && y >= fy && y < fy + mm_dots(f[3])) dot = 0xFF;
+				area_dots(q + 21 + 4 * i, f);
+				if (r[0] + x >= f[0] && r[0] + x < f[0] + f[2] && r[1] + y >= f[1] && r[1] + y < f[1] + f[3]) dot = 0xFF;
 			}
 			g[y * *w + x] = (unsigned char) dot;
 		}

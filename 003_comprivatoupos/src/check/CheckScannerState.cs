@@ -164,6 +164,16 @@ namespace com.privato.upos.check
 			}
 		}
 
+		/// <summary> Tells one listener the current state: the printer's, and a check that is in</summary>
+		public override void NotifyStatusUpdate(UpdateState objListener)
+		{
+			base.NotifyStatusUpdate(objListener);
+			if (m_bCheck)
+			{
+				objListener(new StateEvent(EVENT_SLIP, 1));
+			}
+		}
+
 		/// <summary> Adds a listener; one of NOTIFY_SLIP also hears the check's arriving and leaving</summary>
 		public override void AddStateListener(UpdateState objListener, int iNotifyType, int iPriority)
 		{
