@@ -194,14 +194,18 @@ namespace PosHost
             foreach (MethodInfo objMethod in objType.GetMethods())
             {
                 ParameterInfo[] aobjParams = objMethod.GetParameters();
-                if (objMethod.Name.Equals(strName, StringComparison.OrdinalIgnoreCase) && aobjParams.Length == astrArgs.Length)
+                // a last argument of type string or object takes the rest, commas and all
+                bool bRest = aobjParams.Length > 0 && aobjParams.Length < astrArgs.Length
+                    && (aobjParams[aobjParams.Length - 1].ParameterType == typeof(string) || aobjParams[aobjParams.Length - 1].ParameterType == typeof(object));
+                if (objMethod.Name.Equals(strName, StringComparison.OrdinalIgnoreCase) && (aobjParams.Length == astrArgs.Length || bRest))
                 {
                     object[] aobjArgs = new object[aobjParams.Length];
                     try
                     {
                         for (int i = 0; i < aobjArgs.Length; i++)
                         {
-                            aobjArgs[i] = Convert(astrArgs[i], aobjParams[i].ParameterType);
+                            string strArg = (bRest && i == aobjArgs.Length - 1) ? string.Join(",", astrArgs, i, astrArgs.Length - i) : astrArgs[i];
+                            aobjArgs[i] = Convert(strArg, aobjParams[i].ParameterType);
                         }
                     }
                     catch (FormatException)
@@ -271,6 +275,19 @@ namespace PosHost
                 return "[" + string.Join(", ", astrItems.ToArray()) + "]";
             }
             if (objValue is byte[]) return BitConverter.ToString((byte[])objValue);
+            if (objValue is System.Drawing.Bitmap)
+            {
+                // size, pixel format, file format and the number of colours in it
+                System.Drawing.Bitmap objBitmap = (System.Drawing.Bitmap)objValue;
+                string strFormat = objBitmap.RawFormat.ToString();
+                foreach (PropertyInfo objFormat in typeof(System.Drawing.Imaging.ImageFormat).GetProperties(BindingFlags.Public | BindingFlags.Static))
+                {
+                    if (objFormat.GetValue(null, null).Equals(objBitmap.RawFormat)) strFormat = objFormat.Name;
+                }
+                HashSet<int> aiColors = new HashSet<int>();
+                for (int i = 0; i < objBitmap.Width * objBitmap.Height; i++) aiColors.Add(objBitmap.GetPixel(i % objBitmap.Width, i / objBitmap.Width).ToArgb());
+                return "Bitmap " + strFormat + " " + objBitmap.Width + "x" + objBitmap.Height + " " + objBitmap.PixelFormat + ", " + aiColors.Count + " colours";
+            }
             if (objValue is DirectIOData) return "DirectIOData(Data=" + ((DirectIOData)objValue).Data + ", Object=" + Show(((DirectIOData)objValue).Object) + ")";
             return objValue.ToString();
         }
