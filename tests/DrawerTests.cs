@@ -49,7 +49,7 @@ public class DrawerTests : IDisposable
 		m_objDevice.Dispose();
 	}
 
-	static string Entry(string strName, string strSO, string strFile, params string[] astrProps)
+	internal static string Entry(string strName, string strSO, string strFile, params string[] astrProps)
 	{
 		StringBuilder sb = new StringBuilder("<ServiceObject Type=\"CashDrawer\" Name=\"" + strSO + "\"><Device><LogicalName Name=\"" + strName + "\" />");
 		string[] astrAll = new[] { "PhysicalPrinterName", "TM-Test", "PortName", "ESDPRT001", "PortType", "0", "ConfigurationFile", strFile }.Concat(astrProps).ToArray();
@@ -57,7 +57,7 @@ public class DrawerTests : IDisposable
 		return sb.Append("</Device></ServiceObject>").ToString();
 	}
 
-	static object SetRegistry(string strKey, string strName, object objValue)
+	internal static object SetRegistry(string strKey, string strName, object objValue)
 	{
 		using (RegistryKey objKey = Registry.LocalMachine.CreateSubKey(strKey))
 		{

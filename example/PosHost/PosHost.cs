@@ -80,18 +80,18 @@ namespace PosHost
                     continue;
                 }
                 XmlElement objSO = (XmlElement)objDevice.ParentNode;
-                PosCommon objService = CreateServiceObject(objSO.GetAttribute("Type"), objSO.GetAttribute("Name"));
-                objService.ConfigurationProperties["LogicalName"] = strLogicalName;
+                Dictionary<string, string> objProperties = new Dictionary<string, string>();
+                objProperties["LogicalName"] = strLogicalName;
                 foreach (XmlElement objProperty in objDevice.SelectNodes("Property"))
                 {
-                    objService.ConfigurationProperties[objProperty.GetAttribute("Name")] = objProperty.GetAttribute("Value");
+                    objProperties[objProperty.GetAttribute("Name")] = objProperty.GetAttribute("Value");
                 }
-                return objService;
+                return CreateServiceObject(objSO.GetAttribute("Type"), objSO.GetAttribute("Name"), objProperties);
             }
             throw new ArgumentException("no logical device " + strLogicalName);
         }
 
-        private static PosCommon CreateServiceObject(string strType, string strName)
+        private static PosCommon CreateServiceObject(string strType, string strName, IDictionary<string, string> objProperties)
         {
             string strFolder = ReadRegistry("\\ControlAssemblies", "Thermal1SOs").Replace('\\', Path.DirectorySeparatorChar);
             foreach (string strFile in Directory.GetFiles(strFolder, "*.dll"))
@@ -116,7 +116,7 @@ namespace PosHost
                     {
                         if (objAttribute.Type == strType && objAttribute.Name == strName)
                         {
-                            return (PosCommon)Activator.CreateInstance(objType);
+                            return PosCommon.CreateInstance(objType, objProperties);
                         }
                     }
                 }

@@ -1,6 +1,8 @@
 // Stand-in for Microsoft POS for .NET (assembly Microsoft.PointOfService), which no package registry serves:
 // PosCommon, the base of every device class. It keeps the configuration properties that the host hands to a
-// service object; GetConfigurationProperty reads them.
+// service object; GetConfigurationProperty reads them. A service object that another creates while the host
+// creates it (a tracer's inner service) gets the same properties, as POS for .NET gives every PosCommon those
+// of the logical device it was created for.
 
 using System;
 using System.Collections.Generic;
@@ -10,15 +12,36 @@ namespace Microsoft.PointOfService
     /// <summary>Members common to all UnifiedPOS device classes.</summary>
     public abstract class PosCommon
     {
-        private readonly Dictionary<string, string> m_objConfigurationProperties = new Dictionary<string, string>();
+        [ThreadStatic]
+        private static IDictionary<string, string> t_objCreatingFor;
+        private readonly Dictionary<string, string> m_objConfigurationProperties;
 
         protected PosCommon()
         {
+            m_objConfigurationProperties = t_objCreatingFor != null
+                ? new Dictionary<string, string>(t_objCreatingFor) : new Dictionary<string, string>();
         }
 
         /// <summary>
-        /// The properties of the service object's configuration entry (name, value), filled by the host
-        /// before Open.
+        /// Creates the service object of a class for a logical device: it, and every PosCommon its constructor
+        /// creates, starts with the properties of the device's entry.
+        /// </summary>
+        public static PosCommon CreateInstance(Type type, IDictionary<string, string> configurationProperties)
+        {
+            t_objCreatingFor = configurationProperties;
+            try
+            {
+                return (PosCommon)Activator.CreateInstance(type);
+            }
+            finally
+            {
+                t_objCreatingFor = null;
+            }
+        }
+
+        /// <summary>
+        /// The properties of the service object's configuration entry (name, value), handed in by the host
+        /// when it creates the service object, or set before Open.
         /// </summary>
         public IDictionary<string, string> ConfigurationProperties
         {

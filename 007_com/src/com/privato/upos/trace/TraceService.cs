@@ -60,14 +60,15 @@ namespace com.privato.upos.trace
 		protected string GetTraceFullName(string strFileName)
 		{
             string strFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.System);
-            // Mono has no system folder (""); the user's home folder then stands for the drive root.
+            // Mono has no system folder (""); the user's home folder then stands for the drive root,
+            // and the backslashes of the path are taken as the separators of the machine.
             DirectoryInfo dir = (strFolderPath.Length > 0) ? new DirectoryInfo(strFolderPath) : null;
             // From a system folder such as C:\Windows\System32, two levels up gives the drive root
             // (C:\), so logs live under a fixed folder at that root.
             strFolderPath = (dir != null) ? dir.Parent.Parent.FullName : Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
 
             strFolderPath = Path.Combine(strFolderPath, @"Thermal Printer\log\POS for .NET for ST");
-			strFolderPath = Path.Combine(strFolderPath, strFileName);
+			strFolderPath = Path.Combine(strFolderPath, strFileName).Replace('\\', Path.DirectorySeparatorChar);
 			return strFolderPath;
 		}
 		
@@ -200,14 +201,14 @@ namespace com.privato.upos.trace
 						// file is created beside the current one.
 						strFileName = strFileName.Substring(0,(strFileName.Length-strFileShort.Length));
 						strFileShort = "old_" + strFileShort;
-						FileInfo objNewFileInfo = new FileInfo(strFileName + "\\" + strFileShort);
+						FileInfo objNewFileInfo = new FileInfo(Path.Combine(strFileName, strFileShort));
 						// Only one old file is kept; each rotation replaces the previous "old_"
 						// file.
 						if(objNewFileInfo.Exists == true)
 						{
 							// Delete any existing old log file
 							objNewFileInfo.Delete();
-							objNewFileInfo = new FileInfo(strFileName + "\\" + strFileShort);
+							objNewFileInfo = new FileInfo(Path.Combine(strFileName, strFileShort));
 						}
 						// Use a new file for any future writes
 						m_objFileInfo = null;
