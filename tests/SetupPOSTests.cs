@@ -22,6 +22,7 @@ namespace Tests
     /// example/SetupPOS/config.xml (Printer, CashDrawer, Journal) that the Mono registry names as
     /// POS for .NET's configuration. Modal dialogs are answered by a timer, as a user would.
     /// </summary>
+    [Collection("Device")]
     public class SetupPOSTests
     {
         private const string KEY = @"SOFTWARE\Wow6432Node\POSfor.NET";
@@ -314,6 +315,36 @@ namespace Tests
                 e["ServiceObject.Name"], e["Device.HardwarePath"], e["PhysicalPrinterName"], e["PortType"], e["Upos.tracing"] });
             Assert.True(e.IsManaged);
             Assert.Contains("CashDrawer2", Leaves(f));
+        });
+
+        [Fact]
+        public void Add_SavesADrawerThatPosHostOpensAndKicksOnTheDeviceStandIn() => OnUI(() =>
+        {
+            EntryManager m = Start();
+            MainFrame f = Frame();
+            Answer(d =>
+            {
+                Find<ComboBox>(d).SelectedIndex = 1;
+                Find<ComboBox>(d, c => c.Items.Contains("Standard")).SelectedItem = "Standard";
+                Click(d, "Next");
+                Find<TextBox>(d, t => t.Text == "COM1").Text = "ESDPRT001";
+                Click(d, "Done");
+            });
+            Call(f, "AddEntry");
+            Call(f, "Save");
+            using (RegistryKey k = Registry.LocalMachine.CreateSubKey(KEY + @"\ControlAssemblies"))
+                k.SetValue("Thermal1SOs", Path.GetDirectoryName(new Uri(typeof(PosHost.Program).Assembly.CodeBase).LocalPath));
+            using (DeviceFixture dev = new DeviceFixture())
+            {
+                var drawer = PosHost.Program.Create("CashDrawer2");
+                try
+                {
+                    foreach (string c in new[] { "open", "claim", "enable", "openDrawer" }) PosHost.Program.Run(drawer, c);
+                    // ESC p, pin 2, the default pulse of 100 ms on and 400 ms off in steps of 100 ms.
+                    Assert.True(SpinWait.SpinUntil(() => BitConverter.ToString(dev.Recorded("ESDPRT001")).EndsWith("1B-70-00-01-04"), 3000));
+                }
+                finally { drawer.Close(); }
+            }
         });
 
         [Fact]

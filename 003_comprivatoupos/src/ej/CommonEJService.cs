@@ -902,9 +902,14 @@ namespace com.privato.upos.ej
 			{
 				throw new PosControlException("The information is not described in XML.", ErrorCode.NoService, e);
 			}
-			if (!Directory.Exists(m_strEJDirectory))
+			// SetupPOS proposes a folder on a drive and deletes it with the journal's files: the journal makes it.
+			try
 			{
-				throw new PosControlException("The journal's folder does not exist.", ErrorCode.NoHardware);
+				Directory.CreateDirectory(m_strEJDirectory);
+			}
+			catch (Exception e)
+			{
+				throw new PosControlException("The journal's folder does not exist.", ErrorCode.NoHardware, e);
 			}
 		}
 

@@ -50,10 +50,15 @@ namespace com.privato.uposcommon.util.XML
 		/// <summary>
 		/// Reads a device-information file; the devices it holds replace those of the same name.
 		/// </summary>
-		/// <param name="strFileName">Path of the file.</param>
+		/// <param name="strFileName">Path of the file; a relative one that the working folder lacks
+		/// is taken from the folder of the assemblies.</param>
 		/// <exception cref="XMLParserException">The file cannot be read.</exception>
 		public static void ExecuteParser(string strFileName)
 		{
+			if (strFileName != null && !Path.IsPathRooted(strFileName) && !File.Exists(strFileName))
+			{
+				strFileName = Path.Combine(Path.GetDirectoryName(new Uri(typeof(XMLParser).Assembly.CodeBase).LocalPath), strFileName);
+			}
 			XmlDocument objDocument = new XmlDocument();
 			try
 			{
