@@ -20,7 +20,7 @@ namespace com.privato.pos.SetupPOS
 		/// <summary>
 		/// Device categories that SetupPOS has a setup XML for.
 		/// </summary>
-		private static readonly string[] SUPPORTED_TYPES = {"PosPrinter", "CashDrawer", "ElectronicJournal", "LineDisplay", "Scanner"};
+		private static readonly string[] SUPPORTED_TYPES = {"PosPrinter", "CashDrawer", "ElectronicJournal", "LineDisplay", "Scanner", "CheckScanner"};
 
 		/// <summary>
 		/// Setup XML of the Add wizard, for an entry without a type, and of devices of other makers.
