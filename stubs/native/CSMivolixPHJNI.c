@@ -53,13 +53,16 @@ enum { ST_COVER = 1, ST_NEAREND = 2, ST_PAPEREND = 4, ST_DRAWER = 8, ST_OFF = 16
 static const char *state_names[] = { "coveropen", "nearend", "paperend", "draweropen", "off", "drawer2open" };
 
 /* Identification of the device: GS I n one-byte answers (n = 1 model, 2 type, 3 ROM version), the
- * texts of GS I n (reply "_" text NUL) and of the "TM.PrinterID.n" keys, and the binary type ID. */
+ * texts of GS I n (reply "_" text NUL) and of the "TM.PrinterID.n" keys, the binary type ID, and the
+ * device ID that GS I 36 answers (reply 3D 24 digits NUL). GS I 113 "1": the power-on notice is set already,
+ * so the ST-EP4 initialization writes no factory setting (which would reset the device). */
 static const unsigned char id_byte[4] = { 0, 0x20, 0x02, 0x01 };
 static const struct { int n; const char *text; } id_text[] = {
 	{ 65, "1.00" }, { 66, "STAND-IN" }, { 67, "ST-EP4" }, { 68, "SI0000001" },
-	{ 69, "" }, { 112, "0" }, { 113, "0" },
+	{ 69, "" }, { 112, "0" }, { 113, "1" },
 };
 #define TYPE_ID 0x02
+#define DEVICE_ID "4"
 
 #define RX_SIZE 4096
 #define HOLD_SIZE 256
@@ -241,6 +244,10 @@ static void gs_i(device *d, int n)
 {
 	if (n >= 1 && n <= 3) {
 		reply(d, &id_byte[n], 1);
+		return;
+	}
+	if (n == 36) {
+		reply(d, "\x3D\x24" DEVICE_ID, (int) sizeof DEVICE_ID + 2);
 		return;
 	}
 	for (size_t i = 0; i < sizeof id_text / sizeof id_text[0]; i++) {
