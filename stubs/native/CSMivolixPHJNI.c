@@ -67,6 +67,8 @@ static const struct { int n; const char *text; } id_text[] = {
 #define RX_SIZE 4096
 #define HOLD_SIZE 256
 #define CUSTOM_MAX 16
+#define NV_MAX 64
+#define NV_CAPACITY 262144L
 
 typedef struct device {
 	char name[64];
@@ -79,6 +81,9 @@ typedef struct device {
 	long skip;                            /* payload bytes still to pass over */
 	int skip_to_nul;                      /* pass over the bytes up to a NUL */
 	int custom_a[CUSTOM_MAX], custom_v[CUSTOM_MAX], n_custom; /* customized values (GS ( E) */
+	unsigned char nv[NV_MAX][2];          /* key codes of the NV graphics defined (kept at power off) */
+	long nv_size[NV_MAX];                 /* and the bytes each takes */
+	int n_nv;
 	int display;                          /* ESC = 2: the customer display takes the data */
 	long display_skip;                    /* payload bytes of a display command still to come */
 	int glyph_codes, glyph_y;             /* ESC & y c1 c2: characters still to come, bytes a column */
@@ -289,6 +294,41 @@ static void gs_paren_e(device *d, const unsigned char *q, int len)
 	}
 }
 
+/* NV graphics (GS ( L and GS 8 L, m 30h; q the first len bytes of a payload of size bytes): fn 67 and 68
+ * define the image of key code kc1 kc2, fn 66 deletes it, fn 65 "CLR" deletes all, fn 64 "KC" answers
+ * the key codes defined (37 72 40 kc1 kc2 ... NUL), fn 3 the free capacity (37 33 digits NUL). */
+static void nv_graphics(device *d, const unsigned char *q, int len, long size)
+{
+	if (len < 2 || q[0] != 0x30) return;
+	int fn = q[1], at = fn == 66 ? 2 : 3;
+	if (fn == 3 || fn == 51) {
+		long used = 0;
+		char text[32];
+		for (int i = 0; i < d->n_nv; i++) used += d->nv_size[i];
+		int n = snprintf(text, sizeof text, "\x37\x33%ld", NV_CAPACITY - used);
+		reply(d, text, n + 1);
+	} else if (len < 4) {
+		return;
+	} else if (fn == 64 && q[2] == 'K' && q[3] == 'C') {
+		reply(d, "\x37\x72\x40", 3);
+		for (int i = 0; i < d->n_nv; i++) reply(d, d->nv[i], 2);
+		reply(d, "", 1);
+	} else if (fn == 65 && len >= 5 && memcmp(q + 2, "CLR", 3) == 0) {
+		d->n_nv = 0;
+	} else if (fn == 66 || ((fn == 67 || fn == 68) && len >= 5)) {
+		for (int i = 0; i < d->n_nv; i++)
+			if (memcmp(d->nv[i], q + at, 2) == 0) {
+				d->n_nv--;
+				memmove(d->nv[i], d->nv[d->n_nv], 2);
+				d->nv_size[i] = d->nv_size[d->n_nv];
+			}
+		if (fn != 66 && d->n_nv < NV_MAX) {
+			memcpy(d->nv[d->n_nv], q + at, 2);
+			d->nv_size[d->n_nv++] = size;
+		}
+	}
+}
+
 /* Number of parameter bytes of ESC x, GS x and FS x commands that need no special handling. */
 static int params(unsigned char x, const char *one, const char *two)
 {
@@ -411,13 +451,26 @@ static int dispatch(device *d, const unsigned char *p, int n)
 				gs_paren_e(d, p + 5, len);
 				return 5 + len;
 			}
+			if (p[2] == 'L') {
+				int head = len < 5 ? len : 5;
+				if (n < 5 + head) return 0;
+				nv_graphics(d, p + 5, head, len);
+				d->skip = len - head;
+				return 5 + head;
+			}
 			d->skip = len;
 			return 5;
 		case '8':                                       /* GS 8 L p1 p2 p3 p4: graphics */
 			if (p[2] != 'L') return 3;
 			if (n < 7) return 0;
-			d->skip = (long) p[3] | (long) p[4] << 8 | (long) p[5] << 16 | (long) p[6] << 24;
-			return 7;
+			{
+				long size = (long) p[3] | (long) p[4] << 8 | (long) p[5] << 16 | (long) p[6] << 24;
+				len = size < 5 ? (int) size : 5;
+				if (n < 7 + len) return 0;
+				nv_graphics(d, p + 7, len, size);
+				d->skip = size - len;
+			}
+			return 7 + len;
 		case 'v':                                       /* GS v 0 m xL xH yL yH: raster image */
 			if (n < 8) return 0;
 			d->skip = (long) (p[4] + p[5] * 256) * (p[6] + p[7] * 256);
