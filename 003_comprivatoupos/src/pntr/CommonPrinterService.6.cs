@@ -43,6 +43,7 @@ public abstract partial class CommonPrinterService : Opos.PointOfService.BasicSh
 			                          ErrorCode.Illegal, 1003 );
 		}
 
+		m_objServiceHelper.SetSupportCheckHealth(iCapCheckHealth);
 		try{
 
 			//Checks Health and acquires the result.

@@ -76,7 +76,7 @@ namespace com.privato.upos.pntr
 				{
 					ErrorEvent -= new DeviceErrorEventHandler(TakeErrorResponse);
 					ErrorEvent += new DeviceErrorEventHandler(TakeErrorResponse);
-					CreateUPOSEntry(this);
+					m_objEntry = m_objServiceHelper.CreateUPOSEntry(this);
 					m_objProperties.Reset();
 					InitializeServiceSetting();
 					try
@@ -139,10 +139,6 @@ namespace com.privato.upos.pntr
 				{
 					OpenPort();
 					ClaimDevice();
-					for(int i = 0; i < m_aobjPageMode.Length; i++)
-					{
-						InitializePageModeStation(i);
-					}
 					m_objProperties.SetClaimed(true);
 				}
 				catch(Exception)
@@ -798,10 +794,17 @@ namespace com.privato.upos.pntr
 		}
 
 		/// <summary>
-		/// Keeps the answer to a GS command, which the waiting request reads.
+		/// Keeps the answer to a GS command, which the waiting request reads; the free NV graphics
+		/// memory (33h, decimal digits up to the NUL) goes to m_iDownloadFreeSize.
 		/// </summary>
 		protected virtual void ConvertGSResponse(int iCommand, byte[] abyResponse)
 		{
+			int iFreeSize;
+			if(iCommand == 0x33)
+			{
+				m_iDownloadFreeSize = int.TryParse(System.Text.Encoding.ASCII.GetString(abyResponse, 2, abyResponse.Length - 3), out iFreeSize) ? iFreeSize : 0;
+				return;
+			}
 			m_abyResponseData = abyResponse;
 		}
 
@@ -862,23 +865,48 @@ namespace com.privato.upos.pntr
 			}
 		}
 
-		/// <summary>Queues an event of the output layer for the application.</summary>
+		/// <summary>
+		/// Queues an event of the output layer for the application; the state is Error while an
+		/// output error waits for its answer, Idle once the last queued output has completed.
+		/// </summary>
 		public virtual void FireOposEvent(object objEvent)
 		{
+			lock(m_objDataQueue)
+			{
+				if(objEvent is DeviceErrorEventArgs)
+				{
+					CommonProperties.State = ControlState.Error;
+				}
+				else if(objEvent is OutputCompleteEventArgs && m_objDataQueue.IsEmpty())
+				{
+					CommonProperties.State = ControlState.Idle;
+				}
+			}
 			QueueEvent((EventArgs)objEvent);
 		}
 
 		/// <summary>
-		/// Waits until the application has answered the ErrorEvent (or Disable cancelled it).
+		/// Waits until the application has answered the ErrorEvent (or Disable cancelled it): Clear
+		/// drops the queued output, Retry leaves it queued to be output again.
 		/// </summary>
 		public virtual void WaitErrorEventResponse()
 		{
+			int iResponse;
 			lock(m_objWaitErrorResponse)
 			{
 				while(m_iErrorResponse == -1)
 				{
 					Monitor.Wait(m_objWaitErrorResponse);
 				}
+				iResponse = m_iErrorResponse;
+			}
+			lock(m_objDataQueue)
+			{
+				if(iResponse == (int)ErrorResponse.Clear)
+				{
+					m_objDataQueue.RemoveAll(true);
+				}
+				CommonProperties.State = m_objDataQueue.IsEmpty() ? ControlState.Idle : ControlState.Busy;
 			}
 		}
 

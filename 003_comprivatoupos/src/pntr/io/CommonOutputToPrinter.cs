@@ -162,13 +162,23 @@ namespace com.privato.upos.pntr.io
 		}
 
 		/// <summary>
-		/// The output bytes: the data of each station, a line feed where the data asks for one.
+		/// The output bytes: the data of each station, after the commands of the settings it starts
+		/// with that the device does not have yet; a line feed where the data asks for one.
 		/// </summary>
 		protected virtual byte[] CreateOutputData(OutputDataStruct dataStruct)
 		{
 			MemoryStream objOut = new MemoryStream();
-			foreach (byte[] abyData in dataStruct.GetOutputData())
+			byte[][] aabyData = dataStruct.GetOutputData();
+			pntr.prop.BasePrinterSetting[] aobjStart = dataStruct.GetStartSetting();
+			for (int i = 0; i < aabyData.Length; i++)
 			{
+				byte[] abyData = aabyData[i];
+				if (aobjStart != null && i < aobjStart.Length && m_Service != null && m_Service.GetPrinterSetting() != null)
+				{
+					long lChanged = aobjStart[i].CompareProperties(m_Service.GetPrinterSetting());
+					byte[] abySetting = (lChanged == 0) ? new byte[0] : m_Service.GetCommandCreator(Math.Max(0, aobjStart[i].GetStation())).GetAppendedCommand(lChanged, aobjStart[i]);
+					objOut.Write(abySetting, 0, abySetting.Length);
+				}
 				if (abyData != null)
 				{
 					objOut.Write(abyData, 0, abyData.Length);

@@ -228,7 +228,7 @@ namespace com.privato.upos.pntr.io
 		/// <summary>
 		/// An automatic status back goes to the state, the listeners and the output waiting for
 		/// its data to be printed; a one-byte answer (GS r) tells that output that the printer
-		/// has printed what came before.
+		/// has printed what came before; a 37h block goes to the listeners.
 		/// </summary>
 		protected virtual void AnalyzeResponse(byte[] abyResponse)
 		{
@@ -252,6 +252,10 @@ namespace com.privato.upos.pntr.io
 			else if (iType == PrinterResponseConst.PTR_INPUT_RES_GS && objOutput != null)
 			{
 				objOutput.NotifyID(0);
+			}
+			else if (iType == PrinterResponseConst.PTR_INPUT_RES_37H_HEAD)
+			{
+				FireResponseEvent(new PrinterResponseEvent(PrinterResponseEvent.BLOCK_RESPONSE, 0, 0, abyResponse, m_iPowerCounter));
 			}
 		}
 

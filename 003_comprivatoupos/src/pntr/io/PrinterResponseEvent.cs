@@ -14,6 +14,12 @@ namespace com.privato.upos.pntr.io
 		/// </summary>
 		public const int DLE_EOT_N = 8;
 
+		/// <summary>
+		/// Response type: a block the printer sent in answer to a request (37h header); the
+		/// listener tells the request by its second byte.
+		/// </summary>
+		public const int BLOCK_RESPONSE = 64;
+
 		/// <summary>Object type: the response is a status of the printer (ASB).</summary>
 		public const int ASB = 0x40000000;
 
@@ -29,7 +35,7 @@ namespace com.privato.upos.pntr.io
 		/// <summary>
 		/// Constructor.
 		/// </summary>
-		/// <param name="iResponseType">Response type (AUTO_STATUS_BACK, DLE_EOT_N)</param>
+		/// <param name="iResponseType">Response type (AUTO_STATUS_BACK, DLE_EOT_N, BLOCK_RESPONSE)</param>
 		/// <param name="iResponseObjectType">Object type (ASB)</param>
 		/// <param name="iResponseInt">Value of the response</param>
 		/// <param name="abyResponse">Bytes of the response</param>
