@@ -218,7 +218,7 @@ public class CheckScannerTests : IDisposable
 		m_objDevice.State("online check");
 		Assert.Equal(ErrorCode.Illegal, Assert.Throws<PosControlException>(() => m_objScanner.CheckHealth(HealthCheckLevel.Internal)).ErrorCode);
 		string strResult = null;
-		Thread objThread = new Thread(() => strResult = m_objScanner.CheckHealth(HealthCheckLevel.Interactive));
+		Thread objThread = new Thread(() => { try { strResult = m_objScanner.CheckHealth(HealthCheckLevel.Interactive); } catch (Exception e) { strResult = e.Message; } }) { IsBackground = true };
 		objThread.Start();
 		Form objDialog = null;
 		for (int i = 0; i < 100 && objDialog == null; i++)
@@ -227,9 +227,15 @@ public class CheckScannerTests : IDisposable
 			objDialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "CheckScanner Service");
 		}
 		Func<string, Button> fnButton = s => objDialog.Controls.OfType<Button>().First(b => b.Text == s);
-		objDialog.Invoke((MethodInvoker)(() => fnButton("Read").PerformClick()));
-		Assert.Equal("Read an image of 157 x 128 dots.", objDialog.Invoke((Func<string>)(() => objDialog.Controls.OfType<TextBox>().First().Text)));
-		objDialog.Invoke((MethodInvoker)(() => fnButton("OK").PerformClick()));
+		// the dialog's thread may have ended (the check failed): no Invoke that waits for ever, and an open dialog
+		// (which holds the service's lock that Close waits for) is ended by OK
+		Func<Delegate, object> fnOnDialog = d => { IAsyncResult r = objDialog.BeginInvoke(d); Assert.True(r.AsyncWaitHandle.WaitOne(10000), "dialog gone: " + strResult); return objDialog.EndInvoke(r); };
+		try
+		{
+			fnOnDialog((MethodInvoker)(() => fnButton("Read").PerformClick()));
+			Assert.Equal("Read an image of 157 x 128 dots.", fnOnDialog((Func<string>)(() => objDialog.Controls.OfType<TextBox>().First().Text)));
+		}
+		finally { fnOnDialog((MethodInvoker)(() => fnButton("OK").PerformClick())); }
 		Assert.True(objThread.Join(10000));
 		Assert.Equal("Interactive HCheck: Complete", strResult);
 	}
