@@ -44,25 +44,23 @@
 
 #define DEFAULT_PORTS "ESDPRT001,ESDPRT002,COM1,COM2,USB001,USB002"
 
-/* I/O control requests: read a string / a binary value by key, set values, pass data through. */
+/* I/O control requests: read a string / a binary value by key. */
 #define IOCTL_GET_BINARY 0x4007000A
 #define IOCTL_GET_STRING 0x4007000B
-#define IOCTL_SEND_DATA  0x60040002
 
 /* State flags. Cover open and paper end make the printer offline. */
 enum { ST_COVER = 1, ST_NEAREND = 2, ST_PAPEREND = 4, ST_DRAWER = 8, ST_OFF = 16, ST_DRAWER2 = 32, ST_CHECK = 64 };
 static const char *state_names[] = { "coveropen", "nearend", "paperend", "draweropen", "off", "drawer2open", "check" };
 
-/* Identification of the device: GS I n one-byte answers (n = 1 model, 2 type, 3 ROM version), the
- * texts of GS I n (reply "_" text NUL) and of the "TM.PrinterID.n" keys, the binary type ID, and the
- * device ID that GS I 36 answers (reply 3D 24 digits NUL). GS I 113 "1": the power-on notice is set already,
+/* Identification of the device: GS I n one-byte answers (n = 1 model, 2 type, 3 ROM version; the type
+ * is the binary ID of "TM.PrinterID.2" too), the texts of GS I n (reply "_" text NUL) and of the
+ * "TM.PrinterID.n" keys, and the device ID that GS I 36 answers (reply 3D 24 digits NUL). GS I 113 "1": the power-on notice is set already,
  * so the ST-EP4 initialization writes no factory setting (which would reset the device). */
 static const unsigned char id_byte[4] = { 0, 0x20, 0x02, 0x01 };
 static const struct { int n; const char *text; } id_text[] = {
 	{ 65, "1.00" }, { 66, "STAND-IN" }, { 67, "ST-EP4" }, { 68, "SI0000001" },
 	{ 69, "" }, { 112, "0" }, { 113, "1" },
 };
-#define TYPE_ID 0x02
 #define DEVICE_ID "4"
 
 #define RX_SIZE (1 << 18)
@@ -158,24 +156,26 @@ static int port_exists(const char *name)
 	return 0;
 }
 
-static void record_to(const char *var, const device *d, const unsigned char *p, int n)
+/* The file that the setting var names, "{port}" in it replaced by the port name; 0 when it is unset. */
+static int port_file(const char *var, const device *d, char *file, size_t size)
 {
 	const char *path = getenv(var);
-	char file[1024];
-	if (!path || !*path || n <= 0) return;
+	if (!path || !*path) return 0;
 	const char *at = strstr(path, "{port}");
-	if (at) snprintf(file, sizeof file, "%.*s%s%s", (int) (at - path), path, d->name, at + 6);
-	else snprintf(file, sizeof file, "%s", path);
+	if (at) snprintf(file, size, "%.*s%s%s", (int) (at - path), path, d->name, at + 6);
+	else snprintf(file, size, "%s", path);
+	return 1;
+}
+
+static void record_to(const char *var, const device *d, const unsigned char *p, int n)
+{
+	char file[1024];
+	if (n <= 0 || !port_file(var, d, file, sizeof file)) return;
 	FILE *fp = fopen(file, "ab");
 	if (fp) {
 		fwrite(p, 1, (size_t) n, fp);
 		fclose(fp);
 	}
-}
-
-static void record(const device *d, const unsigned char *p, int n)
-{
-	record_to("CSMIVOLIX_RECORD", d, p, n);
 }
 
 /* UTF-16 string of the caller to ASCII. */
@@ -567,13 +567,11 @@ static int custom_index(device *d, int a)
 	return -1;
 }
 
-/* GS ( E fn ...: 1 enter user setting mode (answers 37 20 00), 5 set customized values (a n1 n2)...,
- * 6 transmit customized values a... (answers 37 27 "a" 1F "value" 00; value 1 when never set). */
+/* GS ( E fn ...: 5 set customized values (a n1 n2)..., 6 transmit customized values a... (answers
+ * 37 27 "a" 1F "value" 00; value 1 when never set). */
 static void gs_paren_e(device *d, const unsigned char *q, int len)
 {
-	if (len >= 1 && q[0] == 1) {
-		reply(d, "\x37\x20", 3);
-	} else if (len >= 1 && q[0] == 5) {
+	if (len >= 1 && q[0] == 5) {
 		for (int i = 1; i + 2 < len; i += 3) {
 			int k = custom_index(d, q[i]);
 			if (k < 0 && d->n_custom < CUSTOM_MAX) k = d->n_custom++;
@@ -691,13 +689,9 @@ static int dispatch(device *d, const unsigned char *p, int n)
 				unsigned char b = dle_eot(d->state, p[2]);
 				reply(d, &b, 1);
 			}
-			return (p[2] == 7 || p[2] == 8) ? (n < 4 ? 0 : 4) : 3;
+			return 3;
 		}
-		if (p[1] == 0x05) return 3;                     /* DLE ENQ n */
-		if (p[1] == 0x14) {                             /* DLE DC4 fn ... */
-			len = p[2] == 7 ? 4 : p[2] == 8 ? 10 : 5;
-			return n < len ? 0 : len;
-		}
+		if (p[1] == 0x14) return n < 5 ? 0 : 5;         /* DLE DC4 1 m t: drawer kick */
 		return 1;
 	case 0x1B:                                          /* ESC */
 		if (n < 2) return 0;
@@ -727,12 +721,9 @@ static int dispatch(device *d, const unsigned char *p, int n)
 		case 'I':                                       /* GS I n: identification */
 			gs_i(d, p[2]);
 			return 3;
-		case 'r':                                       /* GS r n: paper sensor, drawer status */
-			if (p[2] == 1 || p[2] == 49) {
+		case 'r':                                       /* GS r 1: paper sensor status */
+			if (p[2] == 1) {
 				unsigned char b = paper_bits(d->state, 0x03, 0x0C);
-				reply(d, &b, 1);
-			} else if (p[2] == 2 || p[2] == 50) {
-				unsigned char b = d->state & ST_DRAWER ? 0x01 : 0x00;
 				reply(d, &b, 1);
 			}
 			return 3;
@@ -799,7 +790,7 @@ static int dispatch(device *d, const unsigned char *p, int n)
 			d->skip = p[3] + p[4] * 256;
 			return 5;
 		}
-		len = 2 + (p[1] == '2' ? 74 : params(p[1], "!-WC", "pS"));
+		len = 2 + params(p[1], "!-", "p");
 		return n < len ? 0 : len;
 	case 0x0C:                                          /* FF: ejects the check */
 		check_eject(d);
@@ -862,13 +853,9 @@ static void feed(device *d, const unsigned char *p, int n)
  * scanner; a scanner that is off reads nothing. */
 static void scan_input(device *d)
 {
-	const char *path = getenv("CSMIVOLIX_SCAN");
 	char file[1024];
 	unsigned char buf[RX_SIZE];
-	if (!path || !*path) return;
-	const char *at = strstr(path, "{port}");
-	if (at) snprintf(file, sizeof file, "%.*s%s%s", (int) (at - path), path, d->name, at + 6);
-	else snprintf(file, sizeof file, "%s", path);
+	if (!port_file("CSMIVOLIX_SCAN", d, file, sizeof file)) return;
 	FILE *fp = fopen(file, "rb");
 	if (!fp) return;
 	int n = (int) fread(buf, 1, (size_t) (RX_SIZE - d->rx_len), fp);
@@ -943,7 +930,7 @@ int CS_Write(void *h, const unsigned char *data, int bytes, int timeout, int *wr
 		refresh(d);
 		if (d->state & ST_OFF) rc = PH_PORT_POWER_OFF;
 		else {
-			record(d, data, bytes);
+			record_to("CSMIVOLIX_RECORD", d, data, bytes);
 			feed(d, data, bytes);
 			if (written) *written = bytes;
 		}
@@ -985,8 +972,8 @@ int CS_Clear(void *h)
 }
 
 /* Driver requests: the printer ID keys "TM.PrinterID.n" (UTF-16LE, NUL-terminated) answer the text of
- * GS I n as UTF-16LE with a NUL, or for IOCTL_GET_BINARY and n = 2 the type ID in 4 bytes; data sent
- * with IOCTL_SEND_DATA is taken as written; setting requests are accepted. */
+ * GS I n as UTF-16LE with a NUL, or for IOCTL_GET_BINARY and n = 2 the type ID in 4 bytes; setting
+ * requests are accepted. */
 int CS_IOCtl(void *h, int id, const unsigned char *send, int send_bytes, unsigned char *recv, int recv_bytes, int *received)
 {
 	int rc = PH_SUCCESS;
@@ -1005,7 +992,7 @@ int CS_IOCtl(void *h, int id, const unsigned char *send, int send_bytes, unsigne
 		if (id == IOCTL_GET_BINARY && n == 2) {
 			if (!recv || recv_bytes < 4) rc = PH_INSUFFICIENT_MEMORY;
 			else {
-				recv[0] = TYPE_ID;
+				recv[0] = id_byte[2];
 				recv[1] = recv[2] = recv[3] = 0;
 				if (received) *received = 4;
 			}
@@ -1020,11 +1007,6 @@ int CS_IOCtl(void *h, int id, const unsigned char *send, int send_bytes, unsigne
 				if (received) *received = len * 2;
 			}
 		} else rc = PH_NOT_SUPPORTED;
-	} else if (id == IOCTL_SEND_DATA) {
-		if (send && send_bytes > 0) {
-			record(d, send, send_bytes);
-			feed(d, send, send_bytes);
-		}
 	} else if ((id & 0xFFFFFF00) != 0x60070000) rc = PH_NOT_SUPPORTED;
 	pthread_mutex_unlock(&lock);
 	return rc;
