@@ -8,7 +8,7 @@ namespace com.privato.pos.SetupPOS.dynamic.action
 {
 	/// <summary>
 	/// Calls a handler method that takes Param[]: "class" names the handler (a class of
-	/// com.privato.pos.SetupPOS.dynamic.util, or a full name), "method" the method; the child
+	/// com.privato.pos.SetupPOS.dynamic.util), "method" the method; the child
 	/// params are passed in order. An instance method gets a new handler object.
 	/// </summary>
 	internal class FunctionCall : Action
@@ -44,10 +44,6 @@ namespace com.privato.pos.SetupPOS.dynamic.action
 		public override void Execute()
 		{
 			Type objType = System.Type.GetType(HANDLER_NAMESPACE + m_strClass);
-			if (objType == null)
-			{
-				objType = System.Type.GetType(m_strClass);
-			}
 			MethodInfo objMethod = (objType == null) ? null : objType.GetMethod(m_strMethod, new Type[] {typeof(Param[])});
 			if (objMethod == null)
 			{
@@ -62,11 +58,6 @@ namespace com.privato.pos.SetupPOS.dynamic.action
 			{
 				throw new SetupPOSException(m_strClass + "." + m_strMethod + " failed - " + e.InnerException);
 			}
-		}
-
-		public override string ToString()
-		{
-			return base.ToString() + " " + m_strClass + "." + m_strMethod;
 		}
 	}
 }
