@@ -3,8 +3,8 @@ using System;
 namespace com.privato.pos.comm
 {
 	/// <summary> Communication setting of a port of the PortHandler driver (PortHandlerIO): the logical port
-	///  name, the remote service URL ("" for this machine) and the device type. It carries the serial settings
-	///  too, which count for a serial port. </summary>
+	///  name; the remote service URL is "" (this machine), the device type a thermal printer. It carries the
+	///  serial settings too, which count for a serial port. </summary>
 	public class PortHandlerInitStruct : SerialInitStruct
 	{
 		/// <summary>Device type of a thermal printer.</summary>
@@ -12,10 +12,6 @@ namespace com.privato.pos.comm
 
 		/// <summary>Logical port name of the driver.</summary>
 		protected string m_strLogicalPortName = "";
-		/// <summary>Remote service URL.</summary>
-		protected string m_strRemoteServiceURL = "";
-		/// <summary>Device type.</summary>
-		protected int m_iDeviceType = DEVICE_TYPE_THERMAL;
 
 		/// <summary> Gets the logical port name. </summary>
 		public virtual string GetLogicalPortName() { return m_strLogicalPortName; }
@@ -26,25 +22,13 @@ namespace com.privato.pos.comm
 			m_strLogicalPortName = strLogicalPortName.ToString();
 		}
 
-		/// <summary> Gets the remote service URL. </summary>
-		public virtual string GetRemoteServiceURL() { return m_strRemoteServiceURL; }
+		/// <summary> Gets the remote service URL: this machine. </summary>
+		public virtual string GetRemoteServiceURL() { return ""; }
 
-		/// <summary> Sets the remote service URL. </summary>
-		public virtual void SetRemoteServiceURL(string strRemoteServiceURL)
-		{
-			m_strRemoteServiceURL = strRemoteServiceURL.ToString();
-		}
+		/// <summary> Gets the device type: a thermal printer. </summary>
+		public virtual int GetDeviceType() { return DEVICE_TYPE_THERMAL; }
 
-		/// <summary> Gets the device type. </summary>
-		public virtual int GetDeviceType() { return m_iDeviceType; }
-
-		/// <summary> Sets the device type. </summary>
-		public virtual void SetDeviceType(int iDeviceType)
-		{
-			m_iDeviceType = iDeviceType;
-		}
-
-		/// <summary> Equal when the driver settings and the serial and common settings are equal. </summary>
+		/// <summary> Equal when the logical port name and the serial and common settings are equal. </summary>
 		public override bool Equals(System.Object objEquals)
 		{
 			if (!(objEquals is PortHandlerInitStruct))
@@ -52,7 +36,7 @@ namespace com.privato.pos.comm
 				return false;
 			}
 			PortHandlerInitStruct comp = (PortHandlerInitStruct) objEquals;
-			if (!m_strLogicalPortName.Equals(comp.m_strLogicalPortName) || !m_strRemoteServiceURL.Equals(comp.m_strRemoteServiceURL) || m_iDeviceType != comp.m_iDeviceType)
+			if (!m_strLogicalPortName.Equals(comp.m_strLogicalPortName))
 			{
 				return false;
 			}
