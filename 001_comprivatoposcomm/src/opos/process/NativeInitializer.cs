@@ -26,12 +26,6 @@ namespace opos.process
 		[DllImport("libdl.so.2", EntryPoint = "dlerror")]
 		private static extern IntPtr dlerror_libdl();
 
-		[DllImport("libc", EntryPoint = "dlopen")]
-		private static extern IntPtr dlopen_libc(string strFileName, int iFlags);
-
-		[DllImport("libc", EntryPoint = "dlerror")]
-		private static extern IntPtr dlerror_libc();
-
 		/// <summary> Loads the named native module. </summary>
 		/// <param name="strModuleName"> Module name as the DllImport attributes give it. </param>
 		/// <exception cref="DllNotFoundException"> The module cannot be loaded. </exception>
@@ -69,26 +63,14 @@ namespace opos.process
 			throw new DllNotFoundException(strModuleName + ": " + strError);
 		}
 
-		/// <summary> dlopen from libdl, or from libc where libdl is part of it. </summary>
+		/// <summary> dlopen from libdl. </summary>
 		private static bool DlOpen(string strPath, ref string strError)
 		{
-			IntPtr ptrError;
-			try
+			if (dlopen_libdl(strPath, RTLD_NOW | RTLD_GLOBAL) != IntPtr.Zero)
 			{
-				if (dlopen_libdl(strPath, RTLD_NOW | RTLD_GLOBAL) != IntPtr.Zero)
-				{
-					return true;
-				}
-				ptrError = dlerror_libdl();
+				return true;
 			}
-			catch (DllNotFoundException)
-			{
-				if (dlopen_libc(strPath, RTLD_NOW | RTLD_GLOBAL) != IntPtr.Zero)
-				{
-					return true;
-				}
-				ptrError = dlerror_libc();
-			}
+			IntPtr ptrError = dlerror_libdl();
 			if (ptrError != IntPtr.Zero)
 			{
 				strError = Marshal.PtrToStringAnsi(ptrError);
