@@ -11,7 +11,6 @@ namespace Microsoft.PointOfService
     {
         private readonly string m_strType;
         private readonly string m_strName;
-        private readonly string m_strDescription;
         private readonly int m_iUposVersionMajor;
         private readonly int m_iUposVersionMinor;
 
@@ -19,14 +18,12 @@ namespace Microsoft.PointOfService
         {
             m_strType = deviceType;
             m_strName = name;
-            m_strDescription = description;
             m_iUposVersionMajor = uposVersionMajor;
             m_iUposVersionMinor = uposVersionMinor;
         }
 
         public string Type { get { return m_strType; } }
         public string Name { get { return m_strName; } }
-        public string Description { get { return m_strDescription; } }
         public int UposVersionMajor { get { return m_iUposVersionMajor; } }
         public int UposVersionMinor { get { return m_iUposVersionMinor; } }
     }
