@@ -521,7 +521,7 @@ namespace com.privato.pos.comm
 				for (int i = m_vSendQueue.Count - 1; i >= 0; i--)
 				{
 					SendItem objItem = (SendItem) m_vSendQueue[i];
-					if (bAll || ((objSender == null || objItem.m_objSender == objSender) && (iType == -1 || (iType == objItem.m_iType && iID == objItem.m_iID))))
+					if (bAll || ((objSender == null || objItem.m_objSender == objSender) && (iType == -1 || (iType == CommSendConstants.DATA_COMMON && iID == objItem.m_iID))))
 					{
 						m_vSendQueue.RemoveAt(i);
 						objItem.m_objError = new CommControlException(ResCommException.ERR_NO_DATA, "The data was removed before it was sent.");
@@ -537,7 +537,6 @@ namespace com.privato.pos.comm
 		{
 			public byte[] m_abyData;
 			public int m_iOffset, m_iLength, m_iMaxOutputSize, m_iID, m_iFlow, m_iTimeout, m_iWritten;
-			public int m_iType = CommSendConstants.DATA_COMMON;
 			public object m_objSender;
 			public bool m_bSendEvent, m_bDone;
 			public CommControlException m_objError;
