@@ -33,19 +33,6 @@ namespace com.privato.upos.pntr.cmd
 			return -1;
 		}
 
-		// Character set printed by the code table n of ESC t n, -1 when none is known.
-		public static int GetCodepageOfTable(int iTable)
-		{
-			for (int i = 0; i < s_aiCodeTable.GetLength(0); i++)
-			{
-				if (s_aiCodeTable[i, 1] == iTable)
-				{
-					return s_aiCodeTable[i, 0];
-				}
-			}
-			return -1;
-		}
-
 		public virtual void SetCommandCodepage(string strNewCommand)
 		{
 			if (strNewCommand == null)

@@ -10,8 +10,6 @@ namespace com.privato.upos.pntr.cmd
 		public const int SCF_CP = 0;
 		/// <summary>Station index of the slip (replaced by the slip selection).</summary>
 		public const int SCF_IPTR = 1;
-		/// <summary>Station index of the journal.</summary>
-		public const int SCF_JP = 2;
 
 		/// <summary>Page mode print directions (UnifiedPOS PTR_PD_*): left to right, starting
 		/// upper left; bottom to top, starting lower left; right to left, starting lower right;
@@ -26,7 +24,5 @@ namespace com.privato.upos.pntr.cmd
 
 		/// <summary>Flag value "true" of the printer setting.</summary>
 		public const int PTR_TP_TRUE = 1;
-		/// <summary>Flag value "false" of the printer setting.</summary>
-		public const int PTR_TP_FALSE = 0;
 	}
 }

@@ -123,9 +123,6 @@ namespace com.privato.upos.pntr.cmd
 			m_aobjFontInfo[iStationIndex][iFontIndex] = objFontInfo;
 		}
 
-		public virtual int GetKanjiCodePage() {
-			return m_iKanjiCodePage;
-		}
 		public virtual void SetKanjiCodePage(int iKanjiCodePage) {
 			m_iKanjiCodePage = iKanjiCodePage;
 		}
@@ -200,9 +197,6 @@ namespace com.privato.upos.pntr.cmd
 			m_aiDistanceHeadToCutter[iStationIndex] = iDistanceHeadToCutter;
 		}
 
-		public virtual int GetDistanceStampToCutter(int iStationIndex) {
-			return m_aiDistanceStampToCutter[iStationIndex];
-		}
 		public virtual void SetDistanceStampToCutter(int iDistanceStampToCutter, int iStationIndex) {
 			m_aiDistanceStampToCutter[iStationIndex] = iDistanceStampToCutter;
 		}
@@ -277,9 +271,6 @@ namespace com.privato.upos.pntr.cmd
 			m_aiPrintDpiY[iStationIndex] = iPrintDpiY;
 		}
 
-		public virtual int GetReverseFeedMax(int iStationIndex) {
-			return m_aiReverseFeedMax[iStationIndex];
-		}
 		public virtual void SetReverseFeedMax(int iReverseFeedMax, int iStationIndex) {
 			m_aiReverseFeedMax[iStationIndex] = iReverseFeedMax;
 		}
@@ -298,9 +289,6 @@ namespace com.privato.upos.pntr.cmd
 			m_aiUnderLineThicknessMax[iStationIndex] = iUnderLineThicknessMax;
 		}
 
-		public virtual int GetARPInstall(int iStationIndex) {
-			return m_aiARPInstall[iStationIndex];
-		}
 		public virtual void SetARPInstall(int iARPInstall, int iStationIndex) {
 			m_aiARPInstall[iStationIndex] = iARPInstall;
 		}

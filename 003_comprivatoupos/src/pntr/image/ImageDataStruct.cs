@@ -26,11 +26,9 @@ namespace com.privato.upos.pntr.image
 
         public virtual int GetMaxPaperWidth() { return m_iMaxPaperWidth; }
         public virtual void SetMaxPaperWidth(int iWidth) { m_iMaxPaperWidth = iWidth; }
-        public virtual int GetMaxPaperHeight() { return m_iMaxPaperHeight; }
         public virtual void SetMaxPaperHeight(int iHeight) { m_iMaxPaperHeight = iHeight; }
         public virtual int GetReduceMode() { return m_iReduceMode; }
         public virtual void SetReduceMode(int iReduceMode) { m_iReduceMode = iReduceMode; }
-        public virtual bool GetAdjustingWithDMA() { return m_bAdjustingWithDMA; }
         public virtual void SetAdjustingWithDMA(bool bAdjusting) { m_bAdjustingWithDMA = bAdjusting; }
         /// <summary>Colours printed, first the primary one (0 = black), then the custom colour as RGB.</summary>
         public virtual int[] GetColor() { return m_aiColor; }

@@ -23,11 +23,6 @@ namespace com.privato.upos.pntr.init
 			m_iResetCount = iResetCount;
 		}
 
-		public virtual object GetSource()
-		{
-			return m_objSource;
-		}
-
 		public virtual int GetResetCount()
 		{
 			return m_iResetCount;

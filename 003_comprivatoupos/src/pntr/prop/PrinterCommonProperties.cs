@@ -305,15 +305,9 @@ namespace com.privato.upos.pntr.prop {
 		public virtual bool GetCapSlpBothSidesPrint() {
 			return m_bCapSlpBothSidesPrint;
 		}
-		public virtual void SetCapSlpBothSidesPrint(bool bCapSlpBothSidesPrint) {
-			m_bCapSlpBothSidesPrint = bCapSlpBothSidesPrint;
-		}
 
 		public virtual bool GetCapSlpFullslip() {
 			return m_bCapSlpFullslip;
-		}
-		public virtual void SetCapSlpFullslip(bool bCapSlpFullslip) {
-			m_bCapSlpFullslip = bCapSlpFullslip;
 		}
 
 		public virtual bool GetCapTransaction() {
@@ -431,15 +425,9 @@ namespace com.privato.upos.pntr.prop {
 		public virtual int GetSlpLinesNearEndToEnd() {
 			return m_iSlpLinesNearEndToEnd;
 		}
-		public virtual void SetSlpLinesNearEndToEnd(int iSlpLinesNearEndToEnd) {
-			m_iSlpLinesNearEndToEnd = iSlpLinesNearEndToEnd;
-		}
 
 		public virtual int GetSlpMaxLines() {
 			return m_iSlpMaxLines;
-		}
-		public virtual void SetSlpMaxLines(int iSlpMaxLines) {
-			m_iSlpMaxLines = iSlpMaxLines;
 		}
 
 		public virtual int GetSlpPrintSide() {

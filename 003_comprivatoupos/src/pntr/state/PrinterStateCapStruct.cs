@@ -21,7 +21,6 @@ namespace com.privato.upos.pntr.state
 		public virtual void SetASB_Offline(int iMask) { m_iASB_Offline = iMask; }
 		public virtual int GetASB_Cover() { return m_iASB_Cover; }
 		public virtual void SetASB_Cover(int iMask) { m_iASB_Cover = iMask; }
-		public virtual int GetASB_PaperFeed() { return m_iASB_PaperFeed; }
 		public virtual void SetASB_PaperFeed(int iMask) { m_iASB_PaperFeed = iMask; }
 		public virtual int GetASB_Autocutter() { return m_iASB_Autocutter; }
 		public virtual void SetASB_Autocutter(int iMask) { m_iASB_Autocutter = iMask; }
