@@ -5,12 +5,6 @@ namespace com.privato.upos.pntr
 	/// </summary>
 	public class UnitConversion
 	{
-		/// <summary>Map modes (UnifiedPOS PTR_MM_*).</summary>
-		public const int MAP_MODE_DOTS = 1;
-		public const int MAP_MODE_TWIPS = 2;
-		public const int MAP_MODE_ENGLISH = 3;
-		public const int MAP_MODE_METRIC = 4;
-
 		/// <summary>
 		/// Converts a length in the map mode to dots at the given resolution (dots per inch),
 		/// rounding down: 1440 twips, 1000 thousandths of an inch or 2540 hundredths of a
@@ -47,11 +41,11 @@ namespace com.privato.upos.pntr
 		{
 			switch (iMapMode)
 			{
-				case MAP_MODE_TWIPS:
+				case (int)Microsoft.PointOfService.MapMode.Twips:
 					return 1440;
-				case MAP_MODE_ENGLISH:
+				case (int)Microsoft.PointOfService.MapMode.English:
 					return 1000;
-				case MAP_MODE_METRIC:
+				case (int)Microsoft.PointOfService.MapMode.Metric:
 					return 2540;
 				default:
 					return 0;
