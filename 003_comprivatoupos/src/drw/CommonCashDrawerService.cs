@@ -31,8 +31,7 @@ namespace com.privato.upos.drw
 		public const int STAT_DRAWER_GOOD_OPEN = 3001;
 		public const int STAT_DRAWER_FAILED_OPEN = 3002;
 
-		/// <summary>StatusUpdateEvent of the drawer (CASH_SUE_DRAWERCLOSED, CASH_SUE_DRAWEROPEN).</summary>
-		public const int CASH_SUE_DRAWERCLOSED = 0;
+		/// <summary>StatusUpdateEvent of the open drawer (CASH_SUE_DRAWEROPEN; 0 is closed).</summary>
 		public const int CASH_SUE_DRAWEROPEN = 1;
 
 		private readonly ShimDeviceState m_objState;
