@@ -73,7 +73,6 @@ namespace com.privato.upos.pntr.cmd
 		protected string							m_strSlipClampTimeCommand		= "";    
 		protected string							m_strCutterFuncBCommand		= "";
 		protected string							m_strPrintFlashBitmapColorCommand	= "";
-		protected string							m_strSlipPaperTypeCommand		= "";
 		protected string							m_strSoundMelodyCommand		= "";
 		#endregion
 
@@ -3751,7 +3750,6 @@ namespace com.privato.upos.pntr.cmd
 				strNewCommand = "";
 			}
 
-			this.m_strSlipPaperTypeCommand = "";
 			if(strNewCommand.Equals(""))
 			{
 				return;
