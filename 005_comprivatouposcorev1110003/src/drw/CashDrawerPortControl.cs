@@ -7,7 +7,6 @@ using com.privato.upos.pntr.io;
 using com.privato.upos.pntr.state;
 using com.privato.uposcommon;
 using com.privato.uposcommon.util;
-using com.privato.uposcommon.util;
 using Microsoft.PointOfService;
 
 namespace com.privato.upos.drw

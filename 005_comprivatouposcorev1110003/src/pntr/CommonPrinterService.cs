@@ -22,7 +22,6 @@ using com.privato.upos.pntr.io;
 using com.privato.uposcommon;
 using com.privato.uposcommon.util;
 using com.privato.uposcommon.util.XML;
-using com.privato.uposcommon.util;
 namespace com.privato.upos.pntr {
     public abstract partial class CommonPrinterService:PosPrinterShimBasic, BaseAccessToService, CheckHealthCallback, BaseConfigProperties, com.privato.upos.firm.BaseNotifyFirmProcess, com.privato.upos.firm.BaseFirmEventListener, Service.com.privato.upos.BaseGetConfirmState {
         

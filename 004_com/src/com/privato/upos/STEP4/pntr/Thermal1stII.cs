@@ -9,7 +9,6 @@ using com.privato.upos.pntr;
 using com.privato.upos.pntr.init;
 using com.privato.upos.pntr.prop;
 using com.privato.upos.pntr.cmd;
-using com.privato.upos;
 
 //
 //  Thermal1stII.cs - POSPrinter class

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.PointOfService;
 using com.privato.uposcommon;
-using com.privato.uposcommon;
 using com.privato.uposcommon.util;
 using com.privato.upos.pntr.init;
 
