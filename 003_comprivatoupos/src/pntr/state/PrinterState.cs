@@ -48,24 +48,17 @@ namespace com.privato.upos.pntr.state
 
 		/// <summary>Last automatic status back, int.MinValue while none came.</summary>
 		protected int m_iASB = int.MinValue;
-		protected int m_iExtASB;
-		protected int m_iInkASB;
 
 		/// <summary>Reset count of the initialization running, 0 while none runs.</summary>
 		protected int m_iInitializing;
 		/// <summary>Reset count of the last initialization that ended.</summary>
 		protected int m_iInitialized;
 
-		protected bool m_bPowerNotify;
 		protected bool m_bAsyncOutput;
-		protected bool m_bClear;
-		protected bool m_bBuzzer;
 		protected bool m_bUsbSerialMode;
 		protected bool m_bFirmwareProcess;
 		protected bool m_bFirmwareUpdate;
-		protected int m_iNotifyType;
 		protected int m_iFormControlMode;
-		protected int m_iSlipInstance;
 
 		private List<Listener> m_vListeners = new List<Listener>();
 
@@ -75,9 +68,10 @@ namespace com.privato.upos.pntr.state
 
 		#region BaseConfirmState
 
+		// The power notify, notify type, clear, slip instance and buzzer settings, and the ink and
+		// extended status, change nothing that this state tells; they are not kept.
 		public virtual void SetPowerNotify(bool bPowerNotify)
 		{
-			m_bPowerNotify = bPowerNotify;
 		}
 
 		public virtual bool GetAsyncOutputStatus()
@@ -327,7 +321,6 @@ namespace com.privato.upos.pntr.state
 
 		public virtual void SetNotifyType(int iNotifyType)
 		{
-			m_iNotifyType = iNotifyType;
 		}
 
 		public virtual void SetSlipSelect(int iSlipSelect)
@@ -342,7 +335,6 @@ namespace com.privato.upos.pntr.state
 
 		public virtual void SetClear(bool bSet)
 		{
-			m_bClear = bSet;
 		}
 
 		public virtual void SetFormControlMode(int iFormControl)
@@ -352,7 +344,6 @@ namespace com.privato.upos.pntr.state
 
 		public virtual void SelectSlipInstance(int iInstance)
 		{
-			m_iSlipInstance = iInstance;
 		}
 
 		public virtual void StartFirmwareProcess()
@@ -377,7 +368,6 @@ namespace com.privato.upos.pntr.state
 
 		public virtual void SetBuzzer(bool bSet)
 		{
-			m_bBuzzer = bSet;
 		}
 
 		/// <summary>
@@ -447,12 +437,10 @@ namespace com.privato.upos.pntr.state
 
 		public virtual void AnalyzeInkASB(int iInkASB)
 		{
-			m_iInkASB = iInkASB;
 		}
 
 		public virtual void AnalyzeExtASB(int iExtASB)
 		{
-			m_iExtASB = iExtASB;
 		}
 
 		/// <summary>
