@@ -19,12 +19,11 @@ namespace com.privato.upos.pntr.io
 	/// </remarks>
 	public class PrinterResponseAnalyzer : BasePrinterResponseAnalyzer
 	{
-		/// <summary>A listener, the response type it hears (0 all) and whether it hears first.</summary>
+		/// <summary>A listener and the response type it hears (0 all); one that hears first stands first in the list.</summary>
 		private class Listener
 		{
 			public NotifyPrinterResponse m_objListener;
 			public int m_iResponseType;
-			public bool m_bPriority;
 		}
 
 		protected BasePortControl m_objPort;
@@ -151,7 +150,6 @@ namespace com.privato.upos.pntr.io
 				Listener objItem = new Listener();
 				objItem.m_objListener = notifyPrinterResponse;
 				objItem.m_iResponseType = iResponseType;
-				objItem.m_bPriority = bPriority;
 				if (bPriority)
 				{
 					m_vListeners.Insert(0, objItem);
