@@ -40,7 +40,6 @@ namespace com.privato.upos.ej.io.files
             m_MaxFileSize = maxfileSize;
             if (Directory.Exists(strDirectory))
             {
-                // InitializeInstance adds its own separator anyway.
                 m_strDirectory = strDirectory + (strDirectory.EndsWith("\\") ? "" : "\\");
             }
             else
