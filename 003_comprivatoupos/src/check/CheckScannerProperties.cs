@@ -227,11 +227,6 @@ namespace com.privato.upos.check
 			m_iRemainingImagesEstimate = iValue;
 		}
 
-		public virtual int GetDataCount()
-		{
-			return m_iDataCount;
-		}
-
 		public virtual void SetDataCount(int iValue)
 		{
 			m_iDataCount = iValue;
