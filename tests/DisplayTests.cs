@@ -349,7 +349,7 @@ public class DisplayTests : IDisposable
 	{
 		bool bRows = iType < 3;
 		TextDisplayData d = new TextDisplayData();
-		d.SetCapWindowStruct(Window(bRows ? 1 : 1, bRows ? 8 : 5, bRows ? 3 : 1, 8));
+		d.SetCapWindowStruct(Window(1, bRows ? 8 : 5, bRows ? 3 : 1, 8));
 		d.CreateCharacterDataStruct(bRows ? 3 : 1, 8);
 		TestMarquee m = new TestMarquee();
 		m.SetCapWindowStruct(d.GetCapWindowStruct());
