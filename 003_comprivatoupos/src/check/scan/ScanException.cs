@@ -9,12 +9,8 @@ namespace com.privato.upos.check.scan
 	public class ScanException : Exception
 	{
 		public const int RECEIVE_TIMEOUT = 201;
-		public const int ILLEGAL_SEQUENCE = 202;
 		public const int SCANNING = 203;
-		public const int POWER_OFF = 204;
-		public const int COMMAND = 205;
 		public const int COMM_EXCEPTION = 301;
-		public const int STATE_EXCEPTION = 302;
 
 		private int m_iErrorCode;
 
