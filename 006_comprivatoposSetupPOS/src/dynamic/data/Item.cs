@@ -1,7 +1,7 @@
 using System.Collections;
 
 using com.privato.pos.SetupPOS.@dynamic.action;
-using com.privato.pos.SetupPOS.util;
+using com.privato.pos.SetupPOS.@dynamic.ui;
 
 namespace com.privato.pos.SetupPOS.@dynamic.data
 {
@@ -69,30 +69,12 @@ namespace com.privato.pos.SetupPOS.@dynamic.data
 
 		internal void OnEntry()
 		{
-			Execute(Action.ACTION_ON_ENTRY);
+			UIObject.Execute(m_listOfActions, Action.ACTION_ON_ENTRY);
 		}
 
 		internal void OnExit()
 		{
-			Execute(Action.ACTION_ON_EXIT);
-		}
-
-		private void Execute(int iType)
-		{
-			foreach (Action objAction in m_listOfActions)
-			{
-				if (objAction.Type == iType)
-				{
-					try
-					{
-						objAction.Execute();
-					}
-					catch (SetupPOSException e)
-					{
-						Log.Error(e);
-					}
-				}
-			}
+			UIObject.Execute(m_listOfActions, Action.ACTION_ON_EXIT);
 		}
 	}
 }

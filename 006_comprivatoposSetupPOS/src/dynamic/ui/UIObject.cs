@@ -201,26 +201,26 @@ namespace com.privato.pos.SetupPOS.@dynamic.ui
 
 		internal void OnEntry()
 		{
-			Execute(Action.ACTION_ON_ENTRY);
+			Execute(m_listOfActions, Action.ACTION_ON_ENTRY);
 		}
 
 		internal void OnChange()
 		{
-			Execute(Action.ACTION_ON_CHANGE);
+			Execute(m_listOfActions, Action.ACTION_ON_CHANGE);
 		}
 
 		internal void OnExit()
 		{
-			Execute(Action.ACTION_ON_EXIT);
+			Execute(m_listOfActions, Action.ACTION_ON_EXIT);
 		}
 
 		/// <summary>
 		/// Runs the actions of one timing in document order; a failing action is logged and the
-		/// others still run.
+		/// others still run. Also runs the actions of a choice's items.
 		/// </summary>
-		private void Execute(int iType)
+		internal static void Execute(ArrayList listActions, int iType)
 		{
-			foreach (Action objAction in m_listOfActions)
+			foreach (Action objAction in listActions)
 			{
 				if (objAction.Type == iType)
 				{
