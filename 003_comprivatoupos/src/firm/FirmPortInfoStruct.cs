@@ -4,7 +4,8 @@ namespace com.privato.upos.firm
 {
 	/// <summary>
 	/// The port that the firmware is written through (FirmNativeAccess): its name, its type
-	/// (the port type of PortInitStruct) and, for a serial port, its settings.
+	/// (the port type of PortInitStruct) and, for a serial port, its baud rate (the library's
+	/// byte size, parity and stop bit stay 0: PortInitStruct has none).
 	/// </summary>
 	public class FirmPortInfoStruct : CommonStruct
 	{
@@ -39,22 +40,13 @@ namespace com.privato.upos.firm
 		public int GetByteSize() {
 			return m_iByteSize;
 		}
-		public void SetByteSize(int value) {
-			m_iByteSize = value;
-		}
 
 		public int GetParity() {
 			return m_iParity;
 		}
-		public void SetParity(int value) {
-			m_iParity = value;
-		}
 
 		public int GetStopBit() {
 			return m_iStopBit;
-		}
-		public void SetStopBit(int value) {
-			m_iStopBit = value;
 		}
 	}
 }
