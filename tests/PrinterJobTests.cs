@@ -375,7 +375,7 @@ public class PrinterJobTests : IDisposable
 		Assert.Equal("External HCheck:Successful", m_objPrinter.CheckHealth(HealthCheckLevel.External));
 		string strText = System.Text.Encoding.ASCII.GetString(Array.ConvertAll(Job().Split('-'), h => Convert.ToByte(h, 16)));
 		Assert.StartsWith("External HCheck !!\n", strText);
-		Assert.Contains("DeviceName = ST-EP4\n", strText);
+		Assert.Contains("ServiceVersion = 1.11\nDeviceName = ST-EP4\n", strText);
 		m_objDevice.State("coveropen");
 		Assert.Equal(11, m_objPrinter.Next<StatusUpdateEventArgs>().Status);
 		Assert.Equal(201, Fails(ErrorCode.Extended, () => m_objPrinter.CheckHealth(HealthCheckLevel.Internal)));

@@ -251,6 +251,7 @@ namespace com.privato.upos.pntr
 
 		public CommonPrinterService()
 		{
+			base.CommonProperties.ServiceObjectVersion = new Version(1, 11) ;
 			m_objServiceHelper = new CommonServiceHelper(base.CommonProperties) ;
 		}
 
