@@ -234,6 +234,18 @@ public class PrinterJobTests : IDisposable
 	}
 
 	[Fact]
+	public void GradationOneIsNotPrintedSideways()
+	{
+		Printer();
+		// Gradation type 1, as a model service sets it (ST-EP4 leaves it 0).
+		typeof(com.privato.upos.pntr.CommonPrinterService).GetField("m_iGradationType", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(m_objPrinter, 1);
+		m_objPrinter.RotatePrint(PrinterStation.Receipt, PrintRotation.Left90 | PrintRotation.Bitmap);
+		Assert.Equal(1005, Fails(ErrorCode.Illegal, () => m_objPrinter.PrintBitmap(PrinterStation.Receipt, m_strBmp, -11, -1)));
+		m_objPrinter.RotatePrint(PrinterStation.Receipt, PrintRotation.Normal);
+		Assert.DoesNotContain("1D-76-30", Sent());
+	}
+
+	[Fact]
 	public void PageModePrintsItsAreaAndClearPrintAreaDropsWhatWasPutThere()
 	{
 		Printer().PageModeStation = PrinterStation.Receipt;

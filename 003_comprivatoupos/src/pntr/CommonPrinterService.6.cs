@@ -428,6 +428,14 @@ public abstract partial class CommonPrinterService : Opos.PointOfService.BasicSh
 				                          ErrorCode.Illegal, 1004 ); //1004
 			}
 
+			// Gradation type 1 cannot be printed sideways or in page mode.
+			if ( (m_iGradationType == 1) &&
+				 ( ((m_aobjRotatePrint[iIndex] != null) && m_aobjRotatePrint[iIndex].IsRotate90() && m_aobjRotatePrint[iIndex].IsRotateBitmap()) ||
+				   ((m_aobjPageMode[iIndex] != null) && m_aobjPageMode[iIndex].IsPageMode()) ) ){
+				throw new Microsoft.PointOfService.PosControlException("The printer state is illegal.",
+				                          ErrorCode.Illegal, 1005 ); //1005
+			}
+
 			int iWidth_work = iWidth;
 			int iAlignment_work = iAlignment;
 			//Pre check
@@ -504,6 +512,9 @@ public abstract partial class CommonPrinterService : Opos.PointOfService.BasicSh
 			//Create image-control instance.
 			ImageControlFactory objImageControlFactory = new ImageControlFactory();
 			BasePrintBitmap objImageControl = (BasePrintBitmap)objImageControlFactory.CreatePrintBitmap(m_objXMLDeviceInfo);
+			if (objImageControl is BaseBitmapGradation){
+				((BaseBitmapGradation)objImageControl).SetGradationType(m_iGradationType);
+			}
 			byte[] command = GetPrintBitmapCommand(iIndex, ImageDataType.FileName, fileName, null,
 											Opos.PointOfService.PrintBitmapType.MERGE_NONE, iWidth_work, iAlignment_work,
 											objImageControl, iRotate);
