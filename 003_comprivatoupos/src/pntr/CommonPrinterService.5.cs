@@ -541,9 +541,9 @@ namespace com.privato.upos.pntr
                                                 ErrorCode.Illegal,
                                                 1004);
             }
-            // slip check
+            // slip check (the endorsement font takes any alignment)
             if ((iStationIndex == 1) &&
-                (m_objProperties.GetSlpPrintSide() == 2)){
+                (m_objProperties.GetSlpPrintSide() == 2) && (m_bEndorseFont == false)){
                 if ((iAlignment == -2) || (iAlignment == -3) || (iAlignment > 0)){
                     throw new PosControlException("\"alignment\" parameter is illegal.",
                                         ErrorCode.Illegal,
@@ -589,6 +589,8 @@ namespace com.privato.upos.pntr
                                                 1004);
             }
 
+            // The slip asks the command setter for the slip selected.
+            int iSwitchStationIndex = (iStationIndex == 1) ? m_objPrinterSetting.GetSlipSelection() : iStationIndex;
             if (iAlignment > 0){
                 if (iAlignment > wLineWidth){
                     throw new PosControlException("\"alignment\" parameter is illegal.",
@@ -606,7 +608,7 @@ namespace com.privato.upos.pntr
 
                 // An empty margin command means this printer cannot place the image at that
                 // offset.
-                if (m_aobjCommandSetter[iStationIndex].GetCommandLeftMargin(iAlignment,iStationIndex).Length == 0){
+                if (m_aobjCommandSetter[iStationIndex].GetCommandLeftMargin(iAlignment,iSwitchStationIndex).Length == 0){
                     throw new PosControlException("\"alignment\" parameter is illegal.",
                                                     ErrorCode.Illegal,
                                                     1003);
@@ -616,7 +618,7 @@ namespace com.privato.upos.pntr
             {
                 // An empty alignment command means this printer cannot do that alignment value (-2
                 // or -3).
-                if (m_aobjCommandSetter[iStationIndex].GetCommandAlignment(iAlignment,iStationIndex).Length == 0){
+                if (m_aobjCommandSetter[iStationIndex].GetCommandAlignment(iAlignment,iSwitchStationIndex).Length == 0){
                     throw new PosControlException("\"alignment\" parameter is illegal.",
                                                     ErrorCode.Illegal,
                                                     1003);
