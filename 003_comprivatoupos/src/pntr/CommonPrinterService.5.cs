@@ -898,7 +898,8 @@ namespace com.privato.upos.pntr
 					// is confirmed.
 					m_objConfirmState.SetFormControlMode(6);
 				}
-				m_objConfirmState.ConfirmCondition(iStationIndex);
+				// A printer that runs its commands off line is checked as a whole.
+				m_objConfirmState.ConfirmCondition(m_bOfflineCommandExecute ? -1 : iStationIndex);
 			}
 			catch (IllegalParameterException ipe){
 				throw new PosControlException(ipe.GetMessage(),
