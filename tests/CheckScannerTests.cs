@@ -108,10 +108,11 @@ public class CheckScannerTests : IDisposable
 		Scan();
 		Bitmap objImage = Retrieve("RetrieveImage:-1");
 		Assert.Equal(((ImageFormat)typeof(ImageFormat).GetProperty(strFormat).GetValue(null, null)).Guid, objImage.RawFormat.Guid);
-		// the frame of 256 x 128 dots less the dark margin left of the check; paper, lines (and the gray box)
-		Assert.Equal(new Size(224, 128), objImage.Size);
+		// the frame of 128 x 256 dots (the check turned a quarter) less the dark margin below the check; paper, lines
+		// (and the gray box)
+		Assert.Equal(new Size(128, 224), objImage.Size);
 		Assert.Equal(iColours, Colours(objImage));
-		Assert.Equal(224, Run("DocumentWidth"));
+		Assert.Equal(128, Run("DocumentWidth"));
 		// the scanned check has passed through: removal ends at once
 		Run("BeginRemoval:1000");
 		Run("EndRemoval");
@@ -143,7 +144,7 @@ public class CheckScannerTests : IDisposable
 		Run("DefineCropArea:2,120,60,-1,-1");
 		Assert.Equal(2, Run("CropAreaCount"));
 		Assert.Equal(new Size(100, 50), Retrieve("RetrieveImage:1").Size);
-		Assert.Equal(new Size(104, 68), Retrieve("RetrieveImage:2").Size);
+		Assert.Equal(new Size(8, 164), Retrieve("RetrieveImage:2").Size);
 		PosControlException e = Fails("RetrieveImage:3");
 		Assert.Equal(new object[] { ErrorCode.Illegal, 1005 }, new object[] { e.ErrorCode, e.ErrorCodeExtended });
 		Run("DefineCropArea:-2,0,0,0,0");
@@ -162,7 +163,7 @@ public class CheckScannerTests : IDisposable
 		Assert.Equal(ImageMemoryStatus.Ok, Run("ImageMemoryStatus"));
 		Assert.Equal(ErrorCode.Illegal, Fails("StoreImage:-1").ErrorCode);
 		Run("FileId=");
-		Assert.Equal(new Size(224, 128), Retrieve("RetrieveMemory:ImageTagData").Size);
+		Assert.Equal(new Size(128, 224), Retrieve("RetrieveMemory:ImageTagData").Size);
 		Assert.Equal("check-1", Run("FileId"));
 		Assert.Equal(ErrorCode.Illegal, Fails("RetrieveImage:-1").ErrorCode);
 		Run("ClearImage:All");
@@ -199,8 +200,8 @@ public class CheckScannerTests : IDisposable
 		Run("BeginInsertion:3000");
 		Run("DirectIO:1,0,x");
 		Run("EndInsertion");
-		// 100 x 50 dots in whole millimetres of the scanner (12 x 6 mm)
-		Assert.Equal(new Size(94, 47), Retrieve("RetrieveImage:-1").Size);
+		// 100 x 50 dots in whole millimetres of the scanner (12 x 6 mm), turned as the device's frame
+		Assert.Equal(new Size(47, 94), Retrieve("RetrieveImage:-1").Size);
 	}
 
 	[Fact]
@@ -233,7 +234,7 @@ public class CheckScannerTests : IDisposable
 		try
 		{
 			fnOnDialog((MethodInvoker)(() => fnButton("Read").PerformClick()));
-			Assert.Equal("Read an image of 157 x 128 dots.", fnOnDialog((Func<string>)(() => objDialog.Controls.OfType<TextBox>().First().Text)));
+			Assert.Equal("Read an image of 128 x 157 dots.", fnOnDialog((Func<string>)(() => objDialog.Controls.OfType<TextBox>().First().Text)));
 		}
 		finally { fnOnDialog((MethodInvoker)(() => fnButton("OK").PerformClick())); }
 		Assert.True(objThread.Join(10000));

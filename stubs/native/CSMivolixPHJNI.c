@@ -262,24 +262,27 @@ static void refresh(device *d)
  * '0' its functions "7tI" slip "," other NUL (48: check and card scanning; 13: device memory, sharpness,
  * binary transfer); '1' scan (type, side, color, format, x and y dpi in 2 bytes, threshold + 128,
  * sharpness, prescan, store, index in 2 bytes, clamp time in 2 bytes, read area, number of filter areas,
- * filter areas; an area is left, top, width, height in mm of the frame turned a quarter: left runs up from
- * its bottom edge, top leftward from its right edge); '2' index in 2 bytes: the image
- * stored under it (0: the last image) again; '3' prescan: "7tP" NUL; '4' free device memory "7tM" bytes
- * NUL; '5' stored indexes "7tL" i,j,... NUL; '6' cancel (nothing is pending: it answers at once).
+ * filter areas; an area is left, top, width, height in mm of the frame: left runs across from its left
+ * edge (the check's bottom edge), top up from the end of the check (its right edge)); '2' index in 2
+ * bytes: the image stored under it (0: the last image) again; '3' prescan: "7tP" NUL; '4' free device
+ * memory "7tM" bytes NUL; '5' stored indexes "7tL" i,j,... NUL; '6' cancel (nothing is pending: it
+ * answers at once).
  * An image goes as packets: "7tF" color,format,x dpi,y dpi,data bytes NUL, "7tS" width,height NUL, then
  * "7tD" data NUL ... "7tE" last data NUL with 256 data bytes a packet in hexadecimal digits; an error is
  * "7tX" '@' + error NUL (1 memory read, 3 cover open, 5 area, 6 no check, 9 memory full: the image
- * follows all the same). The image is of its own making: a frame of 256 x 128 dots at 200 dpi, dark (10h)
- * without paper, a light check (F0h) from dot 32 across to the right edge with three dark lines (20h)
- * and a mid-gray box (80h), all in blocks of 8 dots. The read area keeps a part of the frame, the filter
- * areas turn white; monochrome dots are those darker than the threshold. Formats: 1 gray (a byte a dot),
+ * follows all the same). The image is of its own making: a frame of 128 x 256 dots at 200 dpi, a light
+ * check (F0h) of 224 x 128 dots with three dark lines (20h) and a mid-gray box (80h) turned a quarter
+ * clockwise (its left edge at the top, its bottom edge at the left), below it 32 lines dark (10h) without
+ * paper, all in blocks of 8 dots. The read area keeps a part of the frame, the filter areas turn white;
+ * monochrome dots are those darker than the threshold. Formats: 1 gray (a byte a dot),
  * 2 binary (uncompressed: monochrome a bit a dot, 1 black, rows in whole bytes; gray a byte a dot),
  * 3 TIFF (uncompressed; 1 bit BlackIsZero when monochrome, else 8 bit), 4 JPEG (baseline gray, each
  * 8 x 8 block one level). A scanned check passes
  * through the printer, and FF ejects a check: either is sent as ASB (bit 0 of the fourth byte).
  */
-#define FRAME_W 256
-#define FRAME_H 128
+#define CHECK_W 224
+#define FRAME_W 128
+#define FRAME_H 256
 #define MEMORY_SIZE (1 << 20)
 
 typedef struct { unsigned char *p; int n, cap; } buf;
@@ -300,12 +303,14 @@ static void put32(buf *b, int v) { put16(b, v & 0xFFFF); put16(b, (v >> 16) & 0x
 
 static int mm_dots(int mm) { return mm * 2000 / 254; }
 
-static int frame_dot(int x, int y)
+/* A dot of the frame: the check's dot x, y (y down from its top edge) is the frame's FRAME_W - 1 - y, x. */
+static int frame_dot(int fx, int fy)
 {
-	if (x < 32) return 0x10;
-	if (x >= 48 && ((y >= 24 && y < 32 && x < 208) || (y >= 48 && y < 56 && x < 176) || (y >= 72 && y < 80 && x < 144)))
+	int x = fy, y = FRAME_W - 1 - fx;
+	if (x >= CHECK_W) return 0x10;
+	if (x >= 16 && ((y >= 24 && y < 32 && x < 176) || (y >= 48 && y < 56 && x < 144) || (y >= 72 && y < 80 && x < 112)))
 		return 0x20;
-	if (y >= 88 && y < 112 && x >= 160 && x < 240) return 0x80;
+	if (y >= 88 && y < 112 && x >= 128 && x < 208) return 0x80;
 	return 0xF0;
 }
 
@@ -336,14 +341,14 @@ static int check_free(const struct scanner *s)
 	return MEMORY_SIZE - used;
 }
 
-/* An area of the request (a: left, top, width, height in mm, the frame turned a quarter: "left" runs up
- * from the bottom edge, "top" leftward from the right edge) in dots of the frame: r[4]. */
+/* An area of the request (a: left, top, width, height in mm; "left" runs across from the frame's left
+ * edge, "top" up from the end of the check) in dots of the frame: r[4]. */
 static void area_dots(const unsigned char *a, int *r)
 {
-	r[2] = mm_dots(a[3]);
-	r[3] = mm_dots(a[2]);
-	r[0] = FRAME_W - mm_dots(a[1]) - r[2];
-	r[1] = FRAME_H - mm_dots(a[0]) - r[3];
+	r[2] = mm_dots(a[2]);
+	r[3] = mm_dots(a[3]);
+	r[0] = mm_dots(a[0]);
+	r[1] = CHECK_W - mm_dots(a[1]) - r[3];
 }
 
 /* The dots of the read area (q: scan parameters) with the filter areas white; 0 when it is empty. */
