@@ -205,6 +205,25 @@ public class CheckScannerTests : IDisposable
 	}
 
 	[Fact]
+	public void FilterWithoutReadAreaGivesTheWholeCheckWithTheFilterWhite()
+	{
+		Open("RotateImage", "True");
+		Run("ImageFormat=Bmp");
+		Run("Color=Grayscale");
+		Run("DocumentWidth=224");
+		Run("DocumentHeight=128");
+		Run("DirectIO:3,1,0,0,100,50");
+		Scan();
+		Bitmap objImage = Retrieve("RetrieveImage:-1");
+		// the check turned upright, without the dark margin: paper, lines, gray box and the white filter area,
+		// which takes the first line up to x 100
+		Assert.Equal(new Size(224, 128), objImage.Size);
+		Assert.Equal(4, Colours(objImage));
+		Assert.Equal(Color.White.ToArgb(), objImage.GetPixel(50, 28).ToArgb());
+		Assert.NotEqual(Color.White.ToArgb(), objImage.GetPixel(150, 28).ToArgb());
+	}
+
+	[Fact]
 	public void DeviceStorageModeStoresTheScanInTheDevice()
 	{
 		Open("DeviceStorageMode", "2");
