@@ -22,7 +22,7 @@ public class CheckScannerTests : IDisposable
 	/// <summary>The configuration entry of the sample in README, name=value pairs.</summary>
 	const string ENTRY = "DeviceDesc=Standard CheckScanner;PortName=USB002;PortType=2;PhysicalPrinterName=CheckScanner;"
 		+ "InitializeResponseTimeout=1000;InitializeThreadTime=25;MemorySwitch=0;SupportStatistics=False;SharpnessWith=1;"
-		+ "RotateImage=False;DeviceStorageMode=0;PreScan=False;TrimMargin=0;ReadBinary=0;ReadTimeout=5000;RetryCount=3;"
+		+ "RotateImage=True;DeviceStorageMode=0;PreScan=False;TrimMargin=0;ReadBinary=0;ReadTimeout=5000;RetryCount=3;"
 		+ "JPEGCompressGrayScale=25;JPEGCompressMono=85;Threshold=15;BlackThreshold=30;WhiteThreshold=180;"
 		+ "SharpnessGrayScaleCenterWeight=3.0;SharpnessGrayScaleEdgesWeight=0.5;SharpnessGrayScaleTableSize=3;"
 		+ "SharpnessMonoCenterWeight=3.0;SharpnessMonoEdgesWeight=0.5;SharpnessMonoTableSize=3;CropingThreshold=64";
@@ -108,11 +108,10 @@ public class CheckScannerTests : IDisposable
 		Scan();
 		Bitmap objImage = Retrieve("RetrieveImage:-1");
 		Assert.Equal(((ImageFormat)typeof(ImageFormat).GetProperty(strFormat).GetValue(null, null)).Guid, objImage.RawFormat.Guid);
-		// the frame of 128 x 256 dots (the check turned a quarter) less the dark margin below the check; paper, lines
-		// (and the gray box)
-		Assert.Equal(new Size(128, 224), objImage.Size);
+		// the frame of 128 x 256 dots turned upright (RotateImage) less the dark margin of the check; paper, lines (and the gray box)
+		Assert.Equal(new Size(224, 128), objImage.Size);
 		Assert.Equal(iColours, Colours(objImage));
-		Assert.Equal(128, Run("DocumentWidth"));
+		Assert.Equal(224, Run("DocumentWidth"));
 		// the scanned check has passed through: removal ends at once
 		Run("BeginRemoval:1000");
 		Run("EndRemoval");
@@ -144,7 +143,7 @@ public class CheckScannerTests : IDisposable
 		Run("DefineCropArea:2,120,60,-1,-1");
 		Assert.Equal(2, Run("CropAreaCount"));
 		Assert.Equal(new Size(100, 50), Retrieve("RetrieveImage:1").Size);
-		Assert.Equal(new Size(8, 164), Retrieve("RetrieveImage:2").Size);
+		Assert.Equal(new Size(104, 68), Retrieve("RetrieveImage:2").Size);
 		PosControlException e = Fails("RetrieveImage:3");
 		Assert.Equal(new object[] { ErrorCode.Illegal, 1005 }, new object[] { e.ErrorCode, e.ErrorCodeExtended });
 		Run("DefineCropArea:-2,0,0,0,0");
@@ -163,7 +162,7 @@ public class CheckScannerTests : IDisposable
 		Assert.Equal(ImageMemoryStatus.Ok, Run("ImageMemoryStatus"));
 		Assert.Equal(ErrorCode.Illegal, Fails("StoreImage:-1").ErrorCode);
 		Run("FileId=");
-		Assert.Equal(new Size(128, 224), Retrieve("RetrieveMemory:ImageTagData").Size);
+		Assert.Equal(new Size(224, 128), Retrieve("RetrieveMemory:ImageTagData").Size);
 		Assert.Equal("check-1", Run("FileId"));
 		Assert.Equal(ErrorCode.Illegal, Fails("RetrieveImage:-1").ErrorCode);
 		Run("ClearImage:All");
@@ -200,14 +199,14 @@ public class CheckScannerTests : IDisposable
 		Run("BeginInsertion:3000");
 		Run("DirectIO:1,0,x");
 		Run("EndInsertion");
-		// 100 x 50 dots in whole millimetres of the scanner (12 x 6 mm), turned as the device's frame
-		Assert.Equal(new Size(47, 94), Retrieve("RetrieveImage:-1").Size);
+		// 100 x 50 dots in whole millimetres of the scanner (12 x 6 mm)
+		Assert.Equal(new Size(94, 47), Retrieve("RetrieveImage:-1").Size);
 	}
 
 	[Fact]
 	public void FilterWithoutReadAreaGivesTheWholeCheckWithTheFilterWhite()
 	{
-		Open("RotateImage", "True");
+		Open();
 		Run("ImageFormat=Bmp");
 		Run("Color=Grayscale");
 		Run("DocumentWidth=224");
@@ -215,8 +214,8 @@ public class CheckScannerTests : IDisposable
 		Run("DirectIO:3,1,0,0,100,50");
 		Scan();
 		Bitmap objImage = Retrieve("RetrieveImage:-1");
-		// the check turned upright, without the dark margin: paper, lines, gray box and the white filter area,
-		// which takes the first line up to x 100
+		// the whole check without the dark margin: paper, lines, gray box and the white filter area, which takes
+		// the first line up to x 100
 		Assert.Equal(new Size(224, 128), objImage.Size);
 		Assert.Equal(4, Colours(objImage));
 		Assert.Equal(Color.White.ToArgb(), objImage.GetPixel(50, 28).ToArgb());
