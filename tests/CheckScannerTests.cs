@@ -22,7 +22,7 @@ public class CheckScannerTests : IDisposable
 	/// <summary>The configuration entry of the sample in README, name=value pairs.</summary>
 	const string ENTRY = "DeviceDesc=Standard CheckScanner;PortName=USB002;PortType=2;PhysicalPrinterName=CheckScanner;"
 		+ "InitializeResponseTimeout=1000;InitializeThreadTime=25;MemorySwitch=0;SupportStatistics=False;SharpnessWith=1;"
-		+ "RotateImage=False;DeviceStorageMode=0;PreScan=False;TrimMargin=0;ReadBinary=0;ReadTimeout=5000;RetryCount=3;"
+		+ "RotateImage=True;DeviceStorageMode=0;PreScan=False;TrimMargin=0;ReadBinary=0;ReadTimeout=5000;RetryCount=3;"
 		+ "JPEGCompressGrayScale=25;JPEGCompressMono=85;Threshold=15;BlackThreshold=30;WhiteThreshold=180;"
 		+ "SharpnessGrayScaleCenterWeight=3.0;SharpnessGrayScaleEdgesWeight=0.5;SharpnessGrayScaleTableSize=3;"
 		+ "SharpnessMonoCenterWeight=3.0;SharpnessMonoEdgesWeight=0.5;SharpnessMonoTableSize=3;CropingThreshold=64";
@@ -108,7 +108,7 @@ public class CheckScannerTests : IDisposable
 		Scan();
 		Bitmap objImage = Retrieve("RetrieveImage:-1");
 		Assert.Equal(((ImageFormat)typeof(ImageFormat).GetProperty(strFormat).GetValue(null, null)).Guid, objImage.RawFormat.Guid);
-		// the frame of 256 x 128 dots less the dark margin left of the check; paper, lines (and the gray box)
+		// the frame of 128 x 256 dots turned upright (RotateImage) less the dark margin of the check; paper, lines (and the gray box)
 		Assert.Equal(new Size(224, 128), objImage.Size);
 		Assert.Equal(iColours, Colours(objImage));
 		Assert.Equal(224, Run("DocumentWidth"));
@@ -204,6 +204,25 @@ public class CheckScannerTests : IDisposable
 	}
 
 	[Fact]
+	public void FilterWithoutReadAreaGivesTheWholeCheckWithTheFilterWhite()
+	{
+		Open();
+		Run("ImageFormat=Bmp");
+		Run("Color=Grayscale");
+		Run("DocumentWidth=224");
+		Run("DocumentHeight=128");
+		Run("DirectIO:3,1,0,0,100,50");
+		Scan();
+		Bitmap objImage = Retrieve("RetrieveImage:-1");
+		// the whole check without the dark margin: paper, lines, gray box and the white filter area, which takes
+		// the first line up to x 100
+		Assert.Equal(new Size(224, 128), objImage.Size);
+		Assert.Equal(4, Colours(objImage));
+		Assert.Equal(Color.White.ToArgb(), objImage.GetPixel(50, 28).ToArgb());
+		Assert.NotEqual(Color.White.ToArgb(), objImage.GetPixel(150, 28).ToArgb());
+	}
+
+	[Fact]
 	public void DeviceStorageModeStoresTheScanInTheDevice()
 	{
 		Open("DeviceStorageMode", "2");
@@ -233,7 +252,7 @@ public class CheckScannerTests : IDisposable
 		try
 		{
 			fnOnDialog((MethodInvoker)(() => fnButton("Read").PerformClick()));
-			Assert.Equal("Read an image of 157 x 128 dots.", fnOnDialog((Func<string>)(() => objDialog.Controls.OfType<TextBox>().First().Text)));
+			Assert.Equal("Read an image of 128 x 157 dots.", fnOnDialog((Func<string>)(() => objDialog.Controls.OfType<TextBox>().First().Text)));
 		}
 		finally { fnOnDialog((MethodInvoker)(() => fnButton("OK").PerformClick())); }
 		Assert.True(objThread.Join(10000));
