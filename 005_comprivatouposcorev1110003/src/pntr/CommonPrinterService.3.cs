@@ -684,6 +684,7 @@ namespace com.privato.upos.pntr
 				m_bCreateResponseCommand = false;
 			}
 
+			outputData.SetWriteToEJ(m_IsWriteToEJ);
 			int iOutputID = m_objProperties.GetOutputID();
 
 			// The output ID is incremented, stored and attached to the data inside the queue lock,
