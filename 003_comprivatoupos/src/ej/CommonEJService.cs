@@ -786,9 +786,7 @@ namespace com.privato.upos.ej
 		/// <summary>Throws Busy while a print or an erasure of the journal runs.</summary>
 		protected virtual void CheckNoPrint()
 		{
-			OutputRunner objRunner = m_objPrintRunner;
-			if ((objRunner != null && IsRunning(objRunner)) ||
-				m_objProperties.GetStateStruct().GetPrintingFromFileState() != EJState.EJ_IDLE)
+			if (m_objProperties.GetStateStruct().GetPrintingFromFileState() != EJState.EJ_IDLE)
 			{
 				throw new PosControlException("The journal prints.", ErrorCode.Busy);
 			}
