@@ -3,10 +3,10 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.PointOfService;
 using com.privato.upos.ej;
 using com.privato.upos.ej.io;
-using com.privato.upos.stat;
 using com.privato.upos.STEP4.ej;
 using com.privato.uposcommon;
 using Xunit;
@@ -37,11 +37,13 @@ public class EJUnderTest : STEP4Service
 		EnableDevice(true);
 	}
 
-	/// <summary>Printer output of the printer service, queued for the journal as CommonOutputToPrinterAndEJ queues it.</summary>
+	/// <summary>The printer service on the journal's port, behind the check (PrinterJobTests).</summary>
+	public PrinterUnderTest Printer;
+
+	/// <summary>A receipt printed by the printer service, once the journal has recorded what its output queued.</summary>
 	public void Printed(string strText)
 	{
-		lock (m_objDataQueue.GetSyncRoot())
-			m_objDataQueue.Offer(new OutputToEJStruct(new StatisticsPrintStruct(2), Encoding.ASCII.GetBytes("\x1b=\x01" + strText), 0));
+		Printer.PrintNormal(PrinterStation.Receipt, strText);
 		WaitRecording();
 	}
 
@@ -72,6 +74,7 @@ public class EJTests : IDisposable
 	readonly DeviceFixture m_objDevice = new DeviceFixture();
 	readonly string m_strDir;
 	EJUnderTest m_objEJ;
+	int m_iMark;
 
 	public EJTests()
 	{
@@ -81,6 +84,7 @@ public class EJTests : IDisposable
 
 	public void Dispose()
 	{
+		try { m_objEJ.Printer.Close(); } catch (Exception) { }
 		try { m_objEJ.Done(); m_objEJ.Close(); } catch (Exception) { }
 		m_objDevice.Dispose();
 	}
@@ -98,13 +102,22 @@ public class EJTests : IDisposable
 		m_objEJ = new EJUnderTest(strXml, m_strDir, strMaxKB);
 		m_objEJ.Open();
 		m_objEJ.Behind();
+		m_objEJ.Printer = new PrinterUnderTest(Path.Combine(Path.GetDirectoryName(Xml()), "STEP4Printer.xml"));
+		m_objEJ.Printer.Behind();
 		return m_objEJ;
 	}
 
 	/// <summary>The journal's device-information file, beside the assemblies (xunit runs shadow copies of them).</summary>
 	static string Xml() { return Path.Combine(Path.GetDirectoryName(new Uri(typeof(CommonEJService).Assembly.CodeBase).LocalPath), "STEP4ElectronicJournal.xml"); }
 
-	string Sent() { return Encoding.ASCII.GetString(m_objDevice.Recorded("ESDPRT001")); }
+	/// <summary>What the device took since the last call.</summary>
+	string Sent()
+	{
+		byte[] aby = m_objDevice.Recorded("ESDPRT001");
+		int iMark = m_iMark;
+		m_iMark = aby.Length;
+		return Encoding.ASCII.GetString(aby, iMark, aby.Length - iMark);
+	}
 
 	[Fact]
 	public void ClaimEndsAtThePrintersUniqueDeviceCheck()
@@ -122,13 +135,21 @@ public class EJTests : IDisposable
 	public void PrinterOutputIsRecordedAsDocumentsOfTheSession()
 	{
 		EJUnderTest ej = Journal();
-		ej.Printed("first");
-		ej.Printed("second");
+		ej.Printed("one");
+		ej.Printed("two");
+		ej.Printed("three");
 		Assert.Equal("SB:1", ej.Current(MarkerType.SessionBegin));
-		Assert.Equal("DC:1:2", ej.Current(MarkerType.Document));
-		string strLog = File.ReadAllText(Path.Combine(m_strDir, "ST-EP4_EJ1_0001.ejl"));
-		Assert.True(strLog.IndexOf("first") < strLog.IndexOf("second"));
-		Assert.True(File.Exists(Path.Combine(m_strDir, "ST-EP4_EJ1.ejm")));
+		Assert.Equal("DC:1:1", ej.Markers.GetMarker((int)MarkerType.Document, 1, 1));
+		Assert.Equal("DC:1:3", ej.Current(MarkerType.Document));
+		ej.Query("q.ejq", "DC:1:2", "DC:1:3");
+		string strQuery = File.ReadAllText(Path.Combine(m_strDir, "q.ejq")).Substring(1024);
+		Assert.Equal(new[] { "two", "three" }, Regex.Matches(strQuery, "[a-z]{2,}").Cast<Match>().Select(m => m.Value));
+		// With StorageEnabled false the printer's output is not recorded.
+		ej.StorageEnabled = false;
+		ej.Printed("four");
+		Assert.Contains("four", Sent());
+		Assert.Equal("DC:1:3", ej.Current(MarkerType.Document));
+		Assert.DoesNotContain("four", File.ReadAllText(Path.Combine(m_strDir, "ST-EP4_EJ1_0001.ejl")));
 	}
 
 	[Fact]
@@ -162,6 +183,7 @@ public class EJTests : IDisposable
 		ej.Printed("one");
 		ej.Printed("two");
 		ej.Printed("three");
+		Sent();
 		ej.Query("q.ejq", "DC:1:2", "DC:1:3");
 		ej.PrintFile("q.ejq");
 		string strSent = Sent();
@@ -183,9 +205,16 @@ public class EJTests : IDisposable
 		EJUnderTest ej = Journal();
 		ej.Printed("alpha");
 		ej.Printed("beta");
+		Sent();
 		ej.Print("SB:1", "DC:1:1");
-		Assert.Contains("\x1b=\x01" + "alpha", Sent());
-		Assert.DoesNotContain("beta", Sent());
+		string strSent = Sent();
+		Assert.Contains("\x1b=\x01" + "alpha", strSent);
+		Assert.DoesNotContain("beta", strSent);
+		// Asynchronously, the next print is taken right after the OutputCompleteEvent.
+		ej.Print("DC:1:2", "DC:1:2", true);
+		ej.Next<OutputCompleteEventArgs>();
+		ej.Print("DC:1:2", "DC:1:2", true);
+		ej.Next<OutputCompleteEventArgs>();
 	}
 
 	[Fact]
@@ -207,6 +236,7 @@ public class EJTests : IDisposable
 	{
 		EJUnderTest ej = Journal();
 		for (int i = 0; i < 20; i++) ej.Printed("line" + i);
+		Sent();
 		ej.Print("HEAD", "TAIL", true);
 		Assert.True(SpinWaitFor(() => ej.State == ControlState.Busy));
 		ej.Suspend();
@@ -270,7 +300,8 @@ public class EJTests : IDisposable
 		ej.Add("mid");
 		ej.Printed("2");
 		long[] alDoc = ej.Range("DC:1:2", "DC:1:2");
-		Assert.Equal(alDoc[2] + 44 + 4, alDoc[3]);
+		// A record: its 44-byte header, ESC = 1 and the output as it was sent (ESC = 1, "2", GS r 1).
+		Assert.Equal(alDoc[2] + 44 + 10, alDoc[3]);
 		Assert.Equal(ej.Range("mid", "mid")[2], alDoc[2]);
 		// An open session ends at the journal's end.
 		Assert.Equal(ej.Range("HEAD", "TAIL"), ej.Range("SB:1", "SE:1"));
@@ -286,8 +317,10 @@ public class EJTests : IDisposable
 		ej.Printed("second file");
 		Assert.Equal(2, Directory.GetFiles(m_strDir, "*.ejl").Length);
 		Assert.Equal(new long[] { 1, 2 }, ej.Range("DC:1:1", "DC:1:2").Take(2).ToArray());
+		Sent();
 		ej.Print("HEAD", "TAIL");
-		Assert.True(Sent().IndexOf("first file") < Sent().IndexOf("second file"));
+		string strSent = Sent();
+		Assert.True(strSent.IndexOf("first file") < strSent.IndexOf("second file"));
 	}
 
 	static bool SpinWaitFor(Func<bool> f)
