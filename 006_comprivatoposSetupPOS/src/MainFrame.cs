@@ -1982,7 +1982,6 @@ namespace com.privato.pos.SetupPOS
                 m_objImageHelper?.Release();
                 m_objSetupPOSProps?.Release();
                 m_objLocalize?.Release();
-                base.Dispose();
             }
             catch (SetupPOSException e)
             {
