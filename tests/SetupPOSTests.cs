@@ -244,6 +244,24 @@ namespace Tests
         });
 
         [Fact]
+        public void Modify_ATakenLogicalName_IsRefused_AndSaveWritesTheNameTheEntryHad() => OnUI(() =>
+        {
+            EntryManager m = Start();
+            MainFrame f = Frame();
+            Entry drawer = m.GetEntry("CashDrawer");
+            Select(f, "CashDrawer");
+            Call(f, "ModifyClicked", null, EventArgs.Empty);
+            TextBox ldn = Find<TextBox>(f, t => t.Text == "CashDrawer");
+            foreach (string typed in new[] { "P", "Printe", "Printer" })
+                ldn.Text = typed;
+            Assert.Equal("This logical device name is already used.", Find<StatusBar>(f).Text);
+            Assert.Equal("CashDrawer", drawer["LogicalName.Name"]);
+            Call(f, "Save");
+            Assert.Contains("<LogicalName Name=\"CashDrawer\" />", File.ReadAllText(Config));
+            f.ResetEditPanel();
+        });
+
+        [Fact]
         public void View_SortsByLogicalNameCategoryOrConnection_AndTogglesBars() => OnUI(() =>
         {
             Start();

@@ -33,7 +33,7 @@ namespace com.privato.pos.SetupPOS.@dynamic.ui
 		}
 
 		/// <summary>
-		/// The entry's value before the last edit.
+		/// The entry's value before the user began to edit the field: the value last shown or set.
 		/// </summary>
 		internal string PreviousValue
 		{
@@ -74,6 +74,7 @@ namespace com.privato.pos.SetupPOS.@dynamic.ui
 			m_bUpdating = true;
 			m_objTextBox.Text = (strValue == null) ? "" : strValue;
 			m_bUpdating = false;
+			m_strPreviousValue = GetProperty();
 		}
 
 		/// <summary>
@@ -85,6 +86,7 @@ namespace com.privato.pos.SetupPOS.@dynamic.ui
 			m_objTextBox.Text = (strValue == null) ? "" : strValue;
 			m_bUpdating = false;
 			Commit();
+			m_strPreviousValue = GetProperty();
 		}
 
 		public override void Show(LayoutManager objLayoutManager)
@@ -136,7 +138,6 @@ namespace com.privato.pos.SetupPOS.@dynamic.ui
 			{
 				return;
 			}
-			m_strPreviousValue = strOld;
 			SetProperty(strValue);
 			OnChange();
 		}
