@@ -262,6 +262,20 @@ namespace Tests
         });
 
         [Fact]
+        public void Select_ALineDisplayWithoutItsDefaults_MarksNoChange() => OnUI(() =>
+        {
+            EntryManager m = Start();
+            Entry display = new Entry();
+            display["ServiceObject.Type"] = "LineDisplay";
+            display["ServiceObject.Name"] = "StandardDisplay";
+            display["LogicalName.Name"] = "Display";
+            m.AddEntry(display);
+            MainFrame f = Frame();
+            Select(f, "Display");
+            Assert.True(Field<bool>(f, "m_bIsSaved"));
+        });
+
+        [Fact]
         public void View_SortsByLogicalNameCategoryOrConnection_AndTogglesBars() => OnUI(() =>
         {
             Start();

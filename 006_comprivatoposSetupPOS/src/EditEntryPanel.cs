@@ -255,7 +255,10 @@ namespace com.privato.pos.SetupPOS
 			UIParent.EntryValidateEvent += new dynamic.UIParent.EntryValidationHandler(
 				EntryValidation);
 			
+			// Showing the entry reports no change: the defaults its pages fill in are no edit.
+			m_objEntry.Notify = false;
 			BeginLoading();
+			m_objEntry.Notify = true;
 			
 			// Pages always open read-only after loading.
 			ReadOnly = true;
