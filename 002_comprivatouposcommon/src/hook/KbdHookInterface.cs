@@ -134,7 +134,8 @@ namespace com.privato.uposcommon.hook
 			return KeylockPosition();
 		}
 
-		/// <summary>Takes the next data of a device type, waiting while its hook reads.</summary>
+		/// <summary>Takes the next data of a device type, waiting while its hook reads; a wait that is interrupted
+		/// gives back null, as a stopped hook does.</summary>
 		private static Object Read(int iDeviceType)
 		{
 			lock (s_aobjData)
@@ -145,7 +146,14 @@ namespace com.privato.uposcommon.hook
 					{
 						return null;
 					}
-					Monitor.Wait(s_aobjData);
+					try
+					{
+						Monitor.Wait(s_aobjData);
+					}
+					catch (ThreadInterruptedException)
+					{
+						return null;
+					}
 				}
 				return s_aobjData[iDeviceType].Dequeue();
 			}
