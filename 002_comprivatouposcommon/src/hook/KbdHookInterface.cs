@@ -32,6 +32,11 @@ namespace com.privato.uposcommon.hook
 		/// <summary>Whether the reads of a device type wait for data (its hook and thread run).</summary>
 		private static bool[] s_abReading = new bool[2];
 
+		/// <summary>Reads that wait, by device type. StopThread returns when none does, and a read of a stopped hook
+		/// takes no lock, so that an interrupt sent to a stopped read thread never finds it waiting (under Mono it
+		/// would then be thrown later, outside the read).</summary>
+		private static int[] s_aiWaiting = new int[2];
+
 		/// <summary>Loads the module before its first call.</summary>
 		static KbdHookInterface()
 		{
@@ -98,7 +103,8 @@ namespace com.privato.uposcommon.hook
 			return iResult;
 		}
 
-		/// <summary>Stops the module's thread of a device type; the reads then no longer wait.</summary>
+		/// <summary>Stops the module's thread of a device type; the reads then no longer wait (it returns when those
+		/// that waited have left their wait).</summary>
 		public static void StopThread(int iDeviceType)
 		{
 			StopNativeThread(iDeviceType);
@@ -108,6 +114,10 @@ namespace com.privato.uposcommon.hook
 				{
 					s_abReading[iDeviceType] = false;
 					Monitor.PulseAll(s_aobjData);
+					while (s_aiWaiting[iDeviceType] > 0)
+					{
+						Monitor.Wait(s_aobjData);
+					}
 				}
 			}
 		}
@@ -138,6 +148,10 @@ namespace com.privato.uposcommon.hook
 		/// gives back null, as a stopped hook does.</summary>
 		private static Object Read(int iDeviceType)
 		{
+			if (!s_abReading[iDeviceType])
+			{
+				return null;
+			}
 			lock (s_aobjData)
 			{
 				while (s_aobjData[iDeviceType].Count == 0)
@@ -146,6 +160,7 @@ namespace com.privato.uposcommon.hook
 					{
 						return null;
 					}
+					s_aiWaiting[iDeviceType]++;
 					try
 					{
 						Monitor.Wait(s_aobjData);
@@ -153,6 +168,11 @@ namespace com.privato.uposcommon.hook
 					catch (ThreadInterruptedException)
 					{
 						return null;
+					}
+					finally
+					{
+						s_aiWaiting[iDeviceType]--;
+						Monitor.PulseAll(s_aobjData);
 					}
 				}
 				return s_aobjData[iDeviceType].Dequeue();
