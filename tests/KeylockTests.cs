@@ -30,40 +30,50 @@ public class KeylockTests
 	public void KeyPositionsReachTheEnabledListenerUntilDisabled()
 	{
 		string strInput = Path.GetTempFileName();
-		File.WriteAllText(strInput, "0x31\n");
 		Environment.SetEnvironmentVariable("KBDHOOK_INPUT", strInput);
 		KeylockIOControlInfo objInfo = new KeylockIOControlInfo();
 		objInfo.SetScanCode(new byte[] { 0x30, 0x31, 0x32 });
 		BlockingCollection<int> objPositions = new BlockingCollection<int>();
 		KeylockDataListener objListener = e => objPositions.Add(e.GetCurrentKeyPosition());
-		KeylockDriver objDriver = new KeylockDriver();
-		objDriver.Open(objInfo);
-		try
+		// The keylock opened, used and closed ten times in one process; a read thread that ends by an exception
+		// would end the process outside the test host.
+		object objThreadError = null;
+		UnhandledExceptionEventHandler fnThreadError = (s, e) => objThreadError = e.ExceptionObject;
+		AppDomain.CurrentDomain.UnhandledException += fnThreadError;
+		for (int i = 0; i < 10; i++)
 		{
-			// One keylock hook at a time.
-			KeylockIOException objError = Assert.Throws<KeylockIOException>(() => new KeylockDriver().Open(objInfo));
-			Assert.Equal(-4, objError.GetErrorCodeExtended());
-			Assert.Equal(3, Assert.Throws<KeylockIOException>(() => objDriver.EnableDevice(objListener)).GetErrorCode());
+			File.WriteAllText(strInput, "0x31\n");
+			KeylockDriver objDriver = new KeylockDriver();
+			objDriver.Open(objInfo);
+			try
+			{
+				// One keylock hook at a time.
+				KeylockIOException objError = Assert.Throws<KeylockIOException>(() => new KeylockDriver().Open(objInfo));
+				Assert.Equal(-4, objError.GetErrorCodeExtended());
+				Assert.Equal(3, Assert.Throws<KeylockIOException>(() => objDriver.EnableDevice(objListener)).GetErrorCode());
 
-			objDriver.AddKeylockDataListener(objListener);
-			objDriver.EnableDevice(objListener);
-			int iPosition;
-			Assert.True(objPositions.TryTake(out iPosition, 5000));
-			Assert.Equal(2, iPosition);
-			// A key of the keyboard, then the keylock turned to its third position.
-			File.AppendAllText(strInput, "65 0x32\n");
-			Assert.True(objPositions.TryTake(out iPosition, 5000));
-			Assert.Equal(3, iPosition);
+				objDriver.AddKeylockDataListener(objListener);
+				objDriver.EnableDevice(objListener);
+				int iPosition;
+				Assert.True(objPositions.TryTake(out iPosition, 5000));
+				Assert.Equal(2, iPosition);
+				// A key of the keyboard, then the keylock turned to its third position.
+				File.AppendAllText(strInput, "65 0x32\n");
+				Assert.True(objPositions.TryTake(out iPosition, 5000));
+				Assert.Equal(3, iPosition);
 
-			objDriver.DisableDevice(objListener);
-			File.AppendAllText(strInput, "48\n");
-			Assert.False(objPositions.TryTake(out iPosition, 500));
-			Assert.Equal(1, objDriver.GetCurrentKeyPosition());
+				objDriver.DisableDevice(objListener);
+				File.AppendAllText(strInput, "48\n");
+				Assert.False(objPositions.TryTake(out iPosition, 500));
+				Assert.Equal(1, objDriver.GetCurrentKeyPosition());
+			}
+			finally
+			{
+				objDriver.Close();
+			}
 		}
-		finally
-		{
-			objDriver.Close();
-			File.Delete(strInput);
-		}
+		AppDomain.CurrentDomain.UnhandledException -= fnThreadError;
+		Assert.Null(objThreadError);
+		File.Delete(strInput);
 	}
 }
