@@ -42,7 +42,7 @@ namespace com.privato.upos.pntr
 		{
 			m_objCapStruct = new DeviceCapabilityStruct();
 			// One set of command classes for every station: it serves the receipt.
-			if(m_strXmlCmdSetClass != null)
+			if (m_strXmlCmdSetClass != null)
 			{
 				m_astrXmlCmdSetClass[BaseStationSetting.RECEIPT] = m_strXmlCmdSetClass;
 				m_astrXmlNormalClass[BaseStationSetting.RECEIPT] = m_strXmlNormalClass;
@@ -58,7 +58,7 @@ namespace com.privato.upos.pntr
 			for(int i = 0; i < m_aobjCommandSetter.Length; i++)
 			{
 				m_aobjCommandSetter[i] = null;
-				if(m_astrXmlCmdSetClass[i] == null || m_astrXmlCmdSetClass[i].Length == 0)
+				if (m_astrXmlCmdSetClass[i] == null || m_astrXmlCmdSetClass[i].Length == 0)
 				{
 					continue;
 				}
@@ -71,7 +71,7 @@ namespace com.privato.upos.pntr
 				{
 					throw new PosControlException("Could not create an instance.", ErrorCode.NoService, e);
 				}
-				if(m_aobjStationSetting[i] == null)
+				if (m_aobjStationSetting[i] == null)
 				{
 					m_aobjStationSetting[i] = new CommonStationSetting();
 				}
@@ -84,13 +84,13 @@ namespace com.privato.upos.pntr
 		//
 		protected override void CreateImageCommandStruct()
 		{
-			if(m_objImageCommandControl == null)
+			if (m_objImageCommandControl == null)
 			{
 				m_objImageCommandControl = new ImageCommandControl();
 			}
 			for(int i = 0; i < 2; i++)
 			{
-				if(!GetCapBitmap(i))
+				if (!GetCapBitmap(i))
 				{
 					continue;
 				}
@@ -200,7 +200,7 @@ namespace com.privato.upos.pntr
 		protected override void InitializeReceiptProperties()
 		{
 			int iStationIndex = BaseStationSetting.RECEIPT;
-			if(m_aobjCommandSetter[iStationIndex] == null)
+			if (m_aobjCommandSetter[iStationIndex] == null)
 			{
 				InitializeAbsentStation(iStationIndex);
 				return;
@@ -237,7 +237,7 @@ namespace com.privato.upos.pntr
 			prop.SetStnLetterQuality(false, iStationIndex);
 			prop.SetStnLineHeight(24, iStationIndex);
 			prop.SetStnLineSpacing(m_iXmlRecLineSpacing > 0 ? m_iXmlRecLineSpacing : 30, iStationIndex);
-			if(m_iXmlRecPaperSize == 58)
+			if (m_iXmlRecPaperSize == 58)
 			{
 				prop.SetStnLineChars(30, iStationIndex);
 				prop.SetStnLineCharsList(new int[] { 30, 40 }, iStationIndex);
@@ -282,7 +282,7 @@ namespace com.privato.upos.pntr
 		protected virtual void InitializeRecUsingCommand()
 		{
 			int iStationIndex = BaseStationSetting.RECEIPT;
-			if(m_aobjCommandSetter[iStationIndex] == null)
+			if (m_aobjCommandSetter[iStationIndex] == null)
 			{
 				return;
 			}
@@ -363,7 +363,7 @@ namespace com.privato.upos.pntr
 					iCharacterSet = 936;
 					break;
 			}
-			if(iCharacterSet != 437)
+			if (iCharacterSet != 437)
 			{
 				int[] aiKanji = new int[aiList.Length + 1];
 				aiList.CopyTo(aiKanji, 0);
