@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.Drawing;
 using System.Text;
 using System.Threading;
@@ -417,7 +417,7 @@ namespace com.privato.upos.check.scan
 		protected virtual byte[] CreateScanRequest(bool bStore)
 		{
 			ScanSettingStruct objSetting = m_objSetting;
-			List<byte> vParams = new List<byte>();
+			ArrayList vParams = new ArrayList();
 			vParams.Add((byte) objSetting.GetType());
 			vParams.Add((byte) objSetting.GetSide());
 			vParams.Add((byte) objSetting.GetColor());
@@ -431,17 +431,23 @@ namespace com.privato.upos.check.scan
 			AddShort(vParams, objSetting.GetID());
 			AddShort(vParams, m_iClampTime);
 			AddArea(vParams, objSetting.GetReadArea());
-			List<Rectangle> vFilters = new List<Rectangle>();
+			ArrayList vFilters = new ArrayList();
 			if (objSetting.GetFilterAreas() != null)
 			{
-				vFilters.AddRange(Array.FindAll(objSetting.GetFilterAreas(), delegate(Rectangle r) { return !r.IsEmpty; }));
+				foreach (Rectangle objFilter in objSetting.GetFilterAreas())
+				{
+					if (!objFilter.IsEmpty)
+					{
+						vFilters.Add(objFilter);
+					}
+				}
 			}
 			vParams.Add((byte) vFilters.Count);
 			foreach (Rectangle objFilter in vFilters)
 			{
 				AddArea(vParams, objFilter);
 			}
-			return Request(FN_SCAN, vParams.ToArray());
+			return Request(FN_SCAN, (byte[]) vParams.ToArray(typeof(byte)));
 		}
 
 		/// <summary> A request: FS ( S pL pH fn parameters</summary>
@@ -459,13 +465,13 @@ namespace com.privato.upos.check.scan
 			return abyRequest;
 		}
 
-		private static void AddShort(List<byte> vParams, int iValue)
+		private static void AddShort(ArrayList vParams, int iValue)
 		{
 			vParams.Add((byte) iValue);
 			vParams.Add((byte) (iValue >> 8));
 		}
 
-		private static void AddArea(List<byte> vParams, Rectangle objArea)
+		private static void AddArea(ArrayList vParams, Rectangle objArea)
 		{
 			vParams.Add((byte) objArea.X);
 			vParams.Add((byte) objArea.Y);
