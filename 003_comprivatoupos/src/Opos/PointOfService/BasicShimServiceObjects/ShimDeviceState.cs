@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.Threading;
 using Microsoft.PointOfService;
 using Microsoft.PointOfService.BasicServiceObjects;
@@ -16,7 +16,7 @@ namespace Opos.PointOfService.BasicShimServiceObjects
     {
         private readonly CommonProperties m_objProperties = new CommonProperties();
         private readonly Action<EventArgs> m_fnFireEvent;
-        private readonly List<EventArgs> m_vEvents = new List<EventArgs>();
+        private readonly ArrayList m_vEvents = new ArrayList();
         private readonly object m_objLock = new object();
         private Thread m_objDispatcher;
         private bool m_bOpened;
@@ -114,7 +114,15 @@ namespace Opos.PointOfService.BasicShimServiceObjects
             {
                 lock (m_objLock)
                 {
-                    return m_vEvents.FindAll(e => e is DataEventArgs).Count;
+                    int iCount = 0;
+                    foreach (EventArgs objEvent in m_vEvents)
+                    {
+                        if (objEvent is DataEventArgs)
+                        {
+                            iCount++;
+                        }
+                    }
+                    return iCount;
                 }
             }
         }
@@ -207,7 +215,13 @@ namespace Opos.PointOfService.BasicShimServiceObjects
         {
             lock (m_objLock)
             {
-                m_vEvents.RemoveAll(IsInputEvent);
+                for (int i = m_vEvents.Count - 1; i >= 0; i--)
+                {
+                    if (IsInputEvent((EventArgs)m_vEvents[i]))
+                    {
+                        m_vEvents.RemoveAt(i);
+                    }
+                }
             }
         }
 
@@ -216,8 +230,15 @@ namespace Opos.PointOfService.BasicShimServiceObjects
         {
             lock (m_objLock)
             {
-                m_vEvents.RemoveAll(e => e is OutputCompleteEventArgs
-                    || (e is DeviceErrorEventArgs && ((DeviceErrorEventArgs)e).ErrorLocus == ErrorLocus.Output));
+                for (int i = m_vEvents.Count - 1; i >= 0; i--)
+                {
+                    object objEvent = m_vEvents[i];
+                    if (objEvent is OutputCompleteEventArgs
+                        || (objEvent is DeviceErrorEventArgs && ((DeviceErrorEventArgs)objEvent).ErrorLocus == ErrorLocus.Output))
+                    {
+                        m_vEvents.RemoveAt(i);
+                    }
+                }
             }
         }
 
@@ -243,7 +264,14 @@ namespace Opos.PointOfService.BasicShimServiceObjects
                         }
                         if (!m_bFreezeEvents)
                         {
-                            objEvent = m_vEvents.Find(e => m_bDataEventEnabled || !IsInputEvent(e));
+                            foreach (EventArgs objQueued in m_vEvents)
+                            {
+                                if (m_bDataEventEnabled || !IsInputEvent(objQueued))
+                                {
+                                    objEvent = objQueued;
+                                    break;
+                                }
+                            }
                         }
                         if (objEvent == null)
                         {
