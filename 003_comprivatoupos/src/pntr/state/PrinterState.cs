@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using com.privato.uposcommon;
 
 namespace com.privato.upos.pntr.state
@@ -60,7 +60,7 @@ namespace com.privato.upos.pntr.state
 		protected bool m_bFirmwareUpdate;
 		protected int m_iFormControlMode;
 
-		private List<Listener> m_vListeners = new List<Listener>();
+		private ArrayList m_vListeners = new ArrayList();
 
 		public PrinterState()
 		{
@@ -120,7 +120,7 @@ namespace com.privato.upos.pntr.state
 			{
 				throw new IllegalParameterException(ErrorExtendedConst.THERMAL_EX_INVALID_VALUE, "objListener");
 			}
-			List<int> aiStates = new List<int>();
+			ArrayList aiStates = new ArrayList();
 			lock (this)
 			{
 				if (m_objPropStruct.GetPowerState() != 0)
@@ -259,7 +259,7 @@ namespace com.privato.upos.pntr.state
 				objItem.m_iNotifyType = iNotifyType;
 				objItem.m_iPriority = iPriority;
 				int i = 0;
-				while (i < m_vListeners.Count && m_vListeners[i].m_iPriority >= iPriority)
+				while (i < m_vListeners.Count && ((Listener) m_vListeners[i]).m_iPriority >= iPriority)
 				{
 					i++;
 				}
@@ -271,7 +271,13 @@ namespace com.privato.upos.pntr.state
 		{
 			lock (m_vListeners)
 			{
-				m_vListeners.RemoveAll(delegate(Listener objItem) { return objItem.m_objListener == objListener; });
+				for (int i = m_vListeners.Count - 1; i >= 0; i--)
+				{
+					if (((Listener) m_vListeners[i]).m_objListener == objListener)
+					{
+						m_vListeners.RemoveAt(i);
+					}
+				}
 			}
 		}
 
@@ -401,7 +407,7 @@ namespace com.privato.upos.pntr.state
 		public virtual void AnalyzeASB(int iASB)
 		{
 			PrinterStateCapStruct objCap = m_objCapStruct;
-			List<int[]> vChanges = new List<int[]>();
+			ArrayList vChanges = new ArrayList();
 			lock (this)
 			{
 				bool bFirst = (m_iASB == int.MinValue);
@@ -510,7 +516,7 @@ namespace com.privato.upos.pntr.state
 			Listener[] aobjListeners;
 			lock (m_vListeners)
 			{
-				aobjListeners = m_vListeners.ToArray();
+				aobjListeners = (Listener[]) m_vListeners.ToArray(typeof(Listener));
 			}
 			StateEvent objEvent = new StateEvent(StateEvent.STATUS_UPDATE, iState);
 			foreach (Listener objItem in aobjListeners)
