@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using com.privato.pos.comm;
 using com.privato.upos.pntr.init;
 using com.privato.upos.pntr.state;
@@ -39,7 +39,7 @@ namespace com.privato.upos.pntr.io
 		/// <summary>Bytes of a response not complete yet.</summary>
 		private byte[] m_abyPending = new byte[0];
 
-		private List<Listener> m_vListeners = new List<Listener>();
+		private ArrayList m_vListeners = new ArrayList();
 
 		public PrinterResponseAnalyzer()
 		{
@@ -165,7 +165,13 @@ namespace com.privato.upos.pntr.io
 		{
 			lock (m_vListeners)
 			{
-				m_vListeners.RemoveAll(delegate(Listener objItem) { return objItem.m_objListener == objListener; });
+				for (int i = m_vListeners.Count - 1; i >= 0; i--)
+				{
+					if (((Listener) m_vListeners[i]).m_objListener == objListener)
+					{
+						m_vListeners.RemoveAt(i);
+					}
+				}
 			}
 		}
 
@@ -194,7 +200,7 @@ namespace com.privato.upos.pntr.io
 		/// </summary>
 		protected virtual void CommDataOccurred(CommDataEvent objEvent)
 		{
-			List<byte[]> vResponses = new List<byte[]>();
+			ArrayList vResponses = new ArrayList();
 			lock (this)
 			{
 				byte[] abyData = new byte[m_abyPending.Length + objEvent.GetLength()];
@@ -309,7 +315,7 @@ namespace com.privato.upos.pntr.io
 			Listener[] aobjListeners;
 			lock (m_vListeners)
 			{
-				aobjListeners = m_vListeners.ToArray();
+				aobjListeners = (Listener[]) m_vListeners.ToArray(typeof(Listener));
 			}
 			foreach (Listener objItem in aobjListeners)
 			{
