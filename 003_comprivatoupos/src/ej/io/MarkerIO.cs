@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.IO;
 using System.Text;
 using com.privato.upos.ej.io.files;
@@ -16,7 +16,7 @@ namespace com.privato.upos.ej.io
 	{
 		protected AccessToEJService m_EJService;
 		protected BinaryFile m_objMarkerFile;
-		protected List<MarkerStruct> m_alMarkers = new List<MarkerStruct>();
+		protected ArrayList m_alMarkers = new ArrayList();
 		protected bool m_bIsLoaded;
 		/// <summary>Number of the last session begun.</summary>
 		protected int m_iSession;
@@ -306,7 +306,14 @@ namespace com.privato.upos.ej.io
 
 		protected virtual MarkerStruct Find(string strMarker)
 		{
-			return m_alMarkers.Find(m => m.GetMarker() == strMarker);
+			foreach (MarkerStruct objMarker in m_alMarkers)
+			{
+				if (objMarker.GetMarker() == strMarker)
+				{
+					return objMarker;
+				}
+			}
+			return null;
 		}
 
 		/// <summary>
