@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.IO;
 using com.privato.upos.ej.io.files;
 using com.privato.upos.ej.io.parsers;
@@ -31,7 +31,7 @@ namespace com.privato.upos.ej.io
 		protected long m_lLastTransaction;
 
 		/// <summary>The records loaded for reading: data file and position.</summary>
-		protected List<long[]> m_alRecords = new List<long[]>();
+		protected ArrayList m_alRecords = new ArrayList();
 		protected long m_lFirstTransaction;
 		protected BinaryFile m_objReadFile;
 		protected int m_iReadLog;
@@ -244,7 +244,7 @@ namespace com.privato.upos.ej.io
 			{
 				return null;
 			}
-			long[] alRecord = m_alRecords[(int)(m_lCurrentTransaction - m_lFirstTransaction)];
+			long[] alRecord = (long[])m_alRecords[(int)(m_lCurrentTransaction - m_lFirstTransaction)];
 			if (m_objReadFile == null || m_iReadLog != alRecord[0])
 			{
 				CloseCurrentFile();
@@ -308,7 +308,7 @@ namespace com.privato.upos.ej.io
 		/// <summary>Numbers of the journal's data files, ascending.</summary>
 		protected virtual int[] GetLogNumbers()
 		{
-			List<int> aiLogs = new List<int>();
+			ArrayList aiLogs = new ArrayList();
 			if (Directory.Exists(m_strDirectory))
 			{
 				foreach (string strFile in Directory.GetFiles(m_strDirectory, m_strFilePrefix + "_*" + EJConst.LOG_FILE_EXTENSION))
@@ -322,7 +322,7 @@ namespace com.privato.upos.ej.io
 				}
 			}
 			aiLogs.Sort();
-			return aiLogs.ToArray();
+			return (int[])aiLogs.ToArray(typeof(int));
 		}
 
 		protected virtual BinaryFile CreateFileObject(int iLog)
