@@ -119,7 +119,7 @@ namespace com.privato.upos.check
 		/// <summary> Deletes every stored image</summary>
 		public virtual void DeleteAll()
 		{
-			foreach (int iIndex in new List<int>(m_mapImages.Keys))
+			foreach (int iIndex in new System.Collections.ArrayList(m_mapImages.Keys))
 			{
 				DeleteAt(iIndex);
 			}
