@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.IO;
 
 namespace com.privato.upos.pntr.nv
@@ -15,7 +15,7 @@ namespace com.privato.upos.pntr.nv
         public virtual byte[] GetNVImageSetting(string strLogicalName, byte[] abyKeyCodeList, int iLevel)
         {
             NVImageControl objControl = NVImage.GetInstance(strLogicalName, iLevel);
-            List<int> listPrinterKeys = new List<int>();
+            ArrayList listPrinterKeys = new ArrayList();
             if (abyKeyCodeList != null)
             {
                 for (int i = 0; i + 1 < abyKeyCodeList.Length; i += 2)
