@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections;
 using System.Drawing;
 using Microsoft.PointOfService;
 
@@ -15,7 +15,7 @@ namespace com.privato.upos.check
 		private const int EXT_ILLEGAL_PARAMETER = 1004;
 
 		private int m_iMaxCropAreas;
-		private SortedDictionary<int, Rectangle> m_mapAreas = new SortedDictionary<int, Rectangle>();
+		private Hashtable m_mapAreas = new Hashtable();
 
 		/// <summary> Sets the number of areas that can be defined</summary>
 		public virtual void InitializeInstance(int iMaxCropAreas)
@@ -59,11 +59,11 @@ namespace com.privato.upos.check
 		/// <returns>the area, or Rectangle.Empty when it is not defined or lies outside the image</returns>
 		public virtual Rectangle GetCropArea(int iID, int iImageWidth, int iImageHeight)
 		{
-			Rectangle objArea;
-			if (!m_mapAreas.TryGetValue(iID, out objArea))
+			if (!m_mapAreas.ContainsKey(iID))
 			{
 				return Rectangle.Empty;
 			}
+			Rectangle objArea = (Rectangle) m_mapAreas[iID];
 			if (objArea.Width == TO_EDGE)
 			{
 				objArea.Width = iImageWidth - objArea.X;
