@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections;
 using com.privato.upos.pntr.state;
 
 namespace com.privato.upos.check
@@ -48,7 +48,7 @@ namespace com.privato.upos.check
 		/// <summary> The sensor tells a check is in</summary>
 		protected bool m_bCheck;
 
-		private List<UpdateState> m_vSlipListeners = new List<UpdateState>();
+		private ArrayList m_vSlipListeners = new ArrayList();
 
 		public virtual int GetCheckSelect()
 		{
@@ -156,7 +156,7 @@ namespace com.privato.upos.check
 			}
 			lock (m_vSlipListeners)
 			{
-				aobjListeners = m_vSlipListeners.ToArray();
+				aobjListeners = (UpdateState[]) m_vSlipListeners.ToArray(typeof(UpdateState));
 			}
 			foreach (UpdateState objListener in aobjListeners)
 			{
