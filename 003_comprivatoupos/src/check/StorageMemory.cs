@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.IO;
 using Microsoft.PointOfService;
 
@@ -20,7 +20,7 @@ namespace com.privato.upos.check
 		private long m_lCapacity;
 
 		/// <summary> FileID and ImageTagData of the stored images by index</summary>
-		private SortedDictionary<int, string[]> m_mapImages = new SortedDictionary<int, string[]>();
+		private SortedList m_mapImages = new SortedList();
 
 		/// <summary> Opens the storage in a folder, which is made when it does not exist</summary>
 		/// <param name="strDirectory">folder</param>
@@ -119,7 +119,7 @@ namespace com.privato.upos.check
 		/// <summary> Deletes every stored image</summary>
 		public virtual void DeleteAll()
 		{
-			foreach (int iIndex in new System.Collections.ArrayList(m_mapImages.Keys))
+			foreach (int iIndex in new ArrayList(m_mapImages.Keys))
 			{
 				DeleteAt(iIndex);
 			}
@@ -157,11 +157,11 @@ namespace com.privato.upos.check
 
 		private int Find(int iField, string strValue)
 		{
-			foreach (KeyValuePair<int, string[]> objImage in m_mapImages)
+			foreach (DictionaryEntry objImage in m_mapImages)
 			{
-				if (objImage.Value[iField] == strValue)
+				if (((string[])objImage.Value)[iField] == strValue)
 				{
-					return objImage.Key;
+					return (int)objImage.Key;
 				}
 			}
 			return -1;
@@ -169,12 +169,11 @@ namespace com.privato.upos.check
 
 		private string[] GetInfo(int iFileIndex)
 		{
-			string[] astrInfo;
-			if (!m_mapImages.TryGetValue(iFileIndex, out astrInfo))
+			if (!m_mapImages.ContainsKey(iFileIndex))
 			{
 				throw new PosControlException("No image data exist.", ErrorCode.NoExist);
 			}
-			return astrInfo;
+			return (string[])m_mapImages[iFileIndex];
 		}
 
 		private long GetUsedSize()
