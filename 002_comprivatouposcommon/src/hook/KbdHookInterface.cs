@@ -24,18 +24,18 @@ namespace com.privato.uposcommon.hook
 		private extern static int KbdHookGetKeylockPosition();
 
 		/// <summary>The callback the module calls; held here so that it is never collected.</summary>
-		private static KbdDataCallBack s_objCallBack = new KbdDataCallBack(OnData);
+		private static KbdDataCallBack g_objCallBack = new KbdDataCallBack(OnData);
 
 		/// <summary>Data handed on and not yet read, by device type (HookConst.DEV_TYPE_*).</summary>
-		private static Queue[] s_aobjData = { new Queue(), new Queue() };
+		private static Queue[] g_aobjData = { new Queue(), new Queue() };
 
 		/// <summary>Whether the reads of a device type wait for data (its hook and thread run).</summary>
-		private static bool[] s_abReading = new bool[2];
+		private static bool[] g_abReading = new bool[2];
 
 		/// <summary>Reads that wait, by device type. StopThread returns when none does, and a read of a stopped hook
 		/// takes no lock, so that an interrupt sent to a stopped read thread never finds it waiting (under Mono it
 		/// would then be thrown later, outside the read).</summary>
-		private static int[] s_aiWaiting = new int[2];
+		private static int[] g_aiWaiting = new int[2];
 
 		/// <summary>Loads the module before its first call.</summary>
 		static KbdHookInterface()
@@ -47,7 +47,7 @@ namespace com.privato.uposcommon.hook
 		// method has run the static constructor; so only these methods, compiled at their first call, call the
 		// module.
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static int Start(int iDevType, int[] aiSentinel) { return KbdHookStart(iDevType, aiSentinel, aiSentinel.Length, s_objCallBack); }
+		private static int Start(int iDevType, int[] aiSentinel) { return KbdHookStart(iDevType, aiSentinel, aiSentinel.Length, g_objCallBack); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static int Stop(int iDevType) { return KbdHookStop(iDevType); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -78,9 +78,9 @@ namespace com.privato.uposcommon.hook
 			int iResult = Start(iDeviceType, aiSentinel);
 			if (iResult == HookConst.KBDHOOK_SUCCESS)
 			{
-				lock (s_aobjData)
+				lock (g_aobjData)
 				{
-					s_abReading[iDeviceType] = true;
+					g_abReading[iDeviceType] = true;
 				}
 			}
 			return iResult;
@@ -93,11 +93,11 @@ namespace com.privato.uposcommon.hook
 			int iResult = Stop(iDeviceType);
 			if (iResult == HookConst.KBDHOOK_SUCCESS)
 			{
-				lock (s_aobjData)
+				lock (g_aobjData)
 				{
-					s_abReading[iDeviceType] = false;
-					s_aobjData[iDeviceType].Clear();
-					Monitor.PulseAll(s_aobjData);
+					g_abReading[iDeviceType] = false;
+					g_aobjData[iDeviceType].Clear();
+					Monitor.PulseAll(g_aobjData);
 				}
 			}
 			return iResult;
@@ -110,13 +110,13 @@ namespace com.privato.uposcommon.hook
 			StopNativeThread(iDeviceType);
 			if (iDeviceType == HookConst.DEV_TYPE_MSR || iDeviceType == HookConst.DEV_TYPE_KEYLOCK)
 			{
-				lock (s_aobjData)
+				lock (g_aobjData)
 				{
-					s_abReading[iDeviceType] = false;
-					Monitor.PulseAll(s_aobjData);
-					while (s_aiWaiting[iDeviceType] > 0)
+					g_abReading[iDeviceType] = false;
+					Monitor.PulseAll(g_aobjData);
+					while (g_aiWaiting[iDeviceType] > 0)
 					{
-						Monitor.Wait(s_aobjData);
+						Monitor.Wait(g_aobjData);
 					}
 				}
 			}
@@ -148,22 +148,22 @@ namespace com.privato.uposcommon.hook
 		/// gives back null, as a stopped hook does.</summary>
 		private static Object Read(int iDeviceType)
 		{
-			if (!s_abReading[iDeviceType])
+			if (!g_abReading[iDeviceType])
 			{
 				return null;
 			}
-			lock (s_aobjData)
+			lock (g_aobjData)
 			{
-				while (s_aobjData[iDeviceType].Count == 0)
+				while (g_aobjData[iDeviceType].Count == 0)
 				{
-					if (!s_abReading[iDeviceType])
+					if (!g_abReading[iDeviceType])
 					{
 						return null;
 					}
-					s_aiWaiting[iDeviceType]++;
+					g_aiWaiting[iDeviceType]++;
 					try
 					{
-						Monitor.Wait(s_aobjData);
+						Monitor.Wait(g_aobjData);
 					}
 					catch (ThreadInterruptedException)
 					{
@@ -171,11 +171,11 @@ namespace com.privato.uposcommon.hook
 					}
 					finally
 					{
-						s_aiWaiting[iDeviceType]--;
-						Monitor.PulseAll(s_aobjData);
+						g_aiWaiting[iDeviceType]--;
+						Monitor.PulseAll(g_aobjData);
 					}
 				}
-				return s_aobjData[iDeviceType].Dequeue();
+				return g_aobjData[iDeviceType].Dequeue();
 			}
 		}
 
@@ -188,10 +188,10 @@ namespace com.privato.uposcommon.hook
 			}
 			byte[] abyData = new byte[iLength];
 			Marshal.Copy(objData, abyData, 0, iLength);
-			lock (s_aobjData)
+			lock (g_aobjData)
 			{
-				s_aobjData[iDevType].Enqueue(iDevType == HookConst.DEV_TYPE_KEYLOCK ? (Object) (int) abyData[0] : System.Text.Encoding.ASCII.GetString(abyData));
-				Monitor.PulseAll(s_aobjData);
+				g_aobjData[iDevType].Enqueue(iDevType == HookConst.DEV_TYPE_KEYLOCK ? (Object) (int) abyData[0] : System.Text.Encoding.ASCII.GetString(abyData));
+				Monitor.PulseAll(g_aobjData);
 			}
 		}
 	}

@@ -28,7 +28,7 @@ namespace com.privato.upos.stat
 		/// <summary>
 		/// The statistics each category keeps.
 		/// </summary>
-		private static XmlDocument s_objDefinition;
+		private static XmlDocument g_objDefinition;
 
 		/// <summary>
 		/// One statistic: its attributes (Name, ID, Group) and its value.
@@ -340,16 +340,16 @@ namespace com.privato.upos.stat
 		{
 			lock (typeof(CommonStatistics))
 			{
-				if (s_objDefinition == null)
+				if (g_objDefinition == null)
 				{
 					XmlDocument objDefinition = new XmlDocument();
 					using (Stream objStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("com.privato.upos.stat.StatisticsDefinition.xml"))
 					{
 						objDefinition.Load(objStream);
 					}
-					s_objDefinition = objDefinition;
+					g_objDefinition = objDefinition;
 				}
-				return s_objDefinition;
+				return g_objDefinition;
 			}
 		}
 

@@ -19,7 +19,7 @@ namespace com.privato.upos.stat
 			public int m_iCount;
 		}
 
-		private static readonly Dictionary<string, SharedStatistics> s_mapInstances = new Dictionary<string, SharedStatistics>();
+		private static readonly Dictionary<string, SharedStatistics> g_mapInstances = new Dictionary<string, SharedStatistics>();
 
 		/// <summary>
 		/// The save file of a device's statistics: one for each device (its name and serial
@@ -52,10 +52,10 @@ namespace com.privato.upos.stat
 		/// <returns>The statistics object, or null if its class cannot be created.</returns>
 		public static BaseStatistics CreateInstance(string strSaveFileName, string strCategory, StatisticsDataStruct objDataStruct, com.privato.pos.comm.BasePortControl objPortControl)
 		{
-			lock (s_mapInstances)
+			lock (g_mapInstances)
 			{
 				SharedStatistics objShared;
-				if (!s_mapInstances.TryGetValue(strSaveFileName, out objShared))
+				if (!g_mapInstances.TryGetValue(strSaveFileName, out objShared))
 				{
 					BaseStatistics objStatistics;
 					try
@@ -75,7 +75,7 @@ namespace com.privato.upos.stat
 					}
 					objShared = new SharedStatistics();
 					objShared.m_objStatistics = objStatistics;
-					s_mapInstances[strSaveFileName] = objShared;
+					g_mapInstances[strSaveFileName] = objShared;
 				}
 				objShared.m_objStatistics.Open(objDataStruct, objPortControl, new string[] { strCategory }, strSaveFileName);
 				objShared.m_iCount++;
@@ -89,17 +89,17 @@ namespace com.privato.upos.stat
 		/// <param name="strSaveFileName">Save file (GetSaveFileName).</param>
 		public static void DeleteInstance(string strSaveFileName)
 		{
-			lock (s_mapInstances)
+			lock (g_mapInstances)
 			{
 				SharedStatistics objShared;
-				if (strSaveFileName == null || !s_mapInstances.TryGetValue(strSaveFileName, out objShared))
+				if (strSaveFileName == null || !g_mapInstances.TryGetValue(strSaveFileName, out objShared))
 				{
 					return;
 				}
 				objShared.m_iCount--;
 				if (objShared.m_iCount <= 0)
 				{
-					s_mapInstances.Remove(strSaveFileName);
+					g_mapInstances.Remove(strSaveFileName);
 					objShared.m_objStatistics.Close();
 				}
 			}

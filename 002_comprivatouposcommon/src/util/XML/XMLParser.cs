@@ -34,7 +34,7 @@ namespace com.privato.uposcommon.util.XML
 		/// <summary>
 		/// The devices of every file read: device name, then section, then key and value.
 		/// </summary>
-		private static readonly Dictionary<string, Dictionary<string, Dictionary<string, string>>> s_mapDevices
+		private static readonly Dictionary<string, Dictionary<string, Dictionary<string, string>>> g_mapDevices
 			= new Dictionary<string, Dictionary<string, Dictionary<string, string>>>();
 
 		/// <summary>
@@ -68,7 +68,7 @@ namespace com.privato.uposcommon.util.XML
 			{
 				throw new XMLParserException("The device information file cannot be read: " + strFileName, e);
 			}
-			lock (s_mapDevices)
+			lock (g_mapDevices)
 			{
 				foreach (XmlNode objDevice in objDocument.DocumentElement.SelectNodes("Device"))
 				{
@@ -89,7 +89,7 @@ namespace com.privato.uposcommon.util.XML
 						}
 						mapSections[objSection.Name] = mapKeys;
 					}
-					s_mapDevices[((XmlElement)objDevice).GetAttribute("Name")] = mapSections;
+					g_mapDevices[((XmlElement)objDevice).GetAttribute("Name")] = mapSections;
 				}
 			}
 		}
@@ -110,9 +110,9 @@ namespace com.privato.uposcommon.util.XML
 		/// <exception cref="XMLParserException">No file read holds the device.</exception>
 		public virtual void LoadDeviceTree(string strDeviceName)
 		{
-			lock (s_mapDevices)
+			lock (g_mapDevices)
 			{
-				if (strDeviceName == null || !s_mapDevices.TryGetValue(strDeviceName, out m_mapSections))
+				if (strDeviceName == null || !g_mapDevices.TryGetValue(strDeviceName, out m_mapSections))
 				{
 					throw new XMLParserException("The device is not described: " + strDeviceName);
 				}

@@ -19,7 +19,7 @@ namespace com.privato.upos.check.image
 		protected int m_iFormat;
 
 		/// <summary> Whether the encoder of a MIME type takes 1 and 8 bit indexed bitmaps</summary>
-		private static Dictionary<string, bool> s_mapIndexed = new Dictionary<string, bool>();
+		private static Dictionary<string, bool> g_mapIndexed = new Dictionary<string, bool>();
 
 		/// <summary> Constructor</summary>
 		public CommonCodec()
@@ -110,10 +110,10 @@ namespace com.privato.upos.check.image
 		/// libgdiplus takes only RGB ones); tried once with a 1 dot image.</summary>
 		protected static bool TakesIndexed(string strMimeType)
 		{
-			lock (s_mapIndexed)
+			lock (g_mapIndexed)
 			{
 				bool bTakes;
-				if (!s_mapIndexed.TryGetValue(strMimeType, out bTakes))
+				if (!g_mapIndexed.TryGetValue(strMimeType, out bTakes))
 				{
 					try
 					{
@@ -124,7 +124,7 @@ namespace com.privato.upos.check.image
 					{
 						bTakes = false;
 					}
-					s_mapIndexed[strMimeType] = bTakes;
+					g_mapIndexed[strMimeType] = bTakes;
 				}
 				return bTakes;
 			}

@@ -8,7 +8,7 @@ namespace com.privato.upos.disp.win
 	public class DisplayWindowCommand
 	{
 		/// <summary>Code pages of the character sets and the display's character tables.</summary>
-		private static readonly int[,] s_aiCharacterTable = { { 437, 0 }, { 850, 2 }, { 852, 18 }, { 858, 19 }, { 866, 17 }, { 1252, 16 } };
+		private static readonly int[,] g_aiCharacterTable = { { 437, 0 }, { 850, 2 }, { 852, 18 }, { 858, 19 }, { 866, 17 }, { 1252, 16 } };
 
 		/// <summary>
 		/// Moves the cursor: US $ x y, the column and the row counted from 1.
@@ -25,11 +25,11 @@ namespace com.privato.upos.disp.win
 		public virtual byte[] GetCharacterTableCommand(int iCharacterSet)
 		{
 			int iTable = 0;
-			for (int i = 0; i < s_aiCharacterTable.GetLength(0); i++)
+			for (int i = 0; i < g_aiCharacterTable.GetLength(0); i++)
 			{
-				if (s_aiCharacterTable[i, 0] == iCharacterSet)
+				if (g_aiCharacterTable[i, 0] == iCharacterSet)
 				{
-					iTable = s_aiCharacterTable[i, 1];
+					iTable = g_aiCharacterTable[i, 1];
 				}
 			}
 			return new byte[] { 0x1B, (byte)'t', (byte)iTable };

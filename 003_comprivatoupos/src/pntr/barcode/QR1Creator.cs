@@ -16,7 +16,7 @@ namespace com.privato.upos.pntr.barcode
 		protected const int QUIET_ZONE_MODULES = 4;
 
 		/// <summary>Bytes a symbol of each version (1 to 40) holds at error correction level M.</summary>
-		protected static readonly int[] s_aiCapacity = {
+		protected static readonly int[] g_aiCapacity = {
 			14, 26, 42, 62, 84, 106, 122, 152, 180, 213, 251, 287, 331, 362, 412, 450, 504, 560, 624, 666,
 			711, 779, 857, 911, 997, 1059, 1125, 1190, 1264, 1370, 1452, 1538, 1628, 1722, 1809, 1911, 1989, 2099, 2213, 2331 };
 
@@ -63,7 +63,7 @@ namespace com.privato.upos.pntr.barcode
 			int iVersion = 0;
 			for (int i = 0; i < m_iMaxVersion; i++)
 			{
-				if (abyBarCodeData.Length <= s_aiCapacity[i])
+				if (abyBarCodeData.Length <= g_aiCapacity[i])
 				{
 					iVersion = i + 1;
 					break;

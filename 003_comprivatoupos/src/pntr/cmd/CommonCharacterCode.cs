@@ -12,7 +12,7 @@ namespace com.privato.upos.pntr.cmd
 		protected string m_strInternationalChar = "";
 
 		// Character sets and the code table number n of ESC t n that prints them.
-		protected static readonly int[,] s_aiCodeTable = new int[,] {
+		protected static readonly int[,] g_aiCodeTable = new int[,] {
 			{437, 0}, {998, 0}, {850, 2}, {860, 3}, {863, 4}, {865, 5}, {851, 11}, {853, 12},
 			{857, 13}, {737, 14}, {1252, 16}, {999, 16}, {866, 17}, {852, 18}, {858, 19},
 			{720, 32}, {775, 33}, {855, 34}, {861, 35}, {862, 36}, {864, 37}, {869, 38},
@@ -23,11 +23,11 @@ namespace com.privato.upos.pntr.cmd
 		// for it (Unicode and the two-byte sets are not selected by ESC t).
 		public static int GetCodeTableNumber(int iCodepage)
 		{
-			for (int i = 0; i < s_aiCodeTable.GetLength(0); i++)
+			for (int i = 0; i < g_aiCodeTable.GetLength(0); i++)
 			{
-				if (s_aiCodeTable[i, 0] == iCodepage)
+				if (g_aiCodeTable[i, 0] == iCodepage)
 				{
-					return s_aiCodeTable[i, 1];
+					return g_aiCodeTable[i, 1];
 				}
 			}
 			return -1;

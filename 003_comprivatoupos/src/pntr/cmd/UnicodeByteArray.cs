@@ -25,22 +25,22 @@ namespace com.privato.upos.pntr.cmd
 		private const byte FS = 0x1C;
 
 		/// <summary>Code tables of the standard command set: n of ESC t n and the character set.</summary>
-		private static readonly int[,] s_aiStandardTables = new int[,] {
+		private static readonly int[,] g_aiStandardTables = new int[,] {
 			{0, 437}, {2, 850}, {3, 860}, {4, 863}, {5, 865}, {11, 851}, {12, 853}, {13, 857},
 			{14, 737}, {16, 1252}, {17, 866}, {18, 852}, {19, 858}, {32, 720}, {33, 775}, {34, 855},
 			{35, 861}, {36, 862}, {37, 864}, {38, 869}, {41, 1098}, {44, 1125}, {45, 1250},
 			{46, 1251}, {47, 1253}, {48, 1254}, {49, 1255}, {50, 1256}, {51, 1257}, {52, 1258} };
 
 		/// <summary>Code tables (n, character set) of each device information file read.</summary>
-		private static readonly Dictionary<string, int[][]> s_mapTables = new Dictionary<string, int[][]>();
+		private static readonly Dictionary<string, int[][]> g_mapTables = new Dictionary<string, int[][]>();
 
 		/// <summary>Characters printed as a space.</summary>
-		private static int[] s_aiBlankSet = new int[0];
+		private static int[] g_aiBlankSet = new int[0];
 
 		/// <summary>Character sets accepted beside the code tables (blank pages 254, 255, ...).</summary>
-		private static int[] s_aiImplementedCodes = new int[0];
+		private static int[] g_aiImplementedCodes = new int[0];
 
-		private static readonly object s_objLock = new object();
+		private static readonly object g_objLock = new object();
 
 		private string m_strDeviceInfoName = "";
 		private int m_iCharacterSet = -1;
@@ -85,11 +85,11 @@ namespace com.privato.upos.pntr.cmd
 			{
 				return false;
 			}
-			lock (s_objLock)
+			lock (g_objLock)
 			{
-				s_mapTables[(strFileName == null) ? "" : strFileName] = aaiTables;
-				s_aiBlankSet = (aiBlankSet == null) ? new int[0] : (int[])aiBlankSet.Clone();
-				s_aiImplementedCodes = (aiImplementedCodes == null) ? new int[0] : (int[])aiImplementedCodes.Clone();
+				g_mapTables[(strFileName == null) ? "" : strFileName] = aaiTables;
+				g_aiBlankSet = (aiBlankSet == null) ? new int[0] : (int[])aiBlankSet.Clone();
+				g_aiImplementedCodes = (aiImplementedCodes == null) ? new int[0] : (int[])aiImplementedCodes.Clone();
 			}
 			return true;
 		}
@@ -100,9 +100,9 @@ namespace com.privato.upos.pntr.cmd
 			List<int[]> listTables = new List<int[]>();
 			if (strPath == null)
 			{
-				for (int i = 0; i < s_aiStandardTables.GetLength(0); i++)
+				for (int i = 0; i < g_aiStandardTables.GetLength(0); i++)
 				{
-					listTables.Add(new int[] { s_aiStandardTables[i, 0], s_aiStandardTables[i, 1] });
+					listTables.Add(new int[] { g_aiStandardTables[i, 0], g_aiStandardTables[i, 1] });
 				}
 				return listTables.ToArray();
 			}
@@ -141,17 +141,17 @@ namespace com.privato.upos.pntr.cmd
 		private int[][] GetTables()
 		{
 			int[][] aaiTables;
-			lock (s_objLock)
+			lock (g_objLock)
 			{
-				if (s_mapTables.TryGetValue(m_strDeviceInfoName, out aaiTables))
+				if (g_mapTables.TryGetValue(m_strDeviceInfoName, out aaiTables))
 				{
 					return aaiTables;
 				}
 			}
 			aaiTables = ReadTables(m_strDeviceInfoName);
-			lock (s_objLock)
+			lock (g_objLock)
 			{
-				s_mapTables[m_strDeviceInfoName] = aaiTables;
+				g_mapTables[m_strDeviceInfoName] = aaiTables;
 			}
 			return aaiTables;
 		}
@@ -296,7 +296,7 @@ namespace com.privato.upos.pntr.cmd
 		/// </summary>
 		private byte[] ConvertSingleByte(char cData)
 		{
-			if (Array.IndexOf(s_aiBlankSet, (int)cData) >= 0)
+			if (Array.IndexOf(g_aiBlankSet, (int)cData) >= 0)
 			{
 				return new byte[] { (byte)' ' };
 			}
@@ -304,7 +304,7 @@ namespace com.privato.upos.pntr.cmd
 			{
 				return new byte[] { (byte)cData };
 			}
-			if (m_iCharacterSet == 254 || m_iCharacterSet == 255 || (cData <= 0xFF && Array.IndexOf(s_aiImplementedCodes, m_iCharacterSet) >= 0))
+			if (m_iCharacterSet == 254 || m_iCharacterSet == 255 || (cData <= 0xFF && Array.IndexOf(g_aiImplementedCodes, m_iCharacterSet) >= 0))
 			{
 				return new byte[] { (byte)cData };
 			}

@@ -13,7 +13,7 @@ namespace com.privato.upos.pntr.image
     public class CheckImageFile : BaseCheckImageFile
     {
         /// <summary>4 × 4 ordered dither thresholds (0 to 255).</summary>
-        protected static readonly int[,] s_aiDither = {
+        protected static readonly int[,] g_aiDither = {
             { 8, 136, 40, 168 }, { 200, 72, 232, 104 }, { 56, 184, 24, 152 }, { 248, 120, 216, 88 } };
 
         protected Bitmap m_objImage = null;
@@ -179,7 +179,7 @@ namespace com.privato.upos.pntr.image
                     switch (iReduce)
                     {
                         case ImageConst.REDUCE_TYPE_DITHER:
-                            bBlack = dLevel < s_aiDither[y % 4, x % 4];
+                            bBlack = dLevel < g_aiDither[y % 4, x % 4];
                             break;
                         case ImageConst.REDUCE_TYPE_ERROR_DIFFUSION:
                         {

@@ -7,18 +7,18 @@ namespace com.privato.upos.pntr.nv
     /// </summary>
     public class NVImage
     {
-        private static readonly Dictionary<string, NVImageControl> s_mapControls = new Dictionary<string, NVImageControl>();
+        private static readonly Dictionary<string, NVImageControl> g_mapControls = new Dictionary<string, NVImageControl>();
 
         public static NVImageControl GetInstance(string strLogicalName, int iLevel)
         {
             string strName = (strLogicalName == null) ? "" : strLogicalName;
-            lock (s_mapControls)
+            lock (g_mapControls)
             {
                 NVImageControl objControl;
-                if (!s_mapControls.TryGetValue(strName, out objControl))
+                if (!g_mapControls.TryGetValue(strName, out objControl))
                 {
                     objControl = new NVImageControl(strName, iLevel);
-                    s_mapControls[strName] = objControl;
+                    g_mapControls[strName] = objControl;
                 }
                 return objControl;
             }
