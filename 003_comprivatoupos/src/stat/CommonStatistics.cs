@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.IO;
 using System.Reflection;
 using System.Xml;
@@ -35,26 +35,26 @@ namespace com.privato.upos.stat
 		/// </summary>
 		private class StatisticItem
 		{
-			public Dictionary<string, string> m_mapAttributes = new Dictionary<string, string>();
+			public Hashtable m_mapAttributes = new Hashtable();
 			public string m_strValue = "0";
 
 			public string GetName()
 			{
-				return m_mapAttributes[ATTR_NAME];
+				return (string)m_mapAttributes[ATTR_NAME];
 			}
 			public string GetGroup()
 			{
-				return m_mapAttributes[StatisticsPropertyConst.DVS_STR_ATTR_GROUP];
+				return (string)m_mapAttributes[StatisticsPropertyConst.DVS_STR_ATTR_GROUP];
 			}
 			public int GetID()
 			{
-				return int.Parse(m_mapAttributes[StatisticsPropertyConst.DVS_STR_ATTR_ID]);
+				return int.Parse((string)m_mapAttributes[StatisticsPropertyConst.DVS_STR_ATTR_ID]);
 			}
 		}
 
 		private StatisticsDataStruct m_objDataStruct;
 		private string m_strSaveFileName;
-		private Dictionary<string, List<StatisticItem>> m_mapCategories = new Dictionary<string, List<StatisticItem>>();
+		private Hashtable m_mapCategories = new Hashtable();
 
 		public virtual void Open(StatisticsDataStruct objDataStruct, com.privato.pos.comm.BasePortControl objPortControl, string[] strCategories, string strSaveFileName)
 		{
@@ -69,7 +69,7 @@ namespace com.privato.upos.stat
 					{
 						continue;
 					}
-					List<StatisticItem> vItems = new List<StatisticItem>();
+					ArrayList vItems = new ArrayList();
 					foreach (XmlElement objDefinition in GetDefinition().SelectNodes("/Statistics/Category[@Name='" + strCategory + "']/Statistic"))
 					{
 						StatisticItem objItem = new StatisticItem();
@@ -133,7 +133,7 @@ namespace com.privato.upos.stat
 				// A name the category does not keep is answered with an empty value.
 				foreach (string strName in statisticsBuffer.Split(','))
 				{
-					List<StatisticItem> vItems = FindItems(strCategory, strName.Trim());
+					ArrayList vItems = FindItems(strCategory, strName.Trim());
 					if (vItems.Count == 0 && !IsGroupName(strName.Trim()))
 					{
 						AppendParameter(objRoot, "Parameter", strName.Trim(), "");
@@ -255,13 +255,15 @@ namespace com.privato.upos.stat
 		{
 			lock (this)
 			{
-				List<StatisticItem> vItems;
-				if (m_mapCategories.TryGetValue(strCategory, out vItems))
+				ArrayList vItems = (ArrayList)m_mapCategories[strCategory];
+				if (vItems != null)
 				{
-					StatisticItem objItem = vItems.Find(o => o.GetName() == strSysName);
-					if (objItem != null)
+					foreach (StatisticItem objItem in vItems)
 					{
-						return objItem.m_strValue;
+						if (objItem.GetName() == strSysName)
+						{
+							return objItem.m_strValue;
+						}
 					}
 				}
 				return "";
@@ -271,12 +273,12 @@ namespace com.privato.upos.stat
 		/// <summary>
 		/// The statistics named by a buffer; a name the category does not keep is illegal.
 		/// </summary>
-		private List<StatisticItem> SelectItems(string strCategory, string statisticsBuffer)
+		private ArrayList SelectItems(string strCategory, string statisticsBuffer)
 		{
-			List<StatisticItem> vSelected = new List<StatisticItem>();
+			ArrayList vSelected = new ArrayList();
 			foreach (string strName in statisticsBuffer.Split(','))
 			{
-				List<StatisticItem> vItems = FindItems(strCategory, strName.Trim());
+				ArrayList vItems = FindItems(strCategory, strName.Trim());
 				if (vItems.Count == 0 && !IsGroupName(strName.Trim()))
 				{
 					throw new PosControlException("The statistic is not defined: " + strName, ErrorCode.Illegal, 1004);
@@ -289,18 +291,22 @@ namespace com.privato.upos.stat
 		/// <summary>
 		/// The statistics of a category that a name stands for: itself, or a whole group.
 		/// </summary>
-		private List<StatisticItem> FindItems(string strCategory, string strName)
+		private ArrayList FindItems(string strCategory, string strName)
 		{
-			List<StatisticItem> vItems;
-			if (!m_mapCategories.TryGetValue(strCategory, out vItems))
+			ArrayList vItems = (ArrayList)m_mapCategories[strCategory];
+			ArrayList vFound = new ArrayList();
+			if (vItems == null)
 			{
-				return new List<StatisticItem>();
+				return vFound;
 			}
-			if (IsGroupName(strName))
+			foreach (StatisticItem objItem in vItems)
 			{
-				return vItems.FindAll(o => strName == "" || o.GetGroup() == strName);
+				if (IsGroupName(strName) ? (strName == "" || objItem.GetGroup() == strName) : objItem.GetName() == strName)
+				{
+					vFound.Add(objItem);
+				}
 			}
-			return vItems.FindAll(o => o.GetName() == strName);
+			return vFound;
 		}
 
 		/// <summary>
@@ -313,12 +319,18 @@ namespace com.privato.upos.stat
 
 		private StatisticItem FindItem(string strCategory, int iStatisticsID)
 		{
-			List<StatisticItem> vItems;
-			if (!m_mapCategories.TryGetValue(strCategory, out vItems))
+			ArrayList vItems = (ArrayList)m_mapCategories[strCategory];
+			if (vItems != null)
 			{
-				return null;
+				foreach (StatisticItem objItem in vItems)
+				{
+					if (objItem.GetID() == iStatisticsID)
+					{
+						return objItem;
+					}
+				}
 			}
-			return vItems.Find(o => o.GetID() == iStatisticsID);
+			return null;
 		}
 
 		private void CountByName(string strCategory, string strName, int iValue)
@@ -380,7 +392,7 @@ namespace com.privato.upos.stat
 				return;
 			}
 			XmlDocument objSaved = LoadSaveFile();
-			foreach (KeyValuePair<string, List<StatisticItem>> objPair in m_mapCategories)
+			foreach (DictionaryEntry objPair in m_mapCategories)
 			{
 				XmlNode objOld = objSaved.SelectSingleNode("/Statistics/Category[@Name='" + objPair.Key + "']");
 				if (objOld != null)
@@ -388,8 +400,8 @@ namespace com.privato.upos.stat
 					objSaved.DocumentElement.RemoveChild(objOld);
 				}
 				XmlElement objCategory = objSaved.CreateElement("Category");
-				objCategory.SetAttribute(ATTR_NAME, objPair.Key);
-				foreach (StatisticItem objItem in objPair.Value)
+				objCategory.SetAttribute(ATTR_NAME, (string)objPair.Key);
+				foreach (StatisticItem objItem in (ArrayList)objPair.Value)
 				{
 					XmlElement objStatistic = AppendText(objCategory, "Statistic", objItem.m_strValue);
 					objStatistic.SetAttribute(ATTR_NAME, objItem.GetName());

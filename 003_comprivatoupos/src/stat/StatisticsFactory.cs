@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.IO;
 
 namespace com.privato.upos.stat
@@ -19,7 +19,7 @@ namespace com.privato.upos.stat
 			public int m_iCount;
 		}
 
-		private static readonly Dictionary<string, SharedStatistics> g_mapInstances = new Dictionary<string, SharedStatistics>();
+		private static readonly Hashtable g_mapInstances = new Hashtable();
 
 		/// <summary>
 		/// The save file of a device's statistics: one for each device (its name and serial
@@ -54,8 +54,8 @@ namespace com.privato.upos.stat
 		{
 			lock (g_mapInstances)
 			{
-				SharedStatistics objShared;
-				if (!g_mapInstances.TryGetValue(strSaveFileName, out objShared))
+				SharedStatistics objShared = (SharedStatistics)g_mapInstances[strSaveFileName];
+				if (objShared == null)
 				{
 					BaseStatistics objStatistics;
 					try
@@ -91,8 +91,8 @@ namespace com.privato.upos.stat
 		{
 			lock (g_mapInstances)
 			{
-				SharedStatistics objShared;
-				if (strSaveFileName == null || !g_mapInstances.TryGetValue(strSaveFileName, out objShared))
+				SharedStatistics objShared = (strSaveFileName == null) ? null : (SharedStatistics)g_mapInstances[strSaveFileName];
+				if (objShared == null)
 				{
 					return;
 				}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
@@ -34,8 +35,7 @@ namespace com.privato.uposcommon.util.XML
 		/// <summary>
 		/// The devices of every file read: device name, then section, then key and value.
 		/// </summary>
-		private static readonly Dictionary<string, Dictionary<string, Dictionary<string, string>>> g_mapDevices
-			= new Dictionary<string, Dictionary<string, Dictionary<string, string>>>();
+		private static readonly Hashtable g_mapDevices = new Hashtable();
 
 		/// <summary>
 		/// Name of the loaded device.
@@ -43,9 +43,9 @@ namespace com.privato.uposcommon.util.XML
 		private string m_strDeviceName;
 
 		/// <summary>
-		/// Sections of the loaded device.
+		/// Sections of the loaded device, in the order of the file (GetValue(strKey) takes the first).
 		/// </summary>
-		private Dictionary<string, Dictionary<string, string>> m_mapSections;
+		private Dictionary<string, Hashtable> m_mapSections;
 
 		/// <summary>
 		/// Reads a device-information file; the devices it holds replace those of the same name.
@@ -72,14 +72,14 @@ namespace com.privato.uposcommon.util.XML
 			{
 				foreach (XmlNode objDevice in objDocument.DocumentElement.SelectNodes("Device"))
 				{
-					Dictionary<string, Dictionary<string, string>> mapSections = new Dictionary<string, Dictionary<string, string>>();
+					Dictionary<string, Hashtable> mapSections = new Dictionary<string, Hashtable>();
 					foreach (XmlNode objSection in objDevice.ChildNodes)
 					{
 						if (objSection.NodeType != XmlNodeType.Element)
 						{
 							continue;
 						}
-						Dictionary<string, string> mapKeys = new Dictionary<string, string>();
+						Hashtable mapKeys = new Hashtable();
 						foreach (XmlNode objKey in objSection.ChildNodes)
 						{
 							if (objKey.NodeType == XmlNodeType.Element)
@@ -112,7 +112,7 @@ namespace com.privato.uposcommon.util.XML
 		{
 			lock (g_mapDevices)
 			{
-				if (strDeviceName == null || !g_mapDevices.TryGetValue(strDeviceName, out m_mapSections))
+				if (strDeviceName == null || (m_mapSections = (Dictionary<string, Hashtable>)g_mapDevices[strDeviceName]) == null)
 				{
 					throw new XMLParserException("The device is not described: " + strDeviceName);
 				}
@@ -134,29 +134,27 @@ namespace com.privato.uposcommon.util.XML
 
 		public virtual string GetValue(string strSection, string strKey)
 		{
-			Dictionary<string, string> mapKeys;
-			string strValue;
+			Hashtable mapKeys;
 			if (m_mapSections == null || !m_mapSections.TryGetValue(strSection, out mapKeys))
 			{
 				throw new XMLParserException("The section is not described: " + strSection);
 			}
-			if (!mapKeys.TryGetValue(strKey, out strValue))
+			if (!mapKeys.ContainsKey(strKey))
 			{
 				throw new XMLParserException("The key is not described: " + strSection + "/" + strKey);
 			}
-			return strValue;
+			return (string)mapKeys[strKey];
 		}
 
 		public virtual string GetValue(string strKey)
 		{
-			string strValue;
 			if (m_mapSections != null)
 			{
-				foreach (Dictionary<string, string> mapKeys in m_mapSections.Values)
+				foreach (Hashtable mapKeys in m_mapSections.Values)
 				{
-					if (mapKeys.TryGetValue(strKey, out strValue))
+					if (mapKeys.ContainsKey(strKey))
 					{
-						return strValue;
+						return (string)mapKeys[strKey];
 					}
 				}
 			}

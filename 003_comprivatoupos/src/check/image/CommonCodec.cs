@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -19,7 +19,7 @@ namespace com.privato.upos.check.image
 		protected int m_iFormat;
 
 		/// <summary> Whether the encoder of a MIME type takes 1 and 8 bit indexed bitmaps</summary>
-		private static Dictionary<string, bool> g_mapIndexed = new Dictionary<string, bool>();
+		private static Hashtable g_mapIndexed = new Hashtable();
 
 		/// <summary> Constructor</summary>
 		public CommonCodec()
@@ -113,7 +113,7 @@ namespace com.privato.upos.check.image
 			lock (g_mapIndexed)
 			{
 				bool bTakes;
-				if (!g_mapIndexed.TryGetValue(strMimeType, out bTakes))
+				if (!g_mapIndexed.ContainsKey(strMimeType))
 				{
 					try
 					{
@@ -126,7 +126,7 @@ namespace com.privato.upos.check.image
 					}
 					g_mapIndexed[strMimeType] = bTakes;
 				}
-				return bTakes;
+				return (bool)g_mapIndexed[strMimeType];
 			}
 		}
 

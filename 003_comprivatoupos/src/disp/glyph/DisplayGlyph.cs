@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections;
 using com.privato.uposcommon;
 using com.privato.uposcommon.util;
 
@@ -20,7 +20,7 @@ namespace com.privato.upos.disp.glyph
 		private int m_iGlyphWidth;
 		private int m_iGlyphHeight;
 		private int m_iMaxGlyphCount;
-		private SortedDictionary<int, byte[]> m_mapGlyphCommand = new SortedDictionary<int, byte[]>();
+		private Hashtable m_mapGlyphCommand = new Hashtable();
 		private int m_iWorkCode = -1;
 		private byte[] m_abyWorkCommand;
 
@@ -113,9 +113,11 @@ namespace com.privato.upos.disp.glyph
 		public virtual byte[] GetAllGlyphDataCommand()
 		{
 			ByteArray oCommand = new ByteArray(new byte[0]);
-			foreach (byte[] abyCommand in m_mapGlyphCommand.Values)
+			ArrayList vCodes = new ArrayList(m_mapGlyphCommand.Keys);
+			vCodes.Sort();
+			foreach (int iCode in vCodes)
 			{
-				oCommand.Append(abyCommand);
+				oCommand.Append((byte[])m_mapGlyphCommand[iCode]);
 			}
 			return oCommand.GetBytes();
 		}

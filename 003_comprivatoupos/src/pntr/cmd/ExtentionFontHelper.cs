@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using com.privato.upos.pntr.prop;
 
 namespace com.privato.upos.pntr.cmd
@@ -89,9 +89,9 @@ namespace com.privato.upos.pntr.cmd
 		}
 
 		/// <summary>Extension fonts of the station registered the given way.</summary>
-		protected virtual List<int> GetFonts(int iStation, int iRegistered)
+		protected virtual ArrayList GetFonts(int iStation, int iRegistered)
 		{
-			List<int> listFonts = new List<int>();
+			ArrayList listFonts = new ArrayList();
 			for (int i = 0; i < m_aiRegistered.Length; i++)
 			{
 				if (m_aiStation[i] == iStation && m_aiRegistered[i] == iRegistered)
@@ -128,7 +128,7 @@ namespace com.privato.upos.pntr.cmd
 		/// <summary>The character set list with the code pages of the extension fonts, ascending.</summary>
 		public virtual int[] GetPrintableCharacterSet()
 		{
-			List<int> listSets = new List<int>(m_aiCharacterSetList);
+			ArrayList listSets = new ArrayList(m_aiCharacterSetList);
 			for (int i = 0; i < m_aiCodePage.Length; i++)
 			{
 				if (m_aiRegistered[i] != REGISTERED_NONE && !listSets.Contains(m_aiCodePage[i]))
@@ -137,7 +137,7 @@ namespace com.privato.upos.pntr.cmd
 				}
 			}
 			listSets.Sort();
-			return listSets.ToArray();
+			return (int[])listSets.ToArray(typeof(int));
 		}
 
 		/// <summary>
@@ -146,10 +146,10 @@ namespace com.privato.upos.pntr.cmd
 		/// </summary>
 		public virtual int GetPrintableCharacterSet(int iStation, int iFontIndex)
 		{
-			List<int> listFonts = GetFonts(iStation, REGISTERED_REPLACED);
+			ArrayList listFonts = GetFonts(iStation, REGISTERED_REPLACED);
 			if (iFontIndex >= 0 && iFontIndex < listFonts.Count)
 			{
-				return m_aiCodePage[listFonts[iFontIndex]];
+				return m_aiCodePage[(int)listFonts[iFontIndex]];
 			}
 			return XmlDeviceInfoConst.CODE_UNICODE;
 		}
@@ -160,12 +160,12 @@ namespace com.privato.upos.pntr.cmd
 		/// </summary>
 		public virtual int GetDefaultFontValue(int iStation, int iKind)
 		{
-			List<int> listFonts = GetFonts(iStation, REGISTERED_REPLACED);
+			ArrayList listFonts = GetFonts(iStation, REGISTERED_REPLACED);
 			if (listFonts.Count == 0)
 			{
 				return 0;
 			}
-			int i = listFonts[0];
+			int i = (int)listFonts[0];
 			switch (iKind)
 			{
 				case VALUE_WIDTH: return m_aiWidth[i];
@@ -179,7 +179,7 @@ namespace com.privato.upos.pntr.cmd
 		/// <summary>Characters a line of the given width holds in each replacing font, ascending.</summary>
 		public virtual int[] GetLineCharsList(int iStation, int iLineWidth)
 		{
-			List<int> listChars = new List<int>();
+			ArrayList listChars = new ArrayList();
 			foreach (int i in GetFonts(iStation, REGISTERED_REPLACED))
 			{
 				if (m_aiWidth[i] > 0 && !listChars.Contains(iLineWidth / m_aiWidth[i]))
@@ -188,13 +188,13 @@ namespace com.privato.upos.pntr.cmd
 				}
 			}
 			listChars.Sort();
-			return listChars.ToArray();
+			return (int[])listChars.ToArray(typeof(int));
 		}
 
 		/// <summary>Code pages only the extension fonts of the station print; null when none.</summary>
 		public virtual int[] GetFlexibleOnlyCodepage(int iStation)
 		{
-			List<int> listSets = new List<int>();
+			ArrayList listSets = new ArrayList();
 			for (int i = 0; i < m_aiCodePage.Length; i++)
 			{
 				if (m_aiStation[i] == iStation && m_aiRegistered[i] != REGISTERED_NONE
@@ -203,7 +203,7 @@ namespace com.privato.upos.pntr.cmd
 					listSets.Add(m_aiCodePage[i]);
 				}
 			}
-			return (listSets.Count == 0) ? null : listSets.ToArray();
+			return (listSets.Count == 0) ? null : (int[])listSets.ToArray(typeof(int));
 		}
 
 		/// <summary>Characters printed as a space: none are configured.</summary>
@@ -221,10 +221,10 @@ namespace com.privato.upos.pntr.cmd
 			ExtentionFontDeviceCapabilityStruct objExCapStruct = new ExtentionFontDeviceCapabilityStruct(objCapStruct);
 			for (int iStation = 0; iStation < 3; iStation++)
 			{
-				List<int> listFonts = GetFonts(iStation, REGISTERED_REPLACED);
+				ArrayList listFonts = GetFonts(iStation, REGISTERED_REPLACED);
 				for (int iFont = 0; iFont < listFonts.Count; iFont++)
 				{
-					int i = listFonts[iFont];
+					int i = (int)listFonts[iFont];
 					ExtentionCharacterStruct objFont = new ExtentionCharacterStruct();
 					objFont.SetFontType(iFont);
 					objFont.SetWidth(m_aiWidth[i]);

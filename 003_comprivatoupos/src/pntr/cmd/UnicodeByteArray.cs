@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -32,7 +32,7 @@ namespace com.privato.upos.pntr.cmd
 			{46, 1251}, {47, 1253}, {48, 1254}, {49, 1255}, {50, 1256}, {51, 1257}, {52, 1258} };
 
 		/// <summary>Code tables (n, character set) of each device information file read.</summary>
-		private static readonly Dictionary<string, int[][]> g_mapTables = new Dictionary<string, int[][]>();
+		private static readonly Hashtable g_mapTables = new Hashtable();
 
 		/// <summary>Characters printed as a space.</summary>
 		private static int[] g_aiBlankSet = new int[0];
@@ -97,14 +97,14 @@ namespace com.privato.upos.pntr.cmd
 		private static int[][] ReadTables(string strFileName)
 		{
 			string strPath = FindFile(strFileName);
-			List<int[]> listTables = new List<int[]>();
+			ArrayList listTables = new ArrayList();
 			if (strPath == null)
 			{
 				for (int i = 0; i < g_aiStandardTables.GetLength(0); i++)
 				{
 					listTables.Add(new int[] { g_aiStandardTables[i, 0], g_aiStandardTables[i, 1] });
 				}
-				return listTables.ToArray();
+				return (int[][])listTables.ToArray(typeof(int[]));
 			}
 			foreach (string strLine in File.ReadAllLines(strPath))
 			{
@@ -120,7 +120,7 @@ namespace com.privato.upos.pntr.cmd
 				}
 				listTables.Add(new int[] { Int32.Parse(astrPart[0].Trim()), Int32.Parse(astrPart[1].Trim()) });
 			}
-			return listTables.ToArray();
+			return (int[][])listTables.ToArray(typeof(int[]));
 		}
 
 		private static string FindFile(string strFileName)
@@ -143,7 +143,8 @@ namespace com.privato.upos.pntr.cmd
 			int[][] aaiTables;
 			lock (g_objLock)
 			{
-				if (g_mapTables.TryGetValue(m_strDeviceInfoName, out aaiTables))
+				aaiTables = (int[][])g_mapTables[m_strDeviceInfoName];
+				if (aaiTables != null)
 				{
 					return aaiTables;
 				}

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections;
 
 namespace com.privato.upos.pntr.nv
 {
@@ -7,15 +7,15 @@ namespace com.privato.upos.pntr.nv
     /// </summary>
     public class NVImage
     {
-        private static readonly Dictionary<string, NVImageControl> g_mapControls = new Dictionary<string, NVImageControl>();
+        private static readonly Hashtable g_mapControls = new Hashtable();
 
         public static NVImageControl GetInstance(string strLogicalName, int iLevel)
         {
             string strName = (strLogicalName == null) ? "" : strLogicalName;
             lock (g_mapControls)
             {
-                NVImageControl objControl;
-                if (!g_mapControls.TryGetValue(strName, out objControl))
+                NVImageControl objControl = (NVImageControl)g_mapControls[strName];
+                if (objControl == null)
                 {
                     objControl = new NVImageControl(strName, iLevel);
                     g_mapControls[strName] = objControl;

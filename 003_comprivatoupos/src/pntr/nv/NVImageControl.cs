@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 using System.IO;
 using System.Text;
 using com.privato.uposcommon.util.XML;
@@ -18,8 +18,8 @@ namespace com.privato.upos.pntr.nv
 
         protected string m_strFileName;
         protected int m_iMaxImages;
-        protected List<NVImageStruct> m_listImages = new List<NVImageStruct>();
-        protected Dictionary<int, byte[]> m_mapCommands = new Dictionary<int, byte[]>();
+        protected ArrayList m_listImages = new ArrayList();
+        protected Hashtable m_mapCommands = new Hashtable();
         protected int m_iLastRegistered = 0;
 
         public NVImageControl(string strLogicalName, int iLevel)
@@ -105,8 +105,7 @@ namespace com.privato.upos.pntr.nv
         {
             lock (this)
             {
-                byte[] abyCommand;
-                return m_mapCommands.TryGetValue(iKeyCode, out abyCommand) ? abyCommand : null;
+                return (byte[])m_mapCommands[iKeyCode];
             }
         }
 
@@ -118,7 +117,7 @@ namespace com.privato.upos.pntr.nv
                 int[] aiKeys = new int[m_listImages.Count];
                 for (int i = 0; i < aiKeys.Length; i++)
                 {
-                    aiKeys[i] = m_listImages[i].GetKeyCode();
+                    aiKeys[i] = ((NVImageStruct)m_listImages[i]).GetKeyCode();
                 }
                 return aiKeys;
             }
@@ -215,8 +214,7 @@ namespace com.privato.upos.pntr.nv
             StringBuilder objText = new StringBuilder();
             foreach (NVImageStruct objImage in m_listImages)
             {
-                byte[] abyCommand;
-                m_mapCommands.TryGetValue(objImage.GetKeyCode(), out abyCommand);
+                byte[] abyCommand = (byte[])m_mapCommands[objImage.GetKeyCode()];
                 objText.Append(objImage.GetKeyCode()).Append('|').Append(objImage.GetFileName().Replace('|', '/')).Append('|')
                     .Append(objImage.GetImageWidth()).Append('|').Append(objImage.GetImageHeight()).Append('|')
                     .Append(objImage.GetPrintingDPI()).Append('|').Append(objImage.GetUsedColor()).Append('|')
