@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections;
 
 namespace com.privato.upos.pntr.nv
 {
@@ -7,18 +7,18 @@ namespace com.privato.upos.pntr.nv
     /// </summary>
     public class NVImage
     {
-        private static readonly Dictionary<string, NVImageControl> s_mapControls = new Dictionary<string, NVImageControl>();
+        private static readonly Hashtable g_mapControls = new Hashtable();
 
         public static NVImageControl GetInstance(string strLogicalName, int iLevel)
         {
             string strName = (strLogicalName == null) ? "" : strLogicalName;
-            lock (s_mapControls)
+            lock (g_mapControls)
             {
-                NVImageControl objControl;
-                if (!s_mapControls.TryGetValue(strName, out objControl))
+                NVImageControl objControl = (NVImageControl)g_mapControls[strName];
+                if (objControl == null)
                 {
                     objControl = new NVImageControl(strName, iLevel);
-                    s_mapControls[strName] = objControl;
+                    g_mapControls[strName] = objControl;
                 }
                 return objControl;
             }
