@@ -118,6 +118,14 @@ public class DrawerTests : IDisposable
 	}
 
 	[Fact]
+	public void TheKickIsWrittenWhenOpenDrawerReturnsSoACloseAtOnceKeepsIt()
+	{
+		Drawer("Drawer", "open", "claim", "enable", "openDrawer", "close");
+		byte[] aby = m_objDevice.Recorded("ESDPRT001");
+		Assert.Equal(new byte[] { 0x1B, 0x70, 0, 2, 5 }, aby.Skip(aby.Length - 5));
+	}
+
+	[Fact]
 	public void OpenDrawerWhileNotEnabledFailsDisabled()
 	{
 		Drawer("Drawer", "open", "claim");

@@ -14,8 +14,8 @@ namespace com.privato.pos.comm
 	/// <summary>
 	/// Port control object that the services use (PortControlFactory.CreateInstance). One object serves every
 	/// user of equal PortInitStructs; the port is physically open while at least one user has opened it.
-	/// In asynchronous mode (the default) received data comes as DataEvent and WritePort queues its data;
-	/// each WritePort ends with a SendEvent carrying its ID.
+	/// In asynchronous mode (the default) received data comes as DataEvent. WritePort queues its data and waits
+	/// until it is sent; each WritePort ends with a SendEvent carrying its ID.
 	/// </summary>
 	public interface BasePortControl
 	{
@@ -37,7 +37,7 @@ namespace com.privato.pos.comm
 		/// <summary>Drops the queued data of the sender and closes the port for it.</summary>
 		void ClosePort(object objSender);
 		/// <summary>Writes data with flow control iFlow (0: none) in pieces of iMaxOutputSize (0: whole),
-		///  asynchronously in asynchronous mode; iTimeout -1 is the transmit timeout of the port.</summary>
+		///  after the data queued before it, and waits for the end; iTimeout -1 is the transmit timeout of the port.</summary>
 		void WritePort(byte[] abyData, int iLength, int iMaxOutputSize, int iID, int iFlow, int iTimeout, object objSender);
 		/// <summary>Writes data at once, without flow control, and waits for the end.</summary>
 		void WritePort(byte[] abyData, int iLength, int iMaxOutputSize, int iTimeout, object objSender);

@@ -153,11 +153,7 @@ namespace com.privato.pos.comm
 
 		public virtual void WritePort(byte[] abyData, int iLength, int iMaxOutputSize, int iID, int iFlow, int iTimeout, object objSender)
 		{
-			SendItem objItem = AddItem(abyData, 0, iLength, iMaxOutputSize, iID, iFlow, iTimeout, objSender, true);
-			if (!m_bAsyncMode)
-			{
-				WaitItem(objItem);
-			}
+			WaitItem(AddItem(abyData, 0, iLength, iMaxOutputSize, iID, iFlow, iTimeout, objSender, true));
 		}
 
 		public virtual void WritePort(byte[] abyData, int iLength, int iMaxOutputSize, int iTimeout, object objSender)
