@@ -166,8 +166,8 @@ public class CoreTests : IDisposable
 		Assert.True(objService.Ended.WaitOne(10000));
 		Assert.Equal(2200, objService.End);
 		Assert.Equal(new[] { "check", "check", "check", "check", "check", "start", "end" }, objService.Calls.ToArray());
-		// Progress goes up by at least the range of 20 percent, to 100 percent.
-		Assert.Equal(2200, objService.Progress[objService.Progress.Count - 1]);
+		// Progress goes up by at least the range of 20 percent, below 100 percent: 2200 is the end's alone.
+		Assert.True(objService.Progress[objService.Progress.Count - 1] < 2200);
 		for (int i = 0; i < objService.Progress.Count; i++)
 		{
 			Assert.True((objService.Progress[i] - 2100) / 20 > (i == 0 ? 0 : (objService.Progress[i - 1] - 2100) / 20));

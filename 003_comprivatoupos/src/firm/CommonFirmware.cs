@@ -17,7 +17,7 @@ namespace com.privato.upos.firm
 	/// An update runs on a thread of its own: the service releases its port for it
 	/// (BaseNotifyFirmProcess.ProcessStartOfFirm) and takes it back after it
 	/// (ProcessEndOfFirm); the listener (BaseFirmEventListener) hears of its progress, with the
-	/// UnifiedPOS StatusUpdate values 2101 to 2200, of any error and of its end.
+	/// UnifiedPOS StatusUpdate values 2101 to 2199, of any error and of its end (2200 when done).
 	/// </remarks>
 	public class CommonFirmware : BaseFirmware, BaseNotifyFirmCondition
 	{
@@ -123,19 +123,19 @@ namespace com.privato.upos.firm
 
 		/// <summary>
 		/// Reports the percent written: each change when NotifyAllProgressEvent is set, else each
-		/// time it passes a multiple of FirmProgressRange.
+		/// time it passes a multiple of FirmProgressRange; 100 percent is the end event's (2200).
 		/// </summary>
 		public virtual void NotifyProgress(int iProgress)
 		{
 			lock (m_objFirmwareInitStruct)
 			{
 				int iRange = m_objFirmwareInitStruct.GetFirmProgressRange();
-				if (iProgress <= m_iLastProgress)
+				if (iProgress <= m_iLastProgress || iProgress >= 100)
 				{
 					return;
 				}
 				if (!m_objFirmwareInitStruct.GetNotifyAllProgressEvent() && iRange > 0
-					&& iProgress < 100 && iProgress / iRange == m_iLastProgress / iRange)
+					&& iProgress / iRange == m_iLastProgress / iRange)
 				{
 					return;
 				}
