@@ -93,8 +93,9 @@ namespace com.privato.upos.pntr.io
             lock (m_objLockPrinted)
             {
                 // Ignores iID and marks everything sent so far as printed, because responses are
-                // not tagged per transmission.
-                m_iLastPrintedID = m_iLastTransmitID;
+                // not tagged per transmission: up to the output in hand (m_iTransmitID), as the
+                // answer can come before its WritePort returns.
+                m_iLastPrintedID = m_iTransmitID;
 
                 System.Threading.Monitor.Pulse(m_objLockPrinted);
             }
@@ -111,8 +112,8 @@ namespace com.privato.upos.pntr.io
                     // path reports error 5009 instead of a timeout.
                     if (iStateType == 1)
                     {
-                        m_iLastErrorID = m_iLastTransmitID;
-                        m_iLastPowerONID = m_iLastTransmitID;
+                        m_iLastErrorID = m_iTransmitID;
+                        m_iLastPowerONID = m_iTransmitID;
                         System.Threading.Monitor.Pulse(m_objLockTransmitted);
                         System.Threading.Monitor.Pulse(m_objLockPrinted);
                         return;
@@ -129,7 +130,7 @@ namespace com.privato.upos.pntr.io
                     }
                     catch (Microsoft.PointOfService.PosControlException)
                     {
-                        m_iLastErrorID = m_iLastTransmitID;
+                        m_iLastErrorID = m_iTransmitID;
 
                         System.Threading.Monitor.Pulse(m_objLockTransmitted);
                         System.Threading.Monitor.Pulse(m_objLockPrinted);
