@@ -56,7 +56,6 @@ public class PrinterUnderTest : STEP4Service
 		InitializeImageSetting();
 		InitializeBarCodeSetting();
 		InitializeStatistics();
-		m_objProperties.SetClaimed(true);
 		DeviceEnabled = true;
 	}
 

@@ -4,8 +4,8 @@ using Microsoft.PointOfService;
 
 namespace com.privato.upos {
 	/// <summary>
-	/// The UnifiedPOS properties that every device service keeps (State, Claimed, DeviceEnabled,
-	/// PowerState, the capabilities, ...), base of the properties class of each device.
+	/// The UnifiedPOS properties that every device service keeps (State, PowerState, the
+	/// capabilities, ...), base of the properties class of each device.
 	/// </summary>
 	/// <remarks>
 	/// Made with the common properties of POS for .NET, the capabilities that POS for .NET
@@ -45,10 +45,6 @@ namespace com.privato.upos {
 		protected Microsoft.PointOfService.BasicServiceObjects.CommonProperties m_objCommonProperties;
 
 		private string	m_strCheckHealthText = "";
-		private bool	m_bClaimed;
-		private bool	m_bDeviceEnabled;
-		private bool	m_bFreezeEvents;
-		private bool	m_bDataEventEnabled;
 		private int		m_iOutputID;
 		private int		m_iPowerNotify;
 		private int		m_iPowerState = (int)PowerState.Unknown;
@@ -95,9 +91,6 @@ namespace com.privato.upos {
 		/// </summary>
 		public virtual void Reset() {
 			m_strCheckHealthText = "";
-			m_bClaimed = false;
-			m_bDeviceEnabled = false;
-			m_bFreezeEvents = false;
 			m_iOutputID = 0;
 			m_iPowerNotify = (int)PowerNotification.Disabled;
 			m_iPowerState = (int)PowerState.Unknown;
@@ -123,32 +116,17 @@ namespace com.privato.upos {
 			m_strCheckHealthText = strCheckHealthText;
 		}
 
-		public virtual bool GetClaimed() {
-			return m_bClaimed;
-		}
+		// Claimed, DeviceEnabled, FreezeEvents and DataEventEnabled are the service's own; these keep nothing.
 		public virtual void SetClaimed(bool bClaimed) {
-			m_bClaimed = bClaimed;
 		}
 
-		public virtual bool GetDeviceEnabled() {
-			return m_bDeviceEnabled;
-		}
 		public virtual void SetDeviceEnabled(bool bDeviceEnabled) {
-			m_bDeviceEnabled = bDeviceEnabled;
 		}
 
-		public virtual bool GetFreezeEvents() {
-			return m_bFreezeEvents;
-		}
 		public virtual void SetFreezeEvents(bool bFreezeEvents) {
-			m_bFreezeEvents = bFreezeEvents;
 		}
 
-		public virtual bool GetDataEventEnabled() {
-			return m_bDataEventEnabled;
-		}
 		public virtual void SetDataEventEnabled(bool bDataEventEnabled) {
-			m_bDataEventEnabled = bDataEventEnabled;
 		}
 
 		public virtual int GetOutputID() {

@@ -164,7 +164,6 @@ namespace com.privato.upos.drw
 						}
 						Monitor.PulseAll(m_objDrawerLock);
 					}
-					m_objProperties.SetDeviceEnabled(value);
 					if (value && !bWasEnabled)
 					{
 						m_objPortControl.FireStatusUpdateEvent();
@@ -275,7 +274,6 @@ namespace com.privato.upos.drw
 					m_objState.Release();
 					throw;
 				}
-				m_objProperties.SetClaimed(true);
 			}
 		}
 
@@ -297,7 +295,6 @@ namespace com.privato.upos.drw
 				{
 				}
 				m_objState.Release();
-				m_objProperties.SetClaimed(false);
 			}
 		}
 

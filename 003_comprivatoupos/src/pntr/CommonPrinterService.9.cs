@@ -139,7 +139,6 @@ namespace com.privato.upos.pntr
 				{
 					OpenPort();
 					ClaimDevice();
-					m_objProperties.SetClaimed(true);
 				}
 				catch(Exception)
 				{
@@ -169,7 +168,6 @@ namespace com.privato.upos.pntr
 				}
 				ReleaseDevice();
 				ClosePort();
-				m_objProperties.SetClaimed(false);
 				base.Release();
 			}
 		}
