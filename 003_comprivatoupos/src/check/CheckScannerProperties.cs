@@ -27,7 +27,6 @@ namespace com.privato.upos.check
 		private int m_iMapMode;
 		private int m_iMaxCropAreas;
 		private int m_iRemainingImagesEstimate;
-		private int m_iDataCount;
 
 		/// <summary> Constructor</summary>
 		/// <param name="objCommonProperties">common properties of POS for .NET</param>
@@ -56,7 +55,6 @@ namespace com.privato.upos.check
 			m_iMapMode = (int) Microsoft.PointOfService.MapMode.Dots;
 			m_iMaxCropAreas = MAX_CROP_AREAS;
 			m_iRemainingImagesEstimate = 0;
-			m_iDataCount = 0;
 		}
 
 		/// <summary> Takes the properties of the scan station</summary>
@@ -229,7 +227,6 @@ namespace com.privato.upos.check
 
 		public virtual void SetDataCount(int iValue)
 		{
-			m_iDataCount = iValue;
 		}
 
 		// the properties of the scan station

@@ -8,8 +8,6 @@ namespace com.privato.upos.check.image
 		/// <summary> Formats of scanned data</summary>
 		public const int FORMAT_GRAY = 0;
 		public const int FORMAT_BINARY = 1;
-		public const int FORMAT_COMPRESSED = 2;
-		public const int FORMAT_JPEG = 3;
 
 		private int m_iColor = ImageData.COLOR_MONO;
 		private int m_iFormat;

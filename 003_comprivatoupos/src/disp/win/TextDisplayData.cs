@@ -17,7 +17,6 @@ namespace com.privato.upos.disp.win
 		protected CapWindowStruct m_objCapWindowStruct;
 		protected CharacterDataStruct[][] m_aaobjCharacterData = new CharacterDataStruct[0][];
 		protected CharacterDataStruct m_objNoCharacter;
-		protected CharacterDataStruct m_objInternalAttribute;
 		protected CapEscapeSequenceStruct m_objCapEscapeSequenceStruct;
 		protected bool m_bSupportMultibyteCommand;
 		protected int m_iCursorRow;
@@ -60,12 +59,8 @@ namespace com.privato.upos.disp.win
 			m_objNoCharacter = objNoCharacter;
 		}
 
-		/// <summary>
-		/// The font and size that characters written from now on have.
-		/// </summary>
 		public virtual void SetInternalAttribute(CharacterDataStruct objInternalAttribute)
 		{
-			m_objInternalAttribute = objInternalAttribute;
 		}
 
 		public virtual void SetCapEscapeSequenceStruct(CapEscapeSequenceStruct objCapEscapeSequenceStruct)

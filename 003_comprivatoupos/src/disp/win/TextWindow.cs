@@ -479,7 +479,6 @@ namespace com.privato.upos.disp.win
 			objWindowData.SetCapWindowStruct(objWindowStruct);
 			objWindowData.CreateCharacterDataStruct(objWindowStruct.GetLogicalRows(), objWindowStruct.GetLogicalColumns());
 			objWindowData.SetNoCharacter(m_objNoChar);
-			objWindowData.SetInternalAttribute(m_objCharacterData);
 			objWindowData.SetCapEscapeSequenceStruct(m_objCapEscapeSequence);
 			objWindowData.SetSupportMultibyteCommand(m_bSupportMultibyteCommand);
 			m_objBackupLogicalWindowData = (TextDisplayData)objWindowData.Clone();

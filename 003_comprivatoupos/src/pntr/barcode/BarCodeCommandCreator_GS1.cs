@@ -5,13 +5,11 @@ using com.privato.uposcommon.util;
 namespace com.privato.upos.pntr.barcode
 {
 	/// <summary>
-	/// Barcode command creator that also knows the printer's resolution, its print area and the
-	/// size of the HRI text, and refuses a barcode (with its text) that does not fit that area.
+	/// Barcode command creator that also knows the printer's print area and the size of the HRI
+	/// text, and refuses a barcode (with its text) that does not fit that area.
 	/// </summary>
 	public class BarCodeCommandCreator_GS1 : BarCodeCommandCreator
 	{
-		protected int m_iPrintDpiX;
-		protected int m_iPrintDpiY;
 		protected int m_iPrintAreaX;
 		protected int m_iPrintAreaY;
 		protected int m_iHRIFontSizeX;
@@ -22,8 +20,8 @@ namespace com.privato.upos.pntr.barcode
 		{
 		}
 
-		public virtual void SetPrintDpiX(int iDpi) { m_iPrintDpiX = iDpi; }
-		public virtual void SetPrintDpiY(int iDpi) { m_iPrintDpiY = iDpi; }
+		public virtual void SetPrintDpiX(int iDpi) { }
+		public virtual void SetPrintDpiY(int iDpi) { }
 		public virtual void SetPrintAreaX(int iDots) { m_iPrintAreaX = iDots; }
 		public virtual void SetPrintAreaY(int iDots) { m_iPrintAreaY = iDots; }
 		public virtual void SetHRIFontSizeX(int iDots) { m_iHRIFontSizeX = iDots; }

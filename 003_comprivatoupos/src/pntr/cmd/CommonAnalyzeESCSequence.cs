@@ -29,8 +29,6 @@ namespace com.privato.upos.pntr.cmd
 		protected BaseCommandCreator m_objCommandCreator = null;
 		protected BaseSetBitmap m_objSetBitmap = null;
 		protected CommonPrinterService m_objCommonPrinterService = null;
-		/// <summary>Setting given by SetDevicePrintersetting.</summary>
-		protected BasePrinterSetting m_objDevicePrinterSetting = null;
 		/// <summary>Setting the data is being printed with.</summary>
 		protected BasePrinterSetting m_objPrinterSetting = null;
 		protected StatisticsPrintStruct m_objPrintStruct = null;
@@ -73,7 +71,6 @@ namespace com.privato.upos.pntr.cmd
 
 		public virtual void SetDevicePrintersetting(BasePrinterSetting objPrinterSetting)
 		{
-			m_objDevicePrinterSetting = objPrinterSetting;
 		}
 
 		public virtual void SetCommandCreator(BaseCommandCreator objCommandCreator)

@@ -13,7 +13,6 @@ namespace com.privato.upos.pntr.cmd
 		/// <summary>Number of station indexes kept.</summary>
 		public const int STATION_COUNT = 10;
 
-		private int	m_iKanjiCodePage;
 		private int	m_iTwoByteCharacter;
 		private int[]	m_aiBaseLineDots = new int[STATION_COUNT];
 		private bool[]	m_abCapAlignment = new bool[STATION_COUNT];
@@ -124,7 +123,6 @@ namespace com.privato.upos.pntr.cmd
 		}
 
 		public virtual void SetKanjiCodePage(int iKanjiCodePage) {
-			m_iKanjiCodePage = iKanjiCodePage;
 		}
 
 		public virtual int GetTwoByteCharacter() {

@@ -13,7 +13,6 @@ namespace com.privato.upos.pntr.image
         protected ImageCommandStruct[][] m_aaobjImageCommandInfo = new ImageCommandStruct[STATION_COUNT][];
         protected int m_iStationIndex = 0;
         protected bool m_bSetBitmap = false;
-        protected bool m_bLetterQuality = false;
         /// <summary>Index in the list of the command NextImageCommandStruct looks at next.</summary>
         protected int m_iNextIndex = 0;
         protected int m_iDownloadBitmapNo = -1;
@@ -34,7 +33,6 @@ namespace com.privato.upos.pntr.image
 
         public virtual void SetLetterQuality(bool bLetterQuality)
         {
-            m_bLetterQuality = bLetterQuality;
         }
 
         /// <summary>Commands of the station (set SetStationIndex first); null forgets them.</summary>

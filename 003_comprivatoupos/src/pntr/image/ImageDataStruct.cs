@@ -29,7 +29,7 @@ namespace com.privato.upos.pntr.image
         public virtual void SetMaxPaperHeight(int iHeight) { m_iMaxPaperHeight = iHeight; }
         public virtual int GetReduceMode() { return m_iReduceMode; }
         public virtual void SetReduceMode(int iReduceMode) { m_iReduceMode = iReduceMode; }
-        public virtual void SetAdjustingWithDMA(bool bAdjusting) { m_bAdjustingWithDMA = bAdjusting; }
+        public virtual void SetAdjustingWithDMA(bool bAdjusting) { }
         /// <summary>Colours printed, first the primary one (0 = black), then the custom colour as RGB.</summary>
         public virtual int[] GetColor() { return m_aiColor; }
         public virtual void SetColor(int[] aiColor) { m_aiColor = (aiColor == null) ? new int[] { 0 } : aiColor; }
@@ -49,7 +49,6 @@ namespace com.privato.upos.pntr.image
         private int     m_iMaxPaperWidth    = 0;            // Width the image must fit in dots.
         private int     m_iMaxPaperHeight   = 0;            // Height the image must fit in dots (0: any).
         private int     m_iReduceMode       = ImageConst.REDUCE_TYPE_DITHER;
-        private bool    m_bAdjustingWithDMA = false;
         private int[]   m_aiColor           = new int[] { 0 };
         private float   m_fDPIRatio         = 1.0f;
         private int     m_iOrgImageWidth    = 0;            // Pixels of the read image.

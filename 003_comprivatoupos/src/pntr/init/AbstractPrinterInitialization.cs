@@ -80,13 +80,9 @@ namespace com.privato.upos.pntr.init
 		protected int m_iColorSetting = PrinterInitializeConst.PTR_SET_NOT_SETTING;
 		protected int m_iDeviceLanguageType = PrinterInitializeConst.PTR_FONT_ANK;
 		protected int m_iLanguageType = PrinterInitializeConst.PTR_SET_NOT_SETTING;
-		protected int m_iAutoPowerOff = PrinterInitializeConst.PTR_SET_NOT_SETTING;
 		protected int m_iMemorySwitch;
 		protected int m_iDefaultMemSwitch;
 		protected int m_iNullDataSize;
-		protected bool m_bNullDataClaim;
-		protected string m_strNVLogicalName = "";
-		protected int m_iNVLevel;
 
 		/// <summary>Whether the detailed functions (firmware, serial number, ...) are asked.</summary>
 		protected bool m_bCheckDetailInfo;
@@ -108,8 +104,6 @@ namespace com.privato.upos.pntr.init
 		/// <summary>Reset count of the last initialization and its progress (PTR_INIT_*).</summary>
 		protected int m_iResetCounter;
 		protected int m_iInitProgress = PrinterInitializeConst.PTR_INIT_NONE;
-
-		protected Service.com.privato.upos.BaseGetConfirmState m_objConfirmStateService;
 
 		/// <summary>Settings of SetDeviceSetting (ID to value).</summary>
 		protected Hashtable m_mapDeviceSetting = new Hashtable();
@@ -206,12 +200,10 @@ namespace com.privato.upos.pntr.init
 
 		public virtual void SetAutoPowerOff(int iPowerOff)
 		{
-			m_iAutoPowerOff = iPowerOff;
 		}
 
 		public virtual void Set_service(Service.com.privato.upos.BaseGetConfirmState service)
 		{
-			m_objConfirmStateService = service;
 		}
 
 		public virtual int GetFirmID()
@@ -270,7 +262,6 @@ namespace com.privato.upos.pntr.init
 		public virtual void SetNullDataSize(int iDataSize, bool bClaim)
 		{
 			m_iNullDataSize = iDataSize;
-			m_bNullDataClaim = bClaim;
 		}
 
 		/// <summary>
@@ -339,7 +330,7 @@ namespace com.privato.upos.pntr.init
 
 		/// <summary>
 		/// Keeps a setting (PrinterInitializeConst.PTR_SET_ID_*); colors, characters, receipt
-		/// paper, auto power off and the memory switch are used by the initialization.
+		/// paper and the memory switch are used by the initialization.
 		/// </summary>
 		public virtual void SetDeviceSetting(int iID, object objSetting)
 		{
@@ -403,8 +394,6 @@ namespace com.privato.upos.pntr.init
 
 		public virtual void SetNVImageSetting(string strLogicalName, int iLevel)
 		{
-			m_strNVLogicalName = strLogicalName;
-			m_iNVLevel = iLevel;
 		}
 
 		/// <summary>
@@ -488,7 +477,7 @@ namespace com.privato.upos.pntr.init
 			{
 				try
 				{
-					objListener(new PrinterInitializeEvent(this, iResetCounter));
+					objListener(new PrinterInitializeEvent(iResetCounter));
 				}
 				catch (Exception)
 				{

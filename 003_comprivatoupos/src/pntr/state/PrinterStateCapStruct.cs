@@ -9,7 +9,6 @@ namespace com.privato.upos.pntr.state
 	{
 		private int m_iASB_Offline = 1 << 27;
 		private int m_iASB_Cover = 1 << 29;
-		private int m_iASB_PaperFeed = 1 << 30;
 		private int m_iASB_Autocutter = 1 << 19;
 		private int m_iASB_UnRecoverable = 1 << 21;
 		private int m_iASB_Automatically = 1 << 22;
@@ -21,7 +20,7 @@ namespace com.privato.upos.pntr.state
 		public virtual void SetASB_Offline(int iMask) { m_iASB_Offline = iMask; }
 		public virtual int GetASB_Cover() { return m_iASB_Cover; }
 		public virtual void SetASB_Cover(int iMask) { m_iASB_Cover = iMask; }
-		public virtual void SetASB_PaperFeed(int iMask) { m_iASB_PaperFeed = iMask; }
+		public virtual void SetASB_PaperFeed(int iMask) { }
 		public virtual int GetASB_Autocutter() { return m_iASB_Autocutter; }
 		public virtual void SetASB_Autocutter(int iMask) { m_iASB_Autocutter = iMask; }
 		public virtual int GetASB_UnRecoverable() { return m_iASB_UnRecoverable; }
@@ -37,6 +36,5 @@ namespace com.privato.upos.pntr.state
 		/// Whether the printer executes commands while it is offline.
 		/// </summary>
 		public virtual bool GetOfflineCommandExecuteFunction() { return m_bOfflineCommandExecuteFunction; }
-		public virtual void SetOfflineCommandExecuteFunction(bool bExecute) { m_bOfflineCommandExecuteFunction = bExecute; }
 	}
 }

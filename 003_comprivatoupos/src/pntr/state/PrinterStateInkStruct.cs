@@ -8,6 +8,5 @@ namespace com.privato.upos.pntr.state
 		private int[] m_aiInkCartridgeState = new int[8];
 
 		public virtual int GetInkCartridgeState(int iCartridge) { return m_aiInkCartridgeState[iCartridge]; }
-		public virtual void SetInkCartridgeState(int iCartridge, int iState) { m_aiInkCartridgeState[iCartridge] = iState; }
 	}
 }

@@ -37,7 +37,6 @@ namespace com.privato.upos.pntr.state
 		public virtual void SetRecOffline(bool bOffline) { m_bRecOffline = bOffline; }
 
 		public virtual bool GetSlpOffline() { return m_bSlpOffline; }
-		public virtual void SetSlpOffline(bool bOffline) { m_bSlpOffline = bOffline; }
 
 		/// <summary>Whether the printer executes commands while it is offline.</summary>
 		public virtual bool GetOfflineExecute() { return m_bOfflineExecute; }
