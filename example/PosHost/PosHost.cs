@@ -277,16 +277,8 @@ namespace PosHost
             if (objValue is byte[]) return BitConverter.ToString((byte[])objValue);
             if (objValue is System.Drawing.Bitmap)
             {
-                // size, pixel format, file format and the number of colours in it
                 System.Drawing.Bitmap objBitmap = (System.Drawing.Bitmap)objValue;
-                string strFormat = objBitmap.RawFormat.ToString();
-                foreach (PropertyInfo objFormat in typeof(System.Drawing.Imaging.ImageFormat).GetProperties(BindingFlags.Public | BindingFlags.Static))
-                {
-                    if (objFormat.GetValue(null, null).Equals(objBitmap.RawFormat)) strFormat = objFormat.Name;
-                }
-                HashSet<int> aiColors = new HashSet<int>();
-                for (int i = 0; i < objBitmap.Width * objBitmap.Height; i++) aiColors.Add(objBitmap.GetPixel(i % objBitmap.Width, i / objBitmap.Width).ToArgb());
-                return "Bitmap " + strFormat + " " + objBitmap.Width + "x" + objBitmap.Height + " " + objBitmap.PixelFormat + ", " + aiColors.Count + " colours";
+                return "Bitmap " + objBitmap.Width + "x" + objBitmap.Height + " " + objBitmap.PixelFormat;
             }
             if (objValue is DirectIOData) return "DirectIOData(Data=" + ((DirectIOData)objValue).Data + ", Object=" + Show(((DirectIOData)objValue).Object) + ")";
             return objValue.ToString();
