@@ -1,8 +1,8 @@
 // Stand-in for Verifiability, the outside library with which the ST-EP4 printer initialization checks that the
 // printer is genuine (Thermal1stIII_Initialization.CheckUniqueDevice): it builds the challenge sent to the
 // printer and checks the printer's answer. The library cannot be had, so this stand-in refuses every answer
-// (the check stays in force, DESIGN.md "Checks that stay in force"); the device stand-in does not answer the
-// challenge either. Compiled into Thermal.opos.tm.service.STEP4, beside its callers.
+// (the check stays in force); the device stand-in does not answer the challenge either. Compiled into
+// Thermal.opos.tm.service.STEP4, beside its callers.
 
 namespace com.privato.upos.STEP4.pntr.init
 {
