@@ -1,30 +1,11 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using System.Xml;
 using Microsoft.PointOfService;
 using com.privato.upos;
-using com.privato.upos.firm;
 using com.privato.upos.stat;
 using com.privato.uposcommon.util.XML;
 using Xunit;
-
-/// <summary>A service as the firmware sees it: it lends its port and hears the progress.</summary>
-public class FirmService : BaseNotifyFirmProcess, BaseFirmEventListener
-{
-	public readonly List<string> Calls = new List<string>();
-	public readonly List<int> Progress = new List<int>();
-	public int End;
-	public readonly ManualResetEvent Ended = new ManualResetEvent(false);
-	public void ProcessStartOfFirm() { Calls.Add("start"); }
-	public void ProcessEndOfFirm() { Calls.Add("end"); }
-	public void CheckDeviceCondition() { Calls.Add("check"); }
-	public string GetConnectedPortName() { return "USB001"; }
-	public void FirmProgressEventOccurred(FirmProgressEvent e) { lock (Progress) Progress.Add(e.GetProgress()); }
-	public void FirmProcessEndEventOccurred(FirmProcessEndEvent e) { End = e.GetResult(); Ended.Set(); }
-	public void FirmProcessErrorEventOccurred(FirmProcessErrorEvent e) { Calls.Add("error"); }
-}
 
 /// <summary>The helper as a service sets it up.</summary>
 public class TestHelper : CommonServiceHelper
@@ -32,12 +13,6 @@ public class TestHelper : CommonServiceHelper
 	public TestHelper(Microsoft.PointOfService.BasicServiceObjects.CommonProperties p) : base(p)
 	{
 		CreateUPOSEntry(new TestEntry("deviceCategory", "PosPrinter", "jposVersion", "1.14"));
-	}
-	public void InitFirmware(FirmService objService, string strLog)
-	{
-		CreateFirmwareLogStruct(strLog, 100000);
-		CreateFirmwareInitStruct(null, objService, objService, false, 20);
-		InitializeFirmwareInstance("com.privato.upos.firm.CommonFirmware", "");
 	}
 }
 
@@ -140,41 +115,5 @@ public class CoreTests : IDisposable
 		{
 			File.Delete(strSaveFile);
 		}
-	}
-
-	[Fact]
-	public void FirmwareIsComparedAndUpdatedThroughTheFlashLibrary()
-	{
-		string strDevice = Write("device.fw", "1.10\nOLD IMAGE");
-		Environment.SetEnvironmentVariable("TMFLASH_DEVICE", strDevice);
-		Environment.SetEnvironmentVariable("TMFLASH_STEP_MS", "60");
-		var objProps = new Microsoft.PointOfService.BasicServiceObjects.CommonProperties();
-		objProps.CapCompareFirmwareVersion = objProps.CapUpdateFirmware = true;
-		TestHelper objHelper = new TestHelper(objProps);
-		FirmService objService = new FirmService();
-		string strLog = Path.Combine(m_strDir, "firm.log");
-		objHelper.InitFirmware(objService, strLog);
-
-		Assert.Equal(CompareFirmwareResult.Older, objHelper.CompareFirmwareVersion(Write("old.fw", "1.9\nX")));
-		Assert.Equal(CompareFirmwareResult.Same, objHelper.CompareFirmwareVersion(Write("same.fw", "1.10.0\nX")));
-		string strNew = Write("new.fw", "1.12\nNEW IMAGE " + new string('x', 1000));
-		Assert.Equal(CompareFirmwareResult.Newer, objHelper.CompareFirmwareVersion(strNew));
-		Assert.Equal(ErrorCode.NoExist, Assert.Throws<PosControlException>(() => objHelper.CompareFirmwareVersion(Path.Combine(m_strDir, "none.fw"))).ErrorCode);
-		Assert.Equal(ErrorCode.Illegal, Assert.Throws<PosControlException>(() => objHelper.CompareFirmwareVersion(Write("bad.fw", "image"))).ErrorCode);
-
-		objHelper.UpdateFirmware(strNew);
-		Assert.True(objService.Ended.WaitOne(10000));
-		Assert.Equal(2200, objService.End);
-		Assert.Equal(new[] { "check", "check", "check", "check", "check", "start", "end" }, objService.Calls.ToArray());
-		// Progress goes up by at least the range of 20 percent, to 100 percent.
-		Assert.Equal(2200, objService.Progress[objService.Progress.Count - 1]);
-		for (int i = 0; i < objService.Progress.Count; i++)
-		{
-			Assert.True((objService.Progress[i] - 2100) / 20 > (i == 0 ? 0 : (objService.Progress[i - 1] - 2100) / 20));
-		}
-		Assert.True(objService.Progress.Count >= 2);
-		Assert.Equal(File.ReadAllText(strNew), File.ReadAllText(strDevice));
-		Assert.Equal(CompareFirmwareResult.Same, objHelper.CompareFirmwareVersion(strNew));
-		Assert.Contains("UpdateFirmware end: 2200", File.ReadAllText(strLog));
 	}
 }

@@ -199,6 +199,11 @@ public class DrawerTests : IDisposable
 		Environment.SetEnvironmentVariable("TMFLASH_STEP_MS", "10");
 		Drawer("Drawer", "open", "claim", "enable");
 		Assert.Equal(CompareFirmwareResult.Newer, Run("compareFirmwareVersion:" + strFile)[0]);
+		Assert.Equal(ErrorCode.NoExist, Fails("compareFirmwareVersion:" + strFile + "x").ErrorCode);
+		File.WriteAllText(strFile + "x", "0.9\nolder");
+		Assert.Equal(CompareFirmwareResult.Older, Run("compareFirmwareVersion:" + strFile + "x")[0]);
+		File.WriteAllText(strFile + "x", "image");
+		Assert.Equal(ErrorCode.Illegal, Fails("compareFirmwareVersion:" + strFile + "x").ErrorCode);
 		Run("updateFirmware:" + strFile);
 		Expect(2200);
 		Assert.Equal(CompareFirmwareResult.Same, Run("compareFirmwareVersion:" + strFile)[0]);

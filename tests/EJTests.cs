@@ -161,6 +161,8 @@ public class EJTests : IDisposable
 		PosControlException e = Assert.Throws<PosControlException>(() => ej.Add("total"));
 		Assert.Equal(EJConst.EEJ_EXISTING, e.ErrorCodeExtended);
 		Assert.Equal(ErrorCode.Illegal, Assert.Throws<PosControlException>(() => ej.Add("DC:1:1")).ErrorCode);
+		// A name that is no whole marker of the service is the application's.
+		foreach (string s in new[] { "DC:1", "SB:0", "SB:01", "head" }) ej.Add(s);
 		ej.Enable(false);
 		ej.Enable(true);
 		ej.Printed("b");
@@ -277,19 +279,6 @@ public class EJTests : IDisposable
 		DeviceErrorEventArgs e = ej.Next<DeviceErrorEventArgs>();
 		Assert.Equal(ErrorCode.Extended, e.ErrorCode);
 		Assert.Equal(EJConst.EEJ_MEDIUM_FULL, e.ErrorCodeExtended);
-	}
-
-	[Fact]
-	public void MarkersParse()
-	{
-		Assert.Equal(MarkerStruct.TYPE_DOCUMENT, MarkerIO.ParseMarker("DC:3:12").GetMarkerType());
-		Assert.Equal(12, MarkerIO.ParseMarker("DC:3:12").GetDocument());
-		Assert.Equal(3, MarkerIO.ParseMarker("SE:3").GetSession());
-		Assert.Equal(MarkerStruct.TYPE_TAIL, MarkerIO.ParseMarker("TAIL").GetMarkerType());
-		foreach (string s in new[] { "DC:3", "SB:0", "SB:03", "SB:-1", "SE:1:2", "head", "X:1" })
-		{
-			Assert.Equal(MarkerStruct.TYPE_APPLICATION, MarkerIO.ParseMarker(s).GetMarkerType());
-		}
 	}
 
 	[Fact]

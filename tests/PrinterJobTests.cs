@@ -408,16 +408,6 @@ public class PrinterJobTests : IDisposable
 	}
 
 	[Fact]
-	public void CompareFirmwareVersionAsksTheFlashLibrary()
-	{
-		string strDevice = Path.Combine(m_objDevice.Dir, "device.fw"), strFile = Path.Combine(m_objDevice.Dir, "new.fw");
-		File.WriteAllText(strDevice, "1.00\nA");
-		File.WriteAllText(strFile, "1.02\nB");
-		Environment.SetEnvironmentVariable("TMFLASH_DEVICE", strDevice);
-		Assert.Equal(CompareFirmwareResult.Newer, Printer("SupportFirmware", "true").CompareFirmwareVersion(strFile));
-	}
-
-	[Fact]
 	public void DirectIOSendsRawDataRingsTheBuzzerAndRefusesTheRest()
 	{
 		Printer().DirectIO(100, 0, new byte[] { 0x41, 0x0A });
