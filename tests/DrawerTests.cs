@@ -207,8 +207,16 @@ public class DrawerTests : IDisposable
 		Environment.SetEnvironmentVariable("TMFLASH_STEP_MS", "10");
 		Drawer("Drawer", "open", "claim", "enable");
 		Assert.Equal(CompareFirmwareResult.Newer, Run("compareFirmwareVersion:" + strFile)[0]);
+		Assert.Equal(ErrorCode.NoExist, Fails("compareFirmwareVersion:" + strFile + "x").ErrorCode);
+		File.WriteAllText(strFile + "x", "0.9\nolder");
+		Assert.Equal(CompareFirmwareResult.Older, Run("compareFirmwareVersion:" + strFile + "x")[0]);
+		File.WriteAllText(strFile + "x", "image");
+		Assert.Equal(ErrorCode.Illegal, Fails("compareFirmwareVersion:" + strFile + "x").ErrorCode);
 		Run("updateFirmware:" + strFile);
 		Expect(2200);
+		// The end is told once: no progress of 100 percent (2200) before it.
+		int iNext;
+		Assert.False(m_vEvents.TryTake(out iNext, 500), "after 2200: " + iNext);
 		Assert.Equal(CompareFirmwareResult.Same, Run("compareFirmwareVersion:" + strFile)[0]);
 	}
 

@@ -56,7 +56,6 @@ public class PrinterUnderTest : STEP4Service
 		InitializeImageSetting();
 		InitializeBarCodeSetting();
 		InitializeStatistics();
-		m_objProperties.SetClaimed(true);
 		DeviceEnabled = true;
 	}
 
@@ -406,16 +405,6 @@ public class PrinterJobTests : IDisposable
 		Assert.Contains("<Value>5</Value>", lines());
 		m_objPrinter.ResetStatistic("ReceiptLinePrintedCount");
 		Assert.Contains("<Value>0</Value>", lines());
-	}
-
-	[Fact]
-	public void CompareFirmwareVersionAsksTheFlashLibrary()
-	{
-		string strDevice = Path.Combine(m_objDevice.Dir, "device.fw"), strFile = Path.Combine(m_objDevice.Dir, "new.fw");
-		File.WriteAllText(strDevice, "1.00\nA");
-		File.WriteAllText(strFile, "1.02\nB");
-		Environment.SetEnvironmentVariable("TMFLASH_DEVICE", strDevice);
-		Assert.Equal(CompareFirmwareResult.Newer, Printer("SupportFirmware", "true").CompareFirmwareVersion(strFile));
 	}
 
 	[Fact]
