@@ -103,9 +103,9 @@ namespace com.privato.upos.firm
 				m_objFirmwareInitStruct.GetNotifyProcess().CheckDeviceCondition();
 				byte[] abyFileName = GetFileNameBytes(strFileName);
 				FirmPortInfoStruct objPortInfo = CreatePortInfo();
-				m_objUpdateThread = new Thread(() => RunUpdate(strFileName, abyFileName, objPortInfo));
+				m_objUpdateThread = new Thread(new ParameterizedThreadStart(RunUpdate));
 				m_objUpdateThread.IsBackground = true;
-				m_objUpdateThread.Start();
+				m_objUpdateThread.Start(new object[] { strFileName, abyFileName, objPortInfo });
 			}
 		}
 
@@ -148,6 +148,15 @@ namespace com.privato.upos.firm
 		{
 			WriteLog("UpdateFirmware end: " + iResult);
 			m_objFirmwareInitStruct.GetFirmEventListener().FirmProcessEndEventOccurred(new FirmProcessEndEvent(iResult));
+		}
+
+		/// <summary>
+		/// The thread's start: the arguments of RunUpdate.
+		/// </summary>
+		private void RunUpdate(object objArguments)
+		{
+			object[] aobjArguments = (object[]) objArguments;
+			RunUpdate((string) aobjArguments[0], (byte[]) aobjArguments[1], (FirmPortInfoStruct) aobjArguments[2]);
 		}
 
 		/// <summary>
