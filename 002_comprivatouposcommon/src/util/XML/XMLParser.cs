@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Xml;
 
@@ -45,7 +45,7 @@ namespace com.privato.uposcommon.util.XML
 		/// <summary>
 		/// Sections of the loaded device, in the order of the file (GetValue(strKey) takes the first).
 		/// </summary>
-		private Dictionary<string, Hashtable> m_mapSections;
+		private OrderedDictionary m_mapSections;
 
 		/// <summary>
 		/// Reads a device-information file; the devices it holds replace those of the same name.
@@ -72,7 +72,7 @@ namespace com.privato.uposcommon.util.XML
 			{
 				foreach (XmlNode objDevice in objDocument.DocumentElement.SelectNodes("Device"))
 				{
-					Dictionary<string, Hashtable> mapSections = new Dictionary<string, Hashtable>();
+					OrderedDictionary mapSections = new OrderedDictionary();
 					foreach (XmlNode objSection in objDevice.ChildNodes)
 					{
 						if (objSection.NodeType != XmlNodeType.Element)
@@ -112,7 +112,7 @@ namespace com.privato.uposcommon.util.XML
 		{
 			lock (g_mapDevices)
 			{
-				if (strDeviceName == null || (m_mapSections = (Dictionary<string, Hashtable>)g_mapDevices[strDeviceName]) == null)
+				if (strDeviceName == null || (m_mapSections = (OrderedDictionary)g_mapDevices[strDeviceName]) == null)
 				{
 					throw new XMLParserException("The device is not described: " + strDeviceName);
 				}
@@ -134,8 +134,8 @@ namespace com.privato.uposcommon.util.XML
 
 		public virtual string GetValue(string strSection, string strKey)
 		{
-			Hashtable mapKeys;
-			if (m_mapSections == null || !m_mapSections.TryGetValue(strSection, out mapKeys))
+			Hashtable mapKeys = (m_mapSections == null) ? null : (Hashtable)m_mapSections[strSection];
+			if (mapKeys == null)
 			{
 				throw new XMLParserException("The section is not described: " + strSection);
 			}
