@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -151,12 +152,12 @@ namespace PosHost
 
         private static void PrintEvent(object sender, EventArgs e)
         {
-            List<string> astrValues = new List<string>();
+            ArrayList astrValues = new ArrayList();
             foreach (PropertyInfo objProperty in e.GetType().GetProperties())
             {
                 astrValues.Add(objProperty.Name + "=" + Show(objProperty.GetValue(e, null)));
             }
-            Console.WriteLine("event " + e.GetType().Name + ": " + string.Join(", ", astrValues.ToArray()));
+            Console.WriteLine("event " + e.GetType().Name + ": " + string.Join(", ", (string[])astrValues.ToArray(typeof(string))));
         }
 
         /// <summary>Runs one command on the service object and returns its result.</summary>
@@ -270,9 +271,9 @@ namespace PosHost
             if (objValue is string) return "\"" + objValue + "\"";
             if (objValue is Array && !(objValue is byte[]))
             {
-                List<string> astrItems = new List<string>();
+                ArrayList astrItems = new ArrayList();
                 foreach (object objItem in (Array)objValue) astrItems.Add(Show(objItem));
-                return "[" + string.Join(", ", astrItems.ToArray()) + "]";
+                return "[" + string.Join(", ", (string[])astrItems.ToArray(typeof(string))) + "]";
             }
             if (objValue is byte[]) return BitConverter.ToString((byte[])objValue);
             if (objValue is System.Drawing.Bitmap)
