@@ -88,18 +88,10 @@ namespace Microsoft.PointOfService
     /// <summary>A device-specific event; the application may change Data and Object.</summary>
     public class DirectIOEventArgs : EventArgs
     {
-        private readonly int m_iEventNumber;
-
         public DirectIOEventArgs(int eventNumber, int data, object obj)
         {
-            m_iEventNumber = eventNumber;
             Data = data;
             Object = obj;
-        }
-
-        public int EventNumber
-        {
-            get { return m_iEventNumber; }
         }
 
         public int Data { get; set; }
