@@ -97,8 +97,8 @@ namespace com.privato.upos.check.scan
 			return m_objResponseHandler;
 		}
 
-		/// <summary> Writes to the port: with the flow control of the port or none, and waiting for the
-		/// end (exclusive) or queued</summary>
+		/// <summary> Writes to the port with the flow control of the port or none, and waits for the end;
+		/// exclusive writes without a SendEvent</summary>
 		/// <exception cref="ScanException">the port failed (COMM_EXCEPTION)</exception>
 		public virtual void Output(byte[] abyData, bool bFlow, bool bExclusive)
 		{

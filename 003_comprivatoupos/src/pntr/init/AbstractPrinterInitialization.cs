@@ -805,7 +805,7 @@ namespace com.privato.upos.pntr.init
 		#region Requests and answers
 
 		/// <summary>
-		/// Sends data to the printer, waiting until it is written when bWait.
+		/// Sends data to the printer and waits until it is written; bWait writes it without a SendEvent.
 		/// </summary>
 		/// <exception cref="PosControlException">It could not be written (NoHardware when the power is off).</exception>
 		protected virtual void OutputData(byte[] abyData, bool bWait)
