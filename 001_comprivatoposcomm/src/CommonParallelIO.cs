@@ -171,12 +171,22 @@ namespace com.privato.pos.comm
 					// would otherwise reject the call.
 					bOldOpenFlag = m_bOpen;
 					m_bOpen = true;
-					i=CheckPowerStatus();
+					try
+					{
+						i=CheckPowerStatus();
+					}
+					catch
+					{
+						m_bOpen = bOldOpenFlag;
+						PortCloseImpl();
+						throw;
+					}
 					if(i==CommConfig.PRINTER_POWER_STATUS_DOWN){
 						//正常に通信処理ができるようにするためにオープンフラグを元に戻してからエラーとする。
 						m_bOpen = false;
-						// A powered-off printer fails the open; the outer catch releases the
-						// mutex, but the handle from PortOpenImpl is not closed on this path.
+						// A powered-off printer fails the open; the handle from PortOpenImpl is
+						// closed here and the outer catch releases the mutex.
+						PortCloseImpl();
 						ThrowCommException(CommConfig.EPTR_POWEROFF);
 					}
 					m_bOpen = bOldOpenFlag;
