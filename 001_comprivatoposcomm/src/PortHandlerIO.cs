@@ -863,7 +863,8 @@ namespace com.privato.pos.comm {
                     ThrowCommException(ResCommException.ERR_ALREADY_CLOSED);
                     return;
                 case PHJNI_TIMEOUT :
-                    ThrowCommException(ResCommException.ERR_OCCURRED_OPENED);
+                    ThrowCommException(ResCommException.ERR_UNKNOWN,
+                        "PortHandler TIMEOUT");
                     return;
                 case PHJNI_PENDING :
                     ThrowCommException(ResCommException.ERR_NO_DATA,
