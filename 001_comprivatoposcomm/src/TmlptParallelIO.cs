@@ -211,8 +211,8 @@ namespace com.privato.pos.comm
 													0x80000000, // FILE_FLAG_WRITE_THROUGH
 													System.IntPtr.Zero );
 				
-				// Any exception thrown by these branches is swallowed by the catch below, so
-				// PortOpenImpl returns normally on failure and leaves the handle at -1.
+				// Any exception thrown by these branches is passed on by the catch below, so
+				// PortOpenImpl reports the failure to its caller and leaves the handle at -1.
 				if ((m_objPortHandle.Equals((System.IntPtr) ( - 1))))
 				{
 					int iErrorCode = System.Runtime.InteropServices.Marshal.GetLastWin32Error();
@@ -237,6 +237,7 @@ namespace com.privato.pos.comm
 			}
 			catch(System.Exception)
 			{
+				throw;
 			}
 		}
 		
