@@ -123,13 +123,15 @@ namespace com.privato.uposcommon.util
 								}
 								else
 								{
-									// Non-object arrays, such as byte[], are compared through a
-									// static Equals taking two arrays of that type, found by
-									// reflection.
-									System.Type[] parameterTypes = new System.Type[]{objValue.GetType(), objValue.GetType()};
-									System.Reflection.MethodInfo refsEquals = typeof(System.Array).GetMethod("Equals", parameterTypes);
-									System.Object[] args = new System.Object[]{objValue, retVal};
-									bool result = (bool) refsEquals.Invoke(null, args);
+									// Non-object arrays, such as byte[], are compared element
+									// by element.
+									System.Array arrValue = (System.Array) objValue;
+									System.Array arrRet = (System.Array) retVal;
+									bool result = (arrValue.Length == arrRet.Length);
+									for (int iIndex = 0; result && iIndex < arrValue.Length; iIndex++)
+									{
+										result = System.Object.Equals(arrValue.GetValue(iIndex), arrRet.GetValue(iIndex));
+									}
 									if (result)
 									{
 										continue;
