@@ -18,8 +18,8 @@ namespace com.privato.uposcommon.util
 		/// <returns>生成したリクエスト</returns>
 		public WebRequest Create(Uri uri)
         {
-            // Returns whatever request type WebRequest.Create picks for the URI's scheme.
-            return WebRequest.Create(uri);
+            // Returns whatever request type WebRequest.CreateDefault picks for the URI's scheme.
+            return WebRequest.CreateDefault(uri);
         }
 
         #endregion
