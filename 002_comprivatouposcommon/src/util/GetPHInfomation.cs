@@ -72,11 +72,10 @@ namespace com.privato.uposcommon.util
 			// OS name
 			System.String osName = null;
 			
-			// If the OS variable is unset this is null and the StartsWith call below throws before
-			// the async mode is saved.
+			// If the OS variable is unset this is null and is treated like a non-Windows OS name.
 			osName = System.Environment.GetEnvironmentVariable("OS");
 			
-			if (osName.StartsWith("Windows"))
+			if (osName != null && osName.StartsWith("Windows"))
 			{
 				// When the OS name does not start with "Windows", code stays null; GetEncoding
 				// then fails, nullLength keeps 1 and the later decode is skipped, leaving strData
