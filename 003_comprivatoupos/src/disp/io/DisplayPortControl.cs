@@ -166,6 +166,11 @@ namespace com.privato.upos.disp.io
 					ClosePort();
 					throw e;
 				}
+				catch (Microsoft.PointOfService.PosControlException)
+				{
+					ClosePort();
+					throw;
+				}
 				
 				// Handlers are attached before the initial power read, so a change after the read
 				// still raises CommPowerOccurred.
@@ -728,7 +733,10 @@ namespace com.privato.upos.disp.io
 				{
 					try
 					{
-						System.Threading.Monitor.Wait(m_objWaitingSendEnd, TimeSpan.FromMilliseconds((double)lParameterTimeout));
+						if (!System.Threading.Monitor.Wait(m_objWaitingSendEnd, TimeSpan.FromMilliseconds((double)lParameterTimeout)))
+						{
+							break;
+						}
 						if (m_bFireSendEvent && m_iSendEventID == iCurrentID)
 						{
 							break;
