@@ -120,12 +120,15 @@ namespace com.privato.upos.disp.win
 			// dropped to null.
 			base.StopThread();
 
-			m_objBaseDisplayWindow = null;
-			m_objBaseDisplayMarquee = null;
-			m_objDisplayPortControl = null;
-			// Also deletes every queued teletype object and the current one, so none of them may
-			// be reused after a stop.
-			ClearTeletypeData();
+			lock (this)
+			{
+				m_objBaseDisplayWindow = null;
+				m_objBaseDisplayMarquee = null;
+				m_objDisplayPortControl = null;
+				// Also deletes every queued teletype object and the current one, so none of them may
+				// be reused after a stop.
+				ClearTeletypeData();
+			}
 		}
 
 		/// <summary> Suspends the thread.
@@ -517,6 +520,10 @@ namespace com.privato.upos.disp.win
 				{
 					// The mode and the current object are read together under the lock, because
 					// setters may replace or clear the objects from other threads.
+					if (m_bStop)
+					{
+						break;
+					}
 					bMarquee = m_objBaseDisplayWindow.IsMarqueeMode() && (m_objBaseDisplayMarquee != null);
 					bTeletype = m_objBaseDisplayWindow.IsTeletypeMode() && (m_objBaseDisplayTeletype != null);
 					
@@ -551,7 +558,8 @@ namespace com.privato.upos.disp.win
 			// Taking a local copy means a concurrent SetBaseDisplayMarquee(null) cannot null the
 			// object in the middle of this method.
 			BaseDisplayMarquee objBaseDisplayMarquee = m_objBaseDisplayMarquee;
-			if (!m_bReady || objBaseDisplayMarquee == null)
+			DisplayPortControl objDisplayPortControl = m_objDisplayPortControl;
+			if (!m_bReady || objBaseDisplayMarquee == null || objDisplayPortControl == null)
 			{
 				return ;
 			}
@@ -580,7 +588,7 @@ namespace com.privato.upos.disp.win
 					}
 				}
 				
-				m_objDisplayPortControl.OutputToDisplay(abyCommand, m_iOutputID, iAttribute, iMarqueeAttribute);
+				objDisplayPortControl.OutputToDisplay(abyCommand, m_iOutputID, iAttribute, iMarqueeAttribute);
 				
 				m_bFirst = false;
 				// After the attribute has gone out once it is reset to -1, so a later restart as
@@ -618,21 +626,23 @@ namespace com.privato.upos.disp.win
 		/// </summary>
 		protected virtual void  ThreadTeletypeProcess()
 		{
-			if (!m_bReady || m_objBaseDisplayTeletype == null)
+			BaseDisplayTeletype objBaseDisplayTeletype = m_objBaseDisplayTeletype;
+			DisplayPortControl objDisplayPortControl = m_objDisplayPortControl;
+			if (!m_bReady || objBaseDisplayTeletype == null || objDisplayPortControl == null)
 			{
 				return ;
 			}
 			
-			byte[] abyCommand = m_objBaseDisplayTeletype.GetOutputCommand();
+			byte[] abyCommand = objBaseDisplayTeletype.GetOutputCommand();
 			
 			try
 			{
 				m_bOutputError = false;
 				
-				int iAttribute = m_objBaseDisplayTeletype.GetAttribute();
+				int iAttribute = objBaseDisplayTeletype.GetAttribute();
 				int iMarqueeAttribute = 0;
 				
-				int iTeletypeAttribute = m_objBaseDisplayTeletype.GetTeletypeAttribute();
+				int iTeletypeAttribute = objBaseDisplayTeletype.GetTeletypeAttribute();
 				if (iTeletypeAttribute != - 1)
 				{
 					if (m_bFirst)
@@ -671,7 +681,7 @@ namespace com.privato.upos.disp.win
 					iMarqueeAttribute = 32768;
 				}
 				
-				m_objDisplayPortControl.OutputToDisplay(abyCommand, m_iOutputID, iAttribute, iMarqueeAttribute);
+				objDisplayPortControl.OutputToDisplay(abyCommand, m_iOutputID, iAttribute, iMarqueeAttribute);
 				m_bFirst = false;
 			}
 			catch (IllegalParameterException)
@@ -690,13 +700,18 @@ namespace com.privato.upos.disp.win
 			
 			// Output is only completed after a successful send; an I/O error returns above, so the
 			// same data is retried.
-			m_objBaseDisplayTeletype.CompleteOutput();
+			objBaseDisplayTeletype.CompleteOutput();
 			
-			if (m_objBaseDisplayTeletype.IsEndFlag())
+			if (objBaseDisplayTeletype.IsEndFlag())
 			{
-				BaseDisplayTeletype objBaseDisplayTeletypeDelete = m_objBaseDisplayTeletype;
+				BaseDisplayTeletype objBaseDisplayTeletypeDelete = objBaseDisplayTeletype;
 				lock (this)
 				{
+					if (m_objBaseDisplayTeletype != objBaseDisplayTeletypeDelete)
+					{
+						m_bReady = false;
+						return ;
+					}
 					// Removal happens under the lock because SetBaseDisplayTeletype adds to the
 					// same list from other threads.
 					m_vTeletype.Remove(m_objBaseDisplayTeletype);
@@ -719,9 +734,12 @@ namespace com.privato.upos.disp.win
 				objBaseDisplayTeletypeDelete = null;
 			}
 			
-			if (m_objBaseDisplayTeletype != null)
+			lock (this)
 			{
-				m_objBaseDisplayTeletype.CreateNextOutputData();
+				if (m_objBaseDisplayTeletype != null)
+				{
+					m_objBaseDisplayTeletype.CreateNextOutputData();
+				}
 			}
 			m_bReady = false;
 		}
