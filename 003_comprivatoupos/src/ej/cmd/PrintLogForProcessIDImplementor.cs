@@ -130,6 +130,7 @@ namespace com.privato.upos.ej.cmd
                 if (!m_bAsync)
                 {
                     ((BaseOutputToPrinterForID_EJ)m_OutputToPrinter).SetOutputResponse(m_objPrevCallee);
+                    m_EJService.GetEJProperties().GetStateStruct().SetPrintingFromFileState(EJState.EJ_IDLE);
                     throw;
                 }
                 m_EJService.GetEJProperties().GetStateStruct().SetPrintingFromFileState(EJState.EJ_ERROR);
@@ -235,6 +236,8 @@ namespace com.privato.upos.ej.cmd
                                         ErrorResponse.Retry);
                             m_EJService.FireOposEvent(errorEvent, this);
                         }
+                        m_DataIO.SetCurrentTransaction(m_CurrentTrans);
+                        m_bSuspend = true;
                         return;
                     }
                     m_OutputToPrinter.EJOutputToPrinter(outputData);
@@ -305,7 +308,7 @@ namespace com.privato.upos.ej.cmd
 
             // Reaching the limit raises extended error 1007 even when the acknowledgement came
             // just then.
-            if ((DateTime.Now.Ticks/10000) >= limitTime)
+            if (timeout > 0 && (DateTime.Now.Ticks/10000) >= limitTime)
             {
                 throw new PosControlException("It could not complete output within the specified period.",
                     Microsoft.PointOfService.ErrorCode.Failure, 1007, null);
