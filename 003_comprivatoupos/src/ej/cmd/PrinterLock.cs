@@ -180,11 +180,14 @@ namespace com.privato.upos.ej.cmd
 		//' 
 		public int TestLock(System.Object service)
 		{
-			// TestLock is not synchronized and registers unknown services with a count of 0 as a
-			// side effect.
-			if (ht_LockTable[service] == null)
+			// TestLock reads the counts without locking and registers unknown services with a
+			// count of 0 as a side effect.
+			lock (this)
 			{
-				ht_LockTable.Add(service, 0);
+				if (ht_LockTable[service] == null)
+				{
+					ht_LockTable.Add(service, 0);
+				}
 			}
 
 			if (m_TotalLocks == 0)
