@@ -30,19 +30,22 @@ namespace com.privato.upos.ej.cmd
 			PrinterLock t = null;
 			if(port == null)
 				return null;
-			try
+			lock(g_MapTable)
 			{
-				t = (PrinterLock)g_MapTable[port];
-			}
-			catch(System.Exception)
-			{
-			}
-			if( t == null)
-			{
-				t = new PrinterLock();
-				// Hashtable.Add throws if the key already exists, so this relies on the lookup
-				// above returning null only for an absent port.
-				g_MapTable.Add(port, t);
+				try
+				{
+					t = (PrinterLock)g_MapTable[port];
+				}
+				catch(System.Exception)
+				{
+				}
+				if( t == null)
+				{
+					t = new PrinterLock();
+					// Hashtable.Add throws if the key already exists, so this relies on the lookup
+					// above returning null only for an absent port.
+					g_MapTable.Add(port, t);
+				}
 			}
 			return t;
 		}
@@ -68,7 +71,12 @@ namespace com.privato.upos.ej.cmd
 			// Removing a port that was never added does nothing, and a later CreateInstance for it
 			// builds a fresh lock.
 			if(t != null)
-				g_MapTable.Remove(port);
+			{
+				lock(g_MapTable)
+				{
+					g_MapTable.Remove(port);
+				}
+			}
 		}
 
 		/// <summary>
