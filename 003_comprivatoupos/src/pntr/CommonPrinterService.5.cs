@@ -1175,8 +1175,14 @@ namespace com.privato.upos.pntr
             {
                 //Send the data.
                 m_objAsyncThread.WaitImmediateRequest(true, m_lXmlTransmitTimeout);
-                SendOutputCommand(abySetData, true, true);
-                m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+                try
+                {
+                    SendOutputCommand(abySetData, true, true);
+                }
+                finally
+                {
+                    m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+                }
             }
             catch (PosControlException pce)
             {
