@@ -624,7 +624,7 @@ public abstract partial class CommonPrinterService : Opos.PointOfService.BasicSh
 					if( (LoadType&768) == 768 ){
 						// When the non-volatile bits are set but there is no NV controller, this
 						// continue jumps to the while test with imageLoadFinish still false, so
-						// the same command struct is requested again.
+						// the next command struct of the list is tried.
 						if (m_objNVControl == null) continue;
 						imageLoadFinish = SetNVRAMDownloadImage(bitmapNumber, iStationIndex, fileName,
 													iWidth_work, iAlignment_work, objImageCommandStruct);
@@ -757,12 +757,15 @@ public abstract partial class CommonPrinterService : Opos.PointOfService.BasicSh
 			strWork = ReplaceCRLF(strWork);
 
 			// The asynchronous output thread is told to hold for the immediate request and is
-			// released afterwards, so this text is sent ahead of queued output. If
-			// ExecuteNormalPrint throws, the release call is skipped.
+			// released afterwards, so this text is sent ahead of queued output. The release
+			// call runs even if ExecuteNormalPrint throws.
 			m_objAsyncThread.WaitImmediateRequest(true, m_lXmlTransmitTimeout);
-			// Immediate output never joins a transaction and ignores rotation and page mode.
-			ExecuteNormalPrint(iIndex, strWork, false, true, true);
-			m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+			try{
+				// Immediate output never joins a transaction and ignores rotation and page mode.
+				ExecuteNormalPrint(iIndex, strWork, false, true, true);
+			}finally{
+				m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+			}
 		}
 	}
 	#endregion
