@@ -760,7 +760,7 @@ namespace com.privato.upos.pntr.barcode {
 				// Set the name of create bar code class.
 				if(iStationIndex == 0) {
 					classNameStruct.SetCreateBarCodeClassName(deviceInfo.GetValue("RecBarCodeCommandCreator"));
-					classNameStruct.SetCreateBarCodeClassAssemName(deviceInfo.GetValue("RecBarCodeCommandFactoryAssem"));
+					classNameStruct.SetCreateBarCodeClassAssemName(deviceInfo.GetValue("RecBarCodeCommandCreatorAssem"));
 
 					// Set the name of bar code command factory class.
 					classNameStruct.SetCommandFactoryClassName(deviceInfo.GetValue("RecBarCodeCommandFactory"));
@@ -768,7 +768,7 @@ namespace com.privato.upos.pntr.barcode {
 				} else {
 					// Set the name of create bar code class.
 					classNameStruct.SetCreateBarCodeClassName(deviceInfo.GetValue("SlpBarCodeCommandCreator"));
-					classNameStruct.SetCreateBarCodeClassAssemName(deviceInfo.GetValue("SlpBarCodeCommandFactoryAssem"));
+					classNameStruct.SetCreateBarCodeClassAssemName(deviceInfo.GetValue("SlpBarCodeCommandCreatorAssem"));
 
 					// Set the name of bar code command factory class.
 					classNameStruct.SetCommandFactoryClassName(deviceInfo.GetValue("SlpBarCodeCommandFactory"));
