@@ -709,7 +709,10 @@ namespace com.privato.upos.pntr.cmd
 				int iSequence = this.m_objCurrentPrinterSetting.GetIncludeEscSequence();
 
 				int iPreImageSendSize = this.m_objCurrentPrinterSetting.GetTransmitImageSize();
-				objPrinterSetting.IncrementTransmitImageSize(iPreImageSendSize);	// Update trasmit size of image
+				if(!object.ReferenceEquals(this.m_objCurrentPrinterSetting, objPrinterSetting))
+				{
+					objPrinterSetting.IncrementTransmitImageSize(iPreImageSendSize);	// Update trasmit size of image
+				}
 
 				this.m_objCurrentPrinterSetting = objPrinterSetting;
 				this.m_objCurrentPrinterSetting.SetIncludeEscSequence(iSequence);
@@ -987,6 +990,7 @@ namespace com.privato.upos.pntr.cmd
 						// Change to line feed if it goes beyond right end of print area
 						if(iTabPos > iPageModeWidth)
 						{
+							iOffset = AppendActualStringData(strReplace, iOffset, i);
 							m_iWidthCursor = iPageModeWidth;
 							CRLF(m_objCurrentPrinterSetting.GetLineSpacing());
 						}
@@ -995,6 +999,7 @@ namespace com.privato.upos.pntr.cmd
 						{
 							iOffset = AppendActualStringData(strReplace, iOffset, i);
 							m_objBufferData.Append(cCharacter);
+							m_iWidthCursor = iTabPos;
 						}
 						else
 						{
