@@ -333,6 +333,10 @@ namespace com.privato.upos.pntr.cmd
                     return buff;
                 }
             }
+            if (!m_strPageModePrintDirection.Equals("\x001BT"))
+            {
+                return buff;
+            }
             ba.Append(m_strPageModePrintDirection);
             ba.Append(byDirection);
             buff = ba.GetBytes();
@@ -395,6 +399,10 @@ namespace com.privato.upos.pntr.cmd
 			iHeightUpperSize = (int)(objArea.Height / 256);
 			iHeightLowerSize = (int)(objArea.Height % 256);
 
+            if (!m_strPageModePrintArea.Equals("\x001BW"))
+            {
+                return buff;
+            }
             ba.Append(m_strPageModePrintArea);
 			ba.Append(iXPointLowerPosition);
 			ba.Append(iXPointUpperPosition);
