@@ -115,12 +115,17 @@ namespace com.privato.upos.pntr.cmd
             catch (PrinterCommandException ex)
             {
                 // Command errors are rethrown to the caller, while any other exception is
-                // swallowed and yields the empty result.
+                // reported as error 106 when exceptions are requested and otherwise yields the empty
+                // result.
                 throw ex;
 
             }
             catch (System.Exception ex)
             {
+                if (bThrowException)
+                {
+                    throw new PrinterCommandException(106, "Embedded attribute is invalid. It does not match the attribute specification.");
+                }
             }
             
             return new byte[0];            
