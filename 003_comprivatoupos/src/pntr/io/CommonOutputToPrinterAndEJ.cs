@@ -549,8 +549,8 @@ namespace com.privato.upos.pntr.io
 
         /// <summary>
         /// Zeroes every non-overlapping match of replaceCommand in OriginalCommand, in place.
-        /// Position iBlindByte is not compared, and -1 means compare every byte. The loop stops at
-        /// length1 - length2, so a match ending on the very last byte is not replaced.
+        /// Position iBlindByte is not compared, and -1 means compare every byte. The loop runs through
+        /// length1 - length2, so a match ending on the very last byte is also replaced.
         /// </summary>
         protected byte[] ReplaceCommand(byte[] OriginalCommand, byte[] replaceCommand, int iBlindByte)
         {
@@ -561,7 +561,7 @@ namespace com.privato.upos.pntr.io
 
             bool bRet = true;
 
-            while (i < (length1 - length2))
+            while (i <= (length1 - length2))
             {
                 for (int j = i; j < (i + length2); j++)
                 {
