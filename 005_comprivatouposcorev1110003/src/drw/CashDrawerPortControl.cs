@@ -223,6 +223,7 @@ namespace com.privato.upos.drw
 			{
 				ClosePort();
 			}
+			DestroyPrinterInstance();
 			// The factory instance is released before the fields are cleared, since the key comes
 			// from m_objPortInitStruct, which is kept.
 			PortControlFactory.DeleteInstance(this.m_objPortInitStruct);
