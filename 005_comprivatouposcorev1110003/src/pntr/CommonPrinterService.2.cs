@@ -527,6 +527,7 @@ namespace com.privato.upos.pntr
 					throw new PosControlException(objException.GetMessage(), (posExceptionCode)objException.GetErrorCode(),
 						objException.GetErrorCodeExtended(), objException);
 				}
+				objPageModeImageStruct = objPrintBitmap.GetPageModeImageStruct();
 			}
 			catch(Exception e)
 			{
@@ -536,8 +537,7 @@ namespace com.privato.upos.pntr
 			{
 				objPrintBitmap.ClearImageData();
 			}
-			// A null struct, for example after the 206 case, ends the call without adding
-			// anything.
+			// A null struct ends the call without adding anything.
 			if (objPageModeImageStruct == null)
 			{
 				return;
