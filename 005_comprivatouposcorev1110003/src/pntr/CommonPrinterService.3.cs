@@ -148,6 +148,7 @@ namespace com.privato.upos.pntr
 										iSendedIndex = iSendIndex;
 										iSendedDefn = iDefn;
 										iMatchCount++;
+										abySend = m_objNVControl.GetDeleteNVImageCommand(iData);
 										break;
 									}
 								}
@@ -1078,8 +1079,14 @@ namespace com.privato.upos.pntr
 				// Immediate send with transmit type 1, which bypasses the asynchronous-queue busy
 				// check. Waiting for print is ignored only for this one send.
 				m_objOutputToPrinter.SetIgnoreWaitForPrint(true);
-				SendOutputData(output, 1, false, false, true);
-				m_objOutputToPrinter.SetIgnoreWaitForPrint(false);
+				try
+				{
+					SendOutputData(output, 1, false, false, true);
+				}
+				finally
+				{
+					m_objOutputToPrinter.SetIgnoreWaitForPrint(false);
+				}
 
 				try
 				{
