@@ -501,10 +501,13 @@ namespace com.privato.upos.pntr
 				// timeout, so this output is sent while queued asynchronous output is held, and
 				// the hold is released after.
 				m_objAsyncThread.WaitImmediateRequest(true, m_lXmlTransmitTimeout);
-				// Immediate printing always goes through the normal path with transaction mode
-				// off, even when the station has rotation, page mode or a transaction active.
-				ExecuteNormalPrint(iStationIndex, strDataTmp, false, true, true);
-				m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+				try {
+					// Immediate printing always goes through the normal path with transaction mode
+					// off, even when the station has rotation, page mode or a transaction active.
+					ExecuteNormalPrint(iStationIndex, strDataTmp, false, true, true);
+				} finally {
+					m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+				}
 			}
 		}
 
