@@ -449,6 +449,7 @@ namespace com.privato.pos.SetupPOS {
 													break;
 											}
 										}
+										objXmlTextReader.MoveToElement();
 										if(strHardwarePath == null) {
 											Log.Error("Configuration XML Error, HardwarePath Attributes required for Device");
 										} else {
@@ -460,10 +461,10 @@ namespace com.privato.pos.SetupPOS {
 									// A self-closing Device element gets no EndElement node, so
 									// the entry must be added here or it would be lost.
 									if(objXmlTextReader.IsEmptyElement) {
-										// AddEntry throws SetupPOSException on a duplicate logical
-										// name or hardware path. That exception propagates out of
-										// Restore, so the remaining devices are not read.
-										AddEntry(objEntry);
+										// A duplicate logical name or hardware path is logged by
+										// RestoreEntry and the entry is still kept, so the
+										// remaining devices are read as well.
+										RestoreEntry(objEntry);
 										objEntry = null;
 									}
 									break;
@@ -571,7 +572,7 @@ namespace com.privato.pos.SetupPOS {
 									break;
 								case XML_DEVICE:
 									if(objEntry != null) {
-										AddEntry(objEntry);
+										RestoreEntry(objEntry);
 										objEntry = null;
 									}
 									break;
@@ -594,6 +595,20 @@ namespace com.privato.pos.SetupPOS {
 				if(objFileStream != null) {
 					objFileStream.Close();
 				}
+			}
+		}
+
+		/// <summary>
+		/// Adds an Entry read from the configuration file, keeping it even when it conflicts with an existing Entry.
+		/// </summary>
+		/// <param name="objEntry">Entry read from the file</param>
+		private void RestoreEntry(Entry objEntry) {
+			try {
+				AddEntry(objEntry);
+			} catch(SetupPOSException ex) {
+				Log.Warn(ex);
+				objEntry.Notify = true;
+				m_listEntries.Add(objEntry);
 			}
 		}
 
