@@ -457,9 +457,9 @@ namespace com.privato.pos.SetupPOS
 
         private void ClearEditComposite()
         {
-            foreach (Control control in m_objEditComposite.Controls)
+            for (int i = m_objEditComposite.Controls.Count - 1; i >= 0; i--)
             {
-                control.Dispose();
+                m_objEditComposite.Controls[i].Dispose();
             }
         }
 
@@ -1735,10 +1735,10 @@ namespace com.privato.pos.SetupPOS
             catch (SetupPOSException e)
             {
                 Log.Error(e);
+                bReturnStatus = false;
             }
-            // An exception inside the try leaves bReturnStatus as it was before the throw. It can
-            // therefore still be true, in which case the Save button is disabled even though the
-            // write may not have happened.
+            // An exception inside the try clears bReturnStatus, so the Save button stays enabled
+            // when the write may not have happened.
             if (bReturnStatus == true)
             {
                 EnableSave(false);
