@@ -547,7 +547,7 @@ namespace com.privato.pos.SetupPOS.@dynamic
 				else
 					m_objControl.Width = m_objControl.Height;
 
-				objControl.CheckAlign = bLeftLabel ? ContentAlignment.MiddleLeft : ContentAlignment.MiddleRight;
+				objControl.CheckAlign = bLeftLabel ? ContentAlignment.MiddleRight : ContentAlignment.MiddleLeft;
 				objControl.TextAlign = bLeftLabel ? ContentAlignment.MiddleLeft : ContentAlignment.MiddleRight;
 				
 				if (strToolTip != null)
