@@ -269,7 +269,7 @@ namespace com.privato.pos.SetupPOS.prop {
 			{
 				objStream = new System.IO.FileStream(m_objProperties[strKey, objPropertyInfo.Value], System.IO.FileMode.Create, System.IO.FileAccess.Write);
 			}
-			catch (System.IO.FileNotFoundException e)
+			catch (System.IO.DirectoryNotFoundException e)
 			{
 				com.privato.pos.SetupPOS.util.Log.Warn(GetType().FullName + "." + strKey + " not existing FILE");
 				
@@ -277,7 +277,7 @@ namespace com.privato.pos.SetupPOS.prop {
 				{
 					objStream = new System.IO.FileStream(objPropertyInfo.Value, System.IO.FileMode.Create, System.IO.FileAccess.Write);
 				}
-				catch (System.IO.FileNotFoundException ne)
+				catch (System.IO.DirectoryNotFoundException ne)
 				{
 					throw new com.privato.pos.SetupPOS.util.SetupPOSException("Key '" + strKey + "' default value invalid");
 				}
