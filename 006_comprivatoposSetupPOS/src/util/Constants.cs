@@ -45,7 +45,7 @@ namespace com.privato.pos.SetupPOS.util {
 		/// Epuras.
 		internal const string EPURAS_EPURASSUPPORT   = "RP1EPurasSupport";
 		internal const string EPURAS_LOGICALPORTINTERFACENAME = "LogicalPortInterfaceName";
-		internal const string EPURAS_LOGICALPORTNAME          = "LogicalPortInterfaceName";
+		internal const string EPURAS_LOGICALPORTNAME          = "LogicalPortName";
 		internal const string EPURAS_TRUE                     = "TRUE";
 		internal const int    EPURAS_PORT_SERIAL             = 0;
 
