@@ -89,11 +89,11 @@ namespace com.privato.pos.SetupPOS.util
 				{
 					return 1;
 				}
-				if (strFirst.StartsWith(m_strDefaultLanguage)) 
+				if (strFirst.EndsWith(m_strDefaultCountry) && !strSecond.EndsWith(m_strDefaultCountry)) 
 				{
 					return -1;
 				}
-				if (strSecond.StartsWith(m_strDefaultLanguage)) 
+				if (strSecond.EndsWith(m_strDefaultCountry) && !strFirst.EndsWith(m_strDefaultCountry)) 
 				{
 					return 1;
 				}
