@@ -44,7 +44,7 @@ namespace com.privato.upos.trace
 
             // The extension is only appended when it is missing; passing "x.dll" or "x.DLL" leaves
             // the name unchanged.
-            if (string.Compare("DLL", Path.GetExtension(targetAsmFullPath).ToUpper()) != 0)
+            if (string.Compare(".DLL", Path.GetExtension(targetAsmFullPath).ToUpper()) != 0)
             {
                 targetAsmFullPath += ".dll";
             }
