@@ -916,10 +916,15 @@ namespace com.privato.upos.pntr
 
 			object objLock = new object();
 
-			SendOutputCommand(abyCommand, 1,
-							  true, true);
-
-			m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+			try
+			{
+				SendOutputCommand(abyCommand, 1,
+								  true, true);
+			}
+			finally
+			{
+				m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+			}
 			//Process to get final data.
 			while(!bFinished){
                 // wait for recieving.

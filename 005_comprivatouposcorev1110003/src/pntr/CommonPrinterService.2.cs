@@ -963,8 +963,14 @@ namespace com.privato.upos.pntr
 			//非同期オブジェクトの作成
 			object TmpReceiveEvent = new object();
 
-			SendOutputCommand(abyCommand, 1, true, true);
-			m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+			try
+			{
+				SendOutputCommand(abyCommand, 1, true, true);
+			}
+			finally
+			{
+				m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+			}
 			// Reads the list in blocks: each reply is acknowledged with the 0x06 byte, and the
 			// loop ends when the third byte of a reply is 0x40.
 			do

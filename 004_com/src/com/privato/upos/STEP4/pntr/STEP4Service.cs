@@ -1989,9 +1989,15 @@ namespace com.privato.upos.STEP4.pntr
 
 					// 即時印刷処理開始
 					m_objAsyncThread.WaitImmediateRequest(true, m_lXmlTransmitTimeout);
-					ExecuteNormalPrint(iStationIndex, sendData, false, true, true);
-					// 即時印刷処理完了
-					m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+					try
+					{
+						ExecuteNormalPrint(iStationIndex, sendData, false, true, true);
+					}
+					finally
+					{
+						// 即時印刷処理完了
+						m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+					}
 				}
 				m_IsWriteToEJ = false;
 			}
