@@ -1609,7 +1609,10 @@ namespace com.privato.upos.pntr.cmd
                 lParam = m_objCurrentPrinterSetting.CompareProperties(objPrinterSetting);
                 int fFlagTemp = m_objCurrentPrinterSetting.GetIncludeEscSequence();
                 int iTransmitImageSizeTemp = m_objCurrentPrinterSetting.GetTransmitImageSize();
-                objPrinterSetting.IncrementTransmitImageSize(iTransmitImageSizeTemp);
+                if (!object.ReferenceEquals(m_objCurrentPrinterSetting, objPrinterSetting))
+                {
+                    objPrinterSetting.IncrementTransmitImageSize(iTransmitImageSizeTemp);
+                }
                 m_objCurrentPrinterSetting = objPrinterSetting;
                 m_objCurrentPrinterSetting.SetIncludeEscSequence(fFlagTemp);
             }
