@@ -2872,6 +2872,10 @@ namespace com.privato.upos.pntr.cmd
 			}
 			catch(Exception e)
 			{
+				if(bThrowException)
+				{
+					throw new PrinterCommandException(106, "Embedded attribute is invalid. It does not match the attribute specification.");
+				}
 			}
 
 			return new byte[0];
