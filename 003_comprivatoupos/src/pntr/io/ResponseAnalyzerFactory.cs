@@ -3,6 +3,7 @@ using BasePortControl = com.privato.pos.comm.BasePortControl;
 using ObjectHandle = System.Runtime.Remoting.ObjectHandle;
 using System.Collections;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 namespace com.privato.upos.pntr.io
 {
 
@@ -22,7 +23,7 @@ namespace com.privato.upos.pntr.io
         }
 		
         /// <summary>
-        /// One table is shared by every port; access is not synchronized.
+        /// One table is shared by every port; creating and deleting are synchronized.
         /// </summary>
         static ResponseAnalyzerFactory()
         {
@@ -42,6 +43,7 @@ namespace com.privato.upos.pntr.io
         /// <param name="strClassName">Class name</param>
         /// <param name="strClassAssem">Assembly of class name</param>
         /// <returns>Response analysis interface.</returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static BasePrinterResponseAnalyzer CreateInstance(BasePortControl port, System.String strClassName, System.String strClassAssem)
         {
 
@@ -142,6 +144,7 @@ namespace com.privato.upos.pntr.io
         /// Delete an instance.
         /// </summary>
         /// <param name="port">Port control class.</param>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void DeleteInstance(BasePortControl port)
         {
 
