@@ -449,6 +449,8 @@ public class PrinterJobTests : IDisposable
 		m_objDevice.State("paperend");
 		Assert.Equal(24, m_objPrinter.Next<StatusUpdateEventArgs>().Status);
 		Assert.Equal(203, Fails(ErrorCode.Extended, () => m_objPrinter.PrintNormal(PrinterStation.Receipt, "Z\n")));
+		// A failed PrintImmediate lets the asynchronous output go on.
+		Assert.Equal(203, Fails(ErrorCode.Extended, () => m_objPrinter.PrintImmediate(PrinterStation.Receipt, "Z\n")));
 		m_objPrinter.AsyncMode = true;
 		m_objPrinter.PrintNormal(PrinterStation.Receipt, "Z\n");
 		DeviceErrorEventArgs e = m_objPrinter.Next<DeviceErrorEventArgs>();
