@@ -160,6 +160,22 @@ namespace Tests
         }
 
         [Fact]
+        public void Start_ReadsEveryDevice_OneWhoseNameClashes_AndOneClosedOnItsOwnTag()
+        {
+            EntryManager m = Start();
+            File.WriteAllText(Config, "<PointOfServiceConfig Version=\"1.0\"><ServiceObject Type=\"CashDrawer\" Name=\"Standard\">"
+                + "<Device HardwarePath=\"A\"><LogicalName Name=\"Drawer\" /></Device><Device HardwarePath=\"B\"><LogicalName Name=\"Drawer\" /></Device>"
+                + "<Device HardwarePath=\"C\" Enabled=\"no\" /><Device HardwarePath=\"D\"><LogicalName Name=\"Till\" /></Device></ServiceObject></PointOfServiceConfig>");
+            m.Restore();
+            Assert.Equal(new[] { "A", "B", "D" }, m.GetEntries().Select(e => e["Device.HardwarePath"]));
+            Assert.Null(m.GetEntry("Till")["Device.Enabled"]);
+            // Saving keeps them all.
+            m.Update();
+            m.Restore();
+            Assert.Equal(3, m.GetEntries().Length);
+        }
+
+        [Fact]
         public void Start_WithoutThePOSForNETKey_IsNotInstalled()
         {
             Registry.LocalMachine.DeleteSubKeyTree(KEY, false);
