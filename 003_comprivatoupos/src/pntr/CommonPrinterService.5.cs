@@ -916,10 +916,15 @@ namespace com.privato.upos.pntr
 
 			object objLock = new object();
 
-			SendOutputCommand(abyCommand, 1,
-							  true, true);
-
-			m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+			try
+			{
+				SendOutputCommand(abyCommand, 1,
+								  true, true);
+			}
+			finally
+			{
+				m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+			}
 			//Process to get final data.
 			while(!bFinished){
                 // wait for recieving.
@@ -1175,8 +1180,14 @@ namespace com.privato.upos.pntr
             {
                 //Send the data.
                 m_objAsyncThread.WaitImmediateRequest(true, m_lXmlTransmitTimeout);
-                SendOutputCommand(abySetData, true, true);
-                m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+                try
+                {
+                    SendOutputCommand(abySetData, true, true);
+                }
+                finally
+                {
+                    m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+                }
             }
             catch (PosControlException pce)
             {

@@ -527,6 +527,7 @@ namespace com.privato.upos.pntr
 					throw new PosControlException(objException.GetMessage(), (posExceptionCode)objException.GetErrorCode(),
 						objException.GetErrorCodeExtended(), objException);
 				}
+				objPageModeImageStruct = objPrintBitmap.GetPageModeImageStruct();
 			}
 			catch(Exception e)
 			{
@@ -536,8 +537,7 @@ namespace com.privato.upos.pntr
 			{
 				objPrintBitmap.ClearImageData();
 			}
-			// A null struct, for example after the 206 case, ends the call without adding
-			// anything.
+			// A null struct ends the call without adding anything.
 			if (objPageModeImageStruct == null)
 			{
 				return;
@@ -963,8 +963,14 @@ namespace com.privato.upos.pntr
 			//非同期オブジェクトの作成
 			object TmpReceiveEvent = new object();
 
-			SendOutputCommand(abyCommand, 1, true, true);
-			m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+			try
+			{
+				SendOutputCommand(abyCommand, 1, true, true);
+			}
+			finally
+			{
+				m_objAsyncThread.WaitImmediateRequest(false, m_lXmlTransmitTimeout);
+			}
 			// Reads the list in blocks: each reply is acknowledged with the 0x06 byte, and the
 			// loop ends when the third byte of a reply is 0x40.
 			do
