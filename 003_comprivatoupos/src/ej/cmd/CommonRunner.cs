@@ -40,7 +40,7 @@ namespace com.privato.upos.ej.cmd
 			// Thread control is only valid when SetRunnerSpecifics was called with bAsync true; a
 			// sync run has no started thread, so calling this throws EJException with code 19.
 			if(m_bAsync == false)
-				throw new EJException(19, "Cannot call this method when not in Async mode");
+				throw new EJException(EJConst.IO_E_ILLEGAL, "Cannot call this method when not in Async mode");
 			// Suspending a thread that already finished is skipped rather than treated as an
 			// error.
 			if(m_RunnerImplementor.IsAlive())
@@ -57,7 +57,7 @@ namespace com.privato.upos.ej.cmd
 		public virtual void StopThread()
 		{
 			if(m_bAsync == false)
-				throw new EJException(19, "Cannot call this method when not in Async mode");
+				throw new EJException(EJConst.IO_E_ILLEGAL, "Cannot call this method when not in Async mode");
 			// A stop request for a thread that has already ended does nothing.
 			if(m_RunnerImplementor.IsAlive())
 				m_RunnerImplementor.StopThread();
@@ -74,7 +74,7 @@ namespace com.privato.upos.ej.cmd
 		{
 			// Unlike the other calls, IsAlive throws in sync mode instead of returning false.
 			if(m_bAsync == false)
-				throw new EJException(19, "Cannot call this method when not in Async mode");
+				throw new EJException(EJConst.IO_E_ILLEGAL, "Cannot call this method when not in Async mode");
 			return m_RunnerImplementor.IsAlive();
 		}
 
@@ -88,7 +88,7 @@ namespace com.privato.upos.ej.cmd
 		public virtual void ResumeThread()
 		{
 			if(m_bAsync == false)
-				throw new EJException(19, "Cannot call this method when not in Async mode");
+				throw new EJException(EJConst.IO_E_ILLEGAL, "Cannot call this method when not in Async mode");
 			// Resume is only passed on while the thread lives; for a dead thread the call is
 			// silently ignored.
 			if(m_RunnerImplementor.IsAlive())

@@ -102,7 +102,7 @@ namespace com.privato.upos.ej.cmd
         {
             if (!this.m_IsInit)
             {
-                throw new EJException(19, "Thread not initialized");
+                throw new EJException(EJConst.IO_E_ILLEGAL, "Thread not initialized");
             }
            
             // A suspend requested during processing stops this pass before any data is read.

@@ -64,7 +64,7 @@ namespace com.privato.upos.ej.io.files
             {
                 // Any read failure, including a closed stream, surfaces as EJException code 8 and
                 // the original exception is dropped.
-                throw new EJException(8, "Error reading from a file");
+                throw new EJException(EJConst.IO_E_READ, "Error reading from a file");
             }
             return lines;
         }
@@ -88,7 +88,7 @@ namespace com.privato.upos.ej.io.files
             }
             catch (Exception ex)
             {
-                throw new EJException(8, "Error reading from a file");
+                throw new EJException(EJConst.IO_E_READ, "Error reading from a file");
             }
             return linebytes;
         }

@@ -44,7 +44,7 @@ namespace com.privato.upos.ej.io.files
             }
             else
             {
-                throw new EJException(19, "Specified directory does not exist");
+                throw new EJException(EJConst.IO_E_ILLEGAL, "Specified directory does not exist");
             }
         }
 
@@ -89,11 +89,11 @@ namespace com.privato.upos.ej.io.files
             }
             catch (UnauthorizedAccessException)
             {
-                throw new EJException(4, "File access error");
+                throw new EJException(EJConst.IO_E_ACCESS, "File access error");
             }
             catch (Exception)
             {
-                throw new EJException(6, "Error creating a file");
+                throw new EJException(EJConst.IO_E_CREATE, "Error creating a file");
             }
 
             // Reader and writer share one stream and the UTF-7 encoding, so header text and
@@ -126,7 +126,7 @@ namespace com.privato.upos.ej.io.files
 
             if (iBalance < 0)
             {
-                throw new EJException(19, "Header Size Exceeds limit");
+                throw new EJException(EJConst.IO_E_ILLEGAL, "Header Size Exceeds limit");
             }
 
             String[] strPadding = { new String(' ', iBalance) };
@@ -140,9 +140,9 @@ namespace com.privato.upos.ej.io.files
                 File.Delete(path);
                 // Error 24 from the writer is reported to callers as error 18, medium full; the
                 // partial file is deleted first.
-                if (e is EJException && ((EJException)e).GetErrorCode() == 24)
+                if (e is EJException && ((EJException)e).GetErrorCode() == EJConst.IO_E_DISKFULL)
                 {
-                    throw new EJException(18, "The medium is full");
+                    throw new EJException(EJConst.IO_E_MEDIUMFULL, "The medium is full");
                 }                
                 throw;
             }
@@ -162,15 +162,15 @@ namespace com.privato.upos.ej.io.files
             }
             catch (UnauthorizedAccessException)
             {
-                throw new EJException(4, "File access error");
+                throw new EJException(EJConst.IO_E_ACCESS, "File access error");
             }
             catch (FileNotFoundException)
             {
-                throw new EJException(1, "File name not found");
+                throw new EJException(EJConst.IO_E_NOTFOUND, "File name not found");
             }
             catch (Exception)
             {
-                throw new EJException(5, "Error opening a file");
+                throw new EJException(EJConst.IO_E_OPEN, "Error opening a file");
             }
             
             m_objFileReader = new FileReader(this.m_FilesStream, System.Text.Encoding.UTF7);
@@ -189,17 +189,17 @@ namespace com.privato.upos.ej.io.files
             // rejected with error 3.
             if (m_HeaderStruct.GetFileName() != m_strFileName)
             {
-                throw new EJException(3, "Error verifying marker file header");
+                throw new EJException(EJConst.IO_E_BADHEADER, "Error verifying marker file header");
             }
 
             if (m_HeaderStruct.GetDeviceName() != m_strDeviceName)
             {
-                throw new EJException(3, "Error verifying marker file header");
+                throw new EJException(EJConst.IO_E_BADHEADER, "Error verifying marker file header");
             }
 
             if (m_HeaderStruct.GetPortName() != m_strPortName)
             {
-                throw new EJException(3, "Error verifying marker file header");
+                throw new EJException(EJConst.IO_E_BADHEADER, "Error verifying marker file header");
             }
 
             // Read the empty string after the header
@@ -215,7 +215,7 @@ namespace com.privato.upos.ej.io.files
             // is rejected before anything is written.
             if ((GetFileSize() + bytesToWrite.Length) > m_MaxFileSize)
             {
-                throw new EJException(9,
+                throw new EJException(EJConst.IO_E_FILESIZE,
                     "The size of this transaction exceeds the file size limit. Increase file size limit and try again.");
             }
             try
@@ -233,7 +233,7 @@ namespace com.privato.upos.ej.io.files
             }
             catch (EJException exception)
             {
-                if (exception.GetErrorCode() == 24)
+                if (exception.GetErrorCode() == EJConst.IO_E_DISKFULL)
                 {
                     Close();
                     throw;
