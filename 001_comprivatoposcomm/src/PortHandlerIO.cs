@@ -888,7 +888,7 @@ namespace com.privato.pos.comm {
                     ThrowCommException(ResCommException.ERR_ALREADY_CLOSED);
                     return;
                 case PHJNI_PORT_BUSY :
-                    ThrowCommException(13);
+                    ThrowCommException(ResCommException.ERR_BUSY);
                     return;
                 case PHJNI_ILLEGAL_ERROR :
                     ThrowCommException(ResCommException.ERR_UNKNOWN,
