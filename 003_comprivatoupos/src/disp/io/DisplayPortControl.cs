@@ -1012,7 +1012,7 @@ namespace com.privato.upos.disp.io
 				
 				if (!IsPOSPrinterInstance())
 				{
-					throw new DisplayIOException(20, "Failed to create an instance of the printer.");
+					throw new DisplayIOException(DisplayIOConst.DISPLAY_ERROR_PRN_CREATE_INSTANCE, "Failed to create an instance of the printer.");
 				}
 				
 				InitalizePrinter();
