@@ -401,7 +401,7 @@ namespace com.privato.pos.SetupPOS.util
 			{
 				StackFrame objFrame = objTrace.GetFrame(i);
 				// Frames from this file are skipped so the trace starts at the caller.
-				if (objFrame.GetFileName() != null && ((objFrame.GetFileName() as String).ToLower()).EndsWith("log.cs") == false)
+				if (objFrame.GetFileName() != null && objFrame.GetFileName().ToLower().EndsWith("log.cs") == false)
 				{
 				    if (bFirst)
 				    {
@@ -445,7 +445,7 @@ namespace com.privato.pos.SetupPOS.util
 			for (int i = 0; i < objTrace.FrameCount; i++)
 			{
 				StackFrame objFrame = objTrace.GetFrame(i);
-				if (objFrame.GetFileName() != null && ((objFrame.GetFileName() as String).ToLower()).EndsWith("log.cs") == false)
+				if (objFrame.GetFileName() != null && objFrame.GetFileName().ToLower().EndsWith("log.cs") == false)
 				{
                     // iLevel counts only the frames that are printed; a value of 1 prints just the
                     // caller, and 0 or less still prints one frame.
@@ -623,7 +623,7 @@ namespace com.privato.pos.SetupPOS.util
                                 StackFrame objFrame = objTrace.GetFrame(i);
                                 // The first frame outside this file is the caller. That frame's
                                 // file name and method are written, then the loop stops.
-                                if (objFrame.GetFileName() != null && ((objFrame.GetFileName() as String).ToLower()).EndsWith("log.cs") == false)
+                                if (objFrame.GetFileName() != null && objFrame.GetFileName().ToLower().EndsWith("log.cs") == false)
                                 {
                                     //add the extra details
                                     String strFileName = objFrame.GetFileName();
