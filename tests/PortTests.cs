@@ -36,7 +36,16 @@ public class DeviceFixture : IDisposable
 		Environment.SetEnvironmentVariable("CSMIVOLIX_STATE_FILE", Path.Combine(Dir, "state"));
 		Environment.SetEnvironmentVariable("CSMIVOLIX_RECORD", Path.Combine(Dir, "{port}.bin"));
 	}
-	public void State(string s) { File.WriteAllText(Path.Combine(Dir, "state"), s); }
+	/// <summary>The state file is written over in place, padded with spaces, so that the stand-in never reads it empty
+	/// (as online) while it changes.</summary>
+	public void State(string s)
+	{
+		using (FileStream f = new FileStream(Path.Combine(Dir, "state"), FileMode.OpenOrCreate, FileAccess.Write))
+		{
+			byte[] aby = Encoding.ASCII.GetBytes(s.PadRight((int) f.Length));
+			f.Write(aby, 0, aby.Length);
+		}
+	}
 	public byte[] Recorded(string strPort) { string f = Path.Combine(Dir, strPort + ".bin"); return File.Exists(f) ? File.ReadAllBytes(f) : new byte[0]; }
 	public void Dispose() { Directory.Delete(Dir, true); }
 }
