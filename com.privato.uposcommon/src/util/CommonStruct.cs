@@ -124,14 +124,8 @@ namespace com.privato.uposcommon.util
 								else
 								{
 									// Non-object arrays, such as byte[], are compared element
-									// by element.
-									System.Array arrValue = (System.Array) objValue;
-									System.Array arrRet = (System.Array) retVal;
-									bool result = (arrValue.Length == arrRet.Length);
-									for (int iIndex = 0; result && iIndex < arrValue.Length; iIndex++)
-									{
-										result = System.Object.Equals(arrValue.GetValue(iIndex), arrRet.GetValue(iIndex));
-									}
+									// by element too.
+									bool result = ArraysSupport.IsArrayEqual((System.Array) objValue, (System.Array) retVal);
 									if (result)
 									{
 										continue;
