@@ -495,6 +495,25 @@ namespace Tests
         });
 
         [Fact]
+        public void Layout_AControlOrPanelAddedAgainTakesANewRow_AndIsKept() => OnUI(() =>
+        {
+            com.privato.pos.SetupPOS.dynamic.LayoutManager objManager = new com.privato.pos.SetupPOS.dynamic.LayoutManager(new Panel());
+            TextBox objBox = new TextBox();
+            GroupBox objGroup = new GroupBox();
+            com.privato.pos.SetupPOS.dynamic.LayoutManager objChild = new com.privato.pos.SetupPOS.dynamic.LayoutManager(objGroup);
+            for (int i = 0; i < 2; i++)
+            {
+                objManager.Add(objBox, (string)null, true, null);
+                objManager.Add(objChild, (string)null, (string)null);
+            }
+            // The box's row is its label and the box; the panel's row is its group.
+            Control.ControlCollection objRows = Field<Panel>(objManager, "m_objPanel").Controls;
+            Assert.Equal(3, objRows.Count);
+            Assert.True(objRows.Contains(objBox) && !objBox.IsDisposed);
+            Assert.True(objRows.Contains(objGroup) && !objGroup.IsDisposed);
+        });
+
+        [Fact]
         public void Sort_SupportedDevicesFirst_CategoriesInOrder_NamesIgnoringCase()
         {
             Entry[] entries = new[] { "Scale:b", "CashDrawer:a", "PosPrinter:Z", "PosPrinter:y" }.Select(s =>

@@ -85,12 +85,12 @@ namespace com.privato.pos.SetupPOS.@dynamic
 				return;
 			}
 			
-			// Adding a child whose host is already listed removes and disposes the old entry
-			// first, so each control appears at most once.
+			// Adding a child whose host is already listed removes the old entry first, keeping the
+			// child, so each control appears at most once.
 			LayoutManager.LayoutElement objElement = GetElement(objChild.m_objParent);
 			if (objElement!=null)
 			{
-				objElement.Remove();
+				objElement.Remove(false);
 				m_objElementList.Remove(objElement);
 				objElement = null;
 			}
@@ -106,12 +106,12 @@ namespace com.privato.pos.SetupPOS.@dynamic
 				return;
 			}
 
-			// Re-adding the same control replaces its entry; the old element's Remove disposes the
-			// control, so a control passed twice is disposed.
+			// Re-adding the same control replaces its entry; the old element is removed without
+			// disposing the control, which the new entry takes over.
 			LayoutManager.LayoutElement objElement = GetElement(objControl);
 			if (objElement!=null)
 			{
-				objElement.Remove();
+				objElement.Remove(false);
 				m_objElementList.Remove(objElement);
 				objElement = null;
 			}
@@ -132,7 +132,7 @@ namespace com.privato.pos.SetupPOS.@dynamic
 			if (objElement==null)
 				return;
 
-			objElement.Remove();
+			objElement.Remove(true);
 			m_objElementList.Remove(objElement);
 		}
 	
@@ -142,7 +142,7 @@ namespace com.privato.pos.SetupPOS.@dynamic
 			// through LayoutManagerElement.
 			while (m_objElementList.Count > 0) 
 			{
-				((LayoutManager.LayoutElement) m_objElementList[0]).Remove();
+				((LayoutManager.LayoutElement) m_objElementList[0]).Remove(true);
 				m_objElementList.Remove(m_objElementList[0]);
 			}
 
@@ -500,7 +500,7 @@ namespace com.privato.pos.SetupPOS.@dynamic
 				}
 			}
 
-			internal virtual void Remove()		
+			internal virtual void Remove(bool bDisposeControl)		
 			{ 
 				if (m_objLabel != null)
 					m_objParent.m_objPanel.Controls.Remove(m_objLabel);
@@ -510,7 +510,8 @@ namespace com.privato.pos.SetupPOS.@dynamic
 					m_objTooltip.Dispose();
 				if (m_objLabel != null)
 					m_objLabel.Dispose();
-				m_objControl.Dispose();
+				if (bDisposeControl)
+					m_objControl.Dispose();
 			}
 
 			internal virtual bool Growable {get {return false;}}
@@ -631,12 +632,13 @@ namespace com.privato.pos.SetupPOS.@dynamic
 				}
 			}
 
-			internal override void Remove()		
+			internal override void Remove(bool bDisposeControl)		
 			{ 
 				m_objParent.m_objPanel.Controls.Remove(m_objControl);
 				if (m_objTooltip != null)
 					m_objTooltip.Dispose();
-				m_objControl.Dispose();
+				if (bDisposeControl)
+					m_objControl.Dispose();
 			}
 		}
 
@@ -718,13 +720,15 @@ namespace com.privato.pos.SetupPOS.@dynamic
 				return iHeight + VerticalSpacing;
 			}
 
-			internal override void Remove()		
+			internal override void Remove(bool bDisposeControl)		
 			{ 
-				m_objChild.Unload();
+				if (bDisposeControl)
+					m_objChild.Unload();
 				if (m_objTooltip != null)
 					m_objTooltip.Dispose();
 				m_objParent.m_objPanel.Controls.Remove(m_objControl);
-				m_objControl.Dispose();
+				if (bDisposeControl)
+					m_objControl.Dispose();
 			}
 			
 			/// <summary>
