@@ -104,6 +104,20 @@ public class TraceTests : IDisposable
 	}
 
 	[Fact]
+	public void PastTheMaximumSize_ARenameThatFailsIsTriedAgainAtALaterEntry()
+	{
+		// A folder in the way makes the rename fail, as a file that another process holds open does on Windows.
+		string strOld = Path.Combine(m_objDevice.Dir, "old_trace.log");
+		Directory.CreateDirectory(strOld);
+		Drawer("true", "1", new[] { "open" }.Concat(Enumerable.Repeat("DeviceName", 10)).ToArray());
+		Directory.Delete(strOld);
+		m_objDrawer.Close();
+		m_objDrawer = null;
+		Assert.Contains("] - Open(  )", File.ReadAllText(strOld));
+		Assert.Contains("] - Close", File.ReadAllText(m_strTrace));
+	}
+
+	[Fact]
 	public void TracingOff_WritesNoFile_AndTheDrawerWorks()
 	{
 		Drawer("false", "1000", "open", "claim", "enable", "openDrawer");

@@ -210,9 +210,10 @@ namespace com.privato.upos.trace
 							objNewFileInfo.Delete();
 							objNewFileInfo = new FileInfo(Path.Combine(strFileName, strFileShort));
 						}
-						// Use a new file for any future writes
-						m_objFileInfo = null;
+						// Use a new file for any future writes; a rename that fails keeps the
+						// current file, and the next write tries again.
 						objFileInfo.MoveTo(objNewFileInfo.FullName);
+						m_objFileInfo = null;
 						objFileInfo = null;
 						try
 						{
