@@ -282,6 +282,11 @@ namespace com.privato.upos.pntr.cmd
 					if(bSelectSettingSheet == false)
 					{
 						int iStationToBeSelected = objPrinterSetting.GetStation();
+						if(iStationToBeSelected == BasePOSKeywords.PTR_S_SLIP)
+						{
+							iStationToBeSelected = objPrinterSetting.GetSlipSelection();
+						}
+
 						if(iStationToBeSelected != -1)
 						{
 							objByteArray.Append(GetCommandSelectSettingSheet(iStationToBeSelected));
