@@ -978,10 +978,11 @@ namespace com.privato.upos.pntr
 				//受信結果が出るまで待つ
 				lock (TmpReceiveEvent)
 				{
-					// There is no overall timeout: the wait only ends when a response arrives or
-					// ConfirmOffline throws, so an offline printer is the only way out of the
-					// loop.
-					while (m_abyResponseData == null)
+					// The wait ends when a response arrives, when ConfirmOffline throws, or after
+					// the transmit timeout with no response, which is refused below.
+					long lEnd = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond + m_lXmlTransmitTimeout;
+					while (m_abyResponseData == null
+						&& DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond < lEnd)
 					{
 						try
 						{
@@ -1054,8 +1055,13 @@ namespace com.privato.upos.pntr
 			//レスポンス受信待ち
 			lock (TmpReceiveEvent)
 			{
+				long lEnd = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond + m_lXmlTransmitTimeout;
 				while (m_iDownloadFreeSize == -1)
 				{
+					if (DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond >= lEnd)
+					{
+						throw new PosControlException("No response from the device.", posExceptionCode.Failure);
+					}
 					try
 					{
 						m_objConfirmState.ConfirmOffline();

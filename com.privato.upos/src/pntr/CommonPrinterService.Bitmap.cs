@@ -932,9 +932,11 @@ namespace com.privato.upos.pntr
                 {
 					// m_abyResponseData is filled from outside this method, and objLock is local,
 					// so nothing pulses it. The loop therefore polls every 50 ms and checks the
-					// offline state each round, and that check is the only way out if no reply
-					// arrives.
-					while (m_abyResponseData == null)
+					// offline state each round; a reply that does not come within the transmit
+					// timeout leaves the buffer null, which is refused below.
+					long lEnd = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond + m_lXmlTransmitTimeout;
+					while (m_abyResponseData == null
+						&& DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond < lEnd)
 					{
                         try
 					    {
@@ -1022,9 +1024,15 @@ namespace com.privato.upos.pntr
             {
 				// m_iDownloadFreeSize is reset to -1 before the request, and the reply sets it
 				// from outside this method. The loop polls until that happens and throws through
-				// ConfirmOffline if the printer drops offline.
+				// ConfirmOffline if the printer drops offline, or when no reply comes within the
+				// transmit timeout.
+				long lEnd = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond + m_lXmlTransmitTimeout;
 				while (m_iDownloadFreeSize == -1)
 				{
+					if (DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond >= lEnd)
+					{
+						throw new PosControlException("No response from the device.", ErrorCode.Failure);
+					}
 					try
 					{
 						m_objConfirmState.ConfirmOffline();
