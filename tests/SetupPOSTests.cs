@@ -10,6 +10,7 @@ using System.Xml;
 using Microsoft.Win32;
 using Xunit;
 using com.privato.pos.SetupPOS;
+using com.privato.pos.SetupPOS.dynamic;
 using com.privato.pos.SetupPOS.dynamic.ui;
 using com.privato.pos.SetupPOS.prop;
 using com.privato.pos.SetupPOS.tree;
@@ -497,10 +498,10 @@ namespace Tests
         [Fact]
         public void Layout_AControlOrPanelAddedAgainTakesANewRow_AndIsKept() => OnUI(() =>
         {
-            com.privato.pos.SetupPOS.dynamic.LayoutManager objManager = new com.privato.pos.SetupPOS.dynamic.LayoutManager(new Panel());
+            LayoutManager objManager = new LayoutManager(new Panel());
             TextBox objBox = new TextBox();
             GroupBox objGroup = new GroupBox();
-            com.privato.pos.SetupPOS.dynamic.LayoutManager objChild = new com.privato.pos.SetupPOS.dynamic.LayoutManager(objGroup);
+            LayoutManager objChild = new LayoutManager(objGroup);
             for (int i = 0; i < 2; i++)
             {
                 objManager.Add(objBox, (string)null, true, null);
